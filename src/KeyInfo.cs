@@ -1,0 +1,118 @@
+public class KeyInfo
+{
+	private static string KEY_AudioTable = "w?Kq?_U?FO?\u001C??L# ????\u0019??s??&?\u0010?\u001A";
+	private static string KEY_DuelGradeTable = "\u0005?w?????????P??=\u000C??r??g????H???p";
+	private static string KEY_DuelRewardTable = "??2\u001A?:???C??\u0018??MG???\u001A?\t?-??V 8??";
+	private static string KEY_FaceTable = "?a???>\u0014?$<\u0013o?.??:I;?>zD#'9??X?\u0012?";
+	private static string KEY_FilteringTable = "%???\u0006A@?O\u0006\u000F?R?/Ng?\u001C$?Y????.\u0002p??T";
+	private static string KEY_IntroMovieTable = "?n??un?\u0013?h?#b\u001E?N??\u0004?5\u001AqQ?R?V?Q?,";
+	private static string KEY_ItemTable = "????\u0011\u0006??=?\u000E?kM??(??\u0010AX??T????Cro";
+	private static string KEY_LookTable = "l??I?;??7.????\u0002????>??\u0014\u0006?<sxpdQS";
+	private static string KEY_MercConditionTable = "??Z???\u001E%:??L\u0010F?>?????\u0006d\u0008\u001D?????<?";
+	private static string KEY_MercLimitOffFeeTable = "???4??I????-+?$\u0012?o\u0018?????'>\u0013??\u0003gP";
+	private static string KEY_MonsterConditionTable = "?p]?y?E??b??Nwn)?#Irw`\u0001Zkp?\t\u007F?t&";
+	private static string KEY_NormalShopTable = "???\u0012??N\u0006???\u000BU??\u001C?c?}ibi0?\u0014?r\u007F??t";
+	private static string KEY_PlayerConditionTable = "??\u0005i?j\u0012\u001A?,\u0019?\u001E5.??7???v??)\u00180??\u0015??";
+	private static string KEY_SkillTooltipTable = "?v[????hr?d???????\u000B\u001DB}?\u001C?.c\u001B??\u0005?";
+	private static string KEY_SubSkillTable = "?\u0012??J???e?\u0003\u001A????x???????a<?\u0013?7\u0002?";
+	private static string KEY_tb_attend = "r?X]??Ndo?k???'\u0005????~|????=????W";
+	private static string KEY_tb_char_initialize = "???6??,?1y?\u001Dv?\u0010LhS??D6\u001D????KF??%";
+	private static string KEY_tb_formation_buff = "?]???B]\u001D???M?@Zi?G????]H?0L?>r\u0017\u000C";
+	private static string KEY_tb_formation_mob = "\u001Fw???K???ZB??\u00079???\u001E???n\u000F?\u0013??8N\u0006q";
+	private static string KEY_tb_formation_player = "??A?\u0003?????r?\u0014?+\u001E]OC??_???o%?????";
+	private static string KEY_tb_merc = "??Q8\u001E??M?q\u000E+f. ??3c?AA3\u0016????*??p";
+	private static string KEY_tb_merc_level = "?j??R\u0006J\u001Eo??^R?G\u00077?)?w?#?.?BRS?\u0008R";
+	private static string KEY_tb_mission = "?m????E?X?%\u007F??\u0018\u0018???vq????e?[?@?G";
+	private static string KEY_tb_mob = "??\t?J9U?????\u0017\u000B??\u007F?r8[\u0015?????a????";
+	private static string KEY_tb_mob_leveled = "??(d3IF?2?'wh+??.R?\u001E??#???O??.>&";
+	private static string KEY_tb_package_monthly = "?\u000E??\u0006??\u00106?eS0??X\u001D?W??\u001C\u000C??]\u0008???\u0017?";
+	private static string KEY_tb_package_starter = "??:U??rtMjy\u0014\u0013???.m?gj?\u001A?\u000B?8\t?2tx";
+	private static string KEY_tb_pc_level = "?iu??\u0010(b?:?PO\u001Ftt??\u000C\u001Ed?:?L?\u0002?????";
+	private static string KEY_tb_promote = "??{?\u001C??p???)?ff????\u0002?\u0001]>?9??\u0018R??";
+	private static string KEY_tb_shop = "?:?$\u0007?\u0001??\u001C?O??Q?S?1J?J?e?Ct?hR??";
+	private static string KEY_tb_skill = "?F@f??I???P?%??\u0019>?\u0019`I?,?\u0003??k?\u0003?5";
+	private static string KEY_tb_skill_team = "?+e??[?EVU>Ua??UTF?]\u0019?????p?\u0019\u0007?$";
+	private static string KEY_tb_stage = "\u0007???j&j4???\u0003??/\u0005?x;??\u0002+?b\u0013?c???\u0016";
+	private static string KEY_tb_stage_tower = "\u0008???????m\u0001vz\u0015??D????\u0014??/???<o?%C";
+	private static string KEY_tb_strengthen_bonus = "?\u0013?\u00108\u001B\u0012<yX\u0002o??0^??*?jb???????\u0015??";
+	private static string KEY_tb_strengthen_item = "???mk\u0008m???j????:?ymw\u0013?3\u000E\u007F???c.?O";
+	private static string KEY_tb_strengthen_merc = "????h^\u0013*|???~?*?Z???ng?k?T\u001F?'@??";
+	private static string KEY_tb_text_item = "j?????;|7\u0008\u0008??????|\u0007???Jm!g?G?7J?";
+	private static string KEY_tb_text_merc = "\u0016d\u0014?a????\u0006]??I???\u0011\u0014L\u001Ec??a\u000CE7k?i?";
+	private static string KEY_tb_text_mob = "X??????&m\u0012?Of??w???Z?\u001FEuc?v??0?q";
+	private static string KEY_tb_text_stage = "]?\u001D\u0003??\u000CJs=w?8??2??\t?M??\u0003?1\u000FE????";
+	private static string KEY_tb_text_stage_info = "@?\u0017_?B2(!??Q/T\u0001l&??kd7?\u001D,?_|???N";
+	private static string KEY_tb_ticket_item = "??G\t???{\u0011e?=???`??jN??N??????Y\u0002E";
+	private static string KEY_tb_ticket_merc = "m??\u0005??\u001C?\u0018GFuL???+;976??/]a???,@\u001C";
+	private static string KEY_tb_tip_text = "?_???f?\u001A;?,?????KZJF???\u0002???uC\u0011\u0010?";
+	private static string KEY_tb_tutorial_detail = "u?\u000F???\u001F@??*m*\u0019\t??<\u000F/?T??\u0017???z???";
+	private static string KEY_tb_tutorial_force = ">??r8??|??&?w}?'N{?|\u0003?+K\u0011??t&h?F";
+	private static string KEY_tb_tutorial_pos = "??d?V?` ?/?\u0018j??.?'?y??e??/\u001D??\u001Bl?";
+	private static string KEY_tb_tutorial_summary = "<?lK?\u00086&??\u001E?c@???lta?l({O\u001C?s1?1?";
+	private static string KEY_tb_tutorial_text = "?????b??`??-?\u0011?\u0019\u0010??\u0005x??\u0015\u000BrW04?F?";
+	private static string KEY_tb_vip_level = "T?*?\u001F?j:?=zgX?????:???&4?[???6\u0003\u0006";
+	private static string KEY_TextTranslation = "(j???F??????Jrt$H`?W\u001E??C?\u0005?%?\u007F??";
+	private static string KEY_WebViewUrlTable = "S\u007F\u0016?N`?y2????K???????/?H?<TbM?9?";
+	
+	public static string GetKey(TableType type)
+	{
+		switch(type)
+		{
+		case TableType.AudioTable: return KEY_AudioTable;
+		case TableType.DuelGradeTable: return KEY_DuelGradeTable;
+		case TableType.DuelRewardTable: return KEY_DuelRewardTable;
+		case TableType.FaceTable: return KEY_FaceTable;
+		case TableType.FilteringTable: return KEY_FilteringTable;
+		case TableType.IntroMovieTable: return KEY_IntroMovieTable;
+		case TableType.ItemTable: return KEY_ItemTable;
+		case TableType.LookTable: return KEY_LookTable;
+		case TableType.MercConditionTable: return KEY_MercConditionTable;
+		case TableType.MercLimitOffFeeTable: return KEY_MercLimitOffFeeTable;
+		case TableType.MonsterConditionTable: return KEY_MonsterConditionTable;
+		case TableType.NormalShopTable: return KEY_NormalShopTable;
+		case TableType.PlayerConditionTable: return KEY_PlayerConditionTable;
+		case TableType.SkillTooltipTable: return KEY_SkillTooltipTable;
+		case TableType.SubSkillTable: return KEY_SubSkillTable;
+		case TableType.tb_attend: return KEY_tb_attend;
+		case TableType.tb_char_initialize: return KEY_tb_char_initialize;
+		case TableType.tb_formation_buff: return KEY_tb_formation_buff;
+		case TableType.tb_formation_mob: return KEY_tb_formation_mob;
+		case TableType.tb_formation_player: return KEY_tb_formation_player;
+		case TableType.tb_merc: return KEY_tb_merc;
+		case TableType.tb_merc_level: return KEY_tb_merc_level;
+		case TableType.tb_mission: return KEY_tb_mission;
+		case TableType.tb_mob: return KEY_tb_mob;
+		case TableType.tb_mob_leveled: return KEY_tb_mob_leveled;
+		case TableType.tb_package_monthly: return KEY_tb_package_monthly;
+		case TableType.tb_package_starter: return KEY_tb_package_starter;
+		case TableType.tb_pc_level: return KEY_tb_pc_level;
+		case TableType.tb_promote: return KEY_tb_promote;
+		case TableType.tb_shop: return KEY_tb_shop;
+		case TableType.tb_skill: return KEY_tb_skill;
+		case TableType.tb_skill_team: return KEY_tb_skill_team;
+		case TableType.tb_stage: return KEY_tb_stage;
+		case TableType.tb_stage_tower: return KEY_tb_stage_tower;
+		case TableType.tb_strengthen_bonus: return KEY_tb_strengthen_bonus;
+		case TableType.tb_strengthen_item: return KEY_tb_strengthen_item;
+		case TableType.tb_strengthen_merc: return KEY_tb_strengthen_merc;
+		case TableType.tb_text_item: return KEY_tb_text_item;
+		case TableType.tb_text_merc: return KEY_tb_text_merc;
+		case TableType.tb_text_mob: return KEY_tb_text_mob;
+		case TableType.tb_text_stage: return KEY_tb_text_stage;
+		case TableType.tb_text_stage_info: return KEY_tb_text_stage_info;
+		case TableType.tb_ticket_item: return KEY_tb_ticket_item;
+		case TableType.tb_ticket_merc: return KEY_tb_ticket_merc;
+		case TableType.tb_tip_text: return KEY_tb_tip_text;
+		case TableType.tb_tutorial_detail: return KEY_tb_tutorial_detail;
+		case TableType.tb_tutorial_force: return KEY_tb_tutorial_force;
+		case TableType.tb_tutorial_pos: return KEY_tb_tutorial_pos;
+		case TableType.tb_tutorial_summary: return KEY_tb_tutorial_summary;
+		case TableType.tb_tutorial_text: return KEY_tb_tutorial_text;
+		case TableType.tb_vip_level: return KEY_tb_vip_level;
+		case TableType.TextTranslation: return KEY_TextTranslation;
+		case TableType.WebViewUrlTable: return KEY_WebViewUrlTable;
+		}
+		
+		return string.Empty;
+	}
+}

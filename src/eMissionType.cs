@@ -1,0 +1,72 @@
+/// <summary>
+/// Every value is explicit, and the hundreds digit sets the group: 1 daily, 2 weekly, 3 monthly, 4
+/// to 8 permanent by category. A new entry takes the next free number in its group.
+/// </summary>
+public enum eMissionType
+{
+	// 일일 미션.
+	MISSION_DAILY_DUEL			= 101,
+	MISSION_DAILY_MERC_GET		= 102,
+	MISSION_DAILY_MONSTER_N		= 103,
+	MISSION_DAILY_FRIEND_HEART	= 104,
+	MISSION_DAILY_TOWER			= 105,
+	MISSION_DAILY_ITEM_GET		= 106,
+	MISSION_DAILY_MONSTER_B		= 107,
+	MISSION_DAILY_FRIEND_SUMMON	= 108,
+	MISSION_DAILY_STAGE			= 109,
+	MISSION_DAILY_MERC_ENCHANT	= 110,
+	MISSION_DAILY_ITEM_ENCHANT	= 111,
+	MISSION_DAILY_GOLD_GET		= 112,
+
+	// 주간 미션.
+	MISSION_WEEKLY_COMPLETE_DAILY	= 201,
+	MISSION_WEEKLY_DUEL				= 202,
+	MISSION_WEEKLY_MERC_COMBINE		= 203,
+	MISSION_WEEKLY_MERC_UPGRADE		= 204,
+
+	// 월간 미션.
+	MISSION_MONTHLY_COMPLETE_DAILY	= 301,
+	MISSION_MONTHLY_COMPLETE_WEEKLY	= 302,
+	MISSION_MONTHLY_MERC_LIMIT		= 303,
+
+	// 영구 미션.
+    // 몬스터.
+    MISSION_TYPE_MONSTER_N          = 401,
+    MISSION_TYPE_MONSTER_B          = 402,
+    // 컨텐츠.
+    MISSION_TYPE_DUEL               = 403,
+    MISSION_TYPE_TOWER              = 404,
+    MISSION_TYPE_STAGE_N            = 405,
+    MISSION_TYPE_STAGE_H            = 406,
+
+    // 플레이어.
+    MISSION_TYPE_LEVEL          = 501,
+    /// <summary>
+    /// TEAMSKILL n is 510 + n, so TEAMSKILL3 is 513. 502 to 510 are unassigned.
+    /// </summary>
+    MISSION_TYPE_TEAMSKILL1     = 511,
+    MISSION_TYPE_TEAMSKILL2     = 512,
+    MISSION_TYPE_TEAMSKILL3     = 513,
+    MISSION_TYPE_TEAMSKILL4     = 514,
+    MISSION_TYPE_TEAMSKILL5     = 515,
+    MISSION_TYPE_TEAMSKILL6     = 516,
+    MISSION_TYPE_TEAMSKILL7     = 517,
+    MISSION_TYPE_TEAMSKILL8     = 518,
+    MISSION_TYPE_TEAMSKILL9     = 519,
+    // 용병.
+	MISSION_TYPE_MERC_GET       = 601,
+    MISSION_TYPE_MERC_LEVEL     = 602,
+    MISSION_TYPE_MERC_ENCHANT   = 603,
+    MISSION_TYPE_MERC_COMBINE   = 604,
+    MISSION_TYPE_MERC_LIMIT     = 605,
+    MISSION_TYPE_MERC_UPGRADE   = 606,
+    // 인벤토리.
+    MISSION_TYPE_ITEM_GET       = 701,
+    MISSION_TYPE_ITEM_EQUIP_E   = 702,
+    MISSION_TYPE_ITEM_EQUIP_A   = 703,
+    MISSION_TYPE_GOLD_GET       = 704,
+    MISSION_TYPE_ITEM_ENCHANT   = 705,
+    // 친구.
+    MISSION_TYPE_FRIEND_SUMMON  = 801,
+    MISSION_TYPE_FRIEND_HEART   = 802,
+}
