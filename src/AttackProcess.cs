@@ -64,8 +64,8 @@ public class AttackProcess
         // 즉사스킬 디버프 처리..
         if (attacker.ThisUnitType == UnitType.Character && BattleManager.Instance.InstantKillRate > 0)
         {
-            int nTemp = UnityEngine.Random.Range(0, GameSetting.MAX_RATE);
-            if (nTemp < BattleManager.Instance.InstantKillRate)
+            int nKill = UnityEngine.Random.Range(0, GameSetting.MAX_RATE);
+            if (nKill < BattleManager.Instance.InstantKillRate)
             {
                 target.DamageInfo.tType = DamageType.eInstanceKill;
                 // The damage equals current HP, so a single hit removes exactly what is left.

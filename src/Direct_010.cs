@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using CombatData;
-using GameData;
 
     /// <summary>
     /// Cut-scene that stages one attacker against one target at the "ArchorR1_1_Boss" spots and

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using CombatData;
-using GameData;
 
     /// <summary>
     /// Cut-scene for one main target plus the extra targets in multiTarget. It uses the spot set

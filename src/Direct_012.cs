@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using CombatData;
-using GameData;
 
     /// <summary>
     /// Same flow as the multi-target scene, but it uses the "_Boss" spot sets and camera dummy

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using CombatData;
-using GameData;
 
     /// <summary>
     /// One-on-one cut-scene at the "mage1_1" spots, viewed from camera dummy "12". DirectEnd undoes

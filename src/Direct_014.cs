@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using CombatData;
-using GameData;
 
     /// <summary>
     /// Same staging as the "mage1_1" scene, but it is viewed from camera dummy "13".

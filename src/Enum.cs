@@ -9,7 +9,8 @@ public enum ActionStateType : byte
     None = 0,
     Action = 1,
     Buff = 2,
-    BaseAttack = 3
+    BaseAttack = 3,
+    Default = None
 }
 
 /// <summary>
@@ -135,6 +136,7 @@ public enum EffectPosition : byte
 public enum EffectType
 {
     None = 0,
+    none = None,
 
     Atk_Up_Value = 1111,            // 데미지 상승(고정)      basic value
     Atk_Down_Value = 1112,            // 데미지 하락(고정)      basic value
@@ -497,6 +499,7 @@ public enum LoadType : byte
 public enum LoginType : byte
 {
     eGuest = 0,
+    eNone = eGuest,
     eFacebook = 1,
     eGoogle = 2,
 
@@ -559,6 +562,7 @@ public enum ProductType : byte
 {
     RealMony	= 1,
     Gem			= 2,
+    Dia			= Gem,
     Gold		= 3,
     Merc		= 4,
     Item		= 5,
@@ -741,7 +745,8 @@ public enum SlotType
     pants = 2,
     shoes = 3,
     gloves = 4,
-    weapon = 5
+    weapon = 5,
+    max
 }
 
 /// <summary>

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using LitJson;
-using CodeStage.AntiCheat.ObscuredTypes;
 using MysticTower;
 
 /// <summary>

@@ -45,6 +45,7 @@ public class GameSetting
 	};
 	
 	public static int SelectServerIndex = 3;
+	public static class ConnectType { public const int Dev = 0, UnReal = 1; }
 	
 	public static bool ReLogin = false;
 	

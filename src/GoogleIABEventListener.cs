@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using R_ID = MysticTower.ResponseID;
 
 /// <summary>
 /// Relays Prime31 billing events to logging, server verification and BillingManager. Nothing is

@@ -6,7 +6,6 @@ using System.Text;
 using UnityEngine;
 using ICSharpCode.SharpZipLib;
 using ICSharpCode.SharpZipLib.Zip;
-using TABLE;
 
 /// <summary>
 /// Patches in two passes: zip bundles first, then single files. Each pass compares a local list

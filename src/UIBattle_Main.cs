@@ -595,10 +595,10 @@ public class UIBattle_Main : MonoBehaviour {
     public void UpdateMonsterSkill()
     {
         scOtherUnitSkills.Clear();
-        var temp	= _goEnemySkillParent.transform.GetComponentsInChildren<UIBattle_SkillIcon>();
-        for (int i = 0; i < temp.Length; ++i)
+        var icons	= _goEnemySkillParent.transform.GetComponentsInChildren<UIBattle_SkillIcon>();
+        for (int i = 0; i < icons.Length; ++i)
         {
-            DestroyImmediate(temp[i].gameObject);
+            DestroyImmediate(icons[i].gameObject);
         }
 
         int monsterCnt = 0;
@@ -833,7 +833,7 @@ public class UIBattle_Main : MonoBehaviour {
         if (!_bBattleStart)
             return;
 
-		GameObject targetObject = MonoSingleton<UIManager>.Instance.OpenPanel(G_ID.CHATTING); 
+		GameObject targetObject = MonoSingleton<UIManager>.Instance.OpenPanel(G_ID.CHATTING).gameObject; 
 		UIChatting chattingScript = targetObject.GetComponent<UIChatting>();
     }
 

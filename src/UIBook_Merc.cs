@@ -36,7 +36,7 @@ public class UIBook_Merc : MonoBehaviour
 		}
 		// rarity must be 1 to 3; each rarity keeps one index slot, and a repeat rarity overwrites
 		// it.
-		_mercGroupIndex[info.rarity-1] = info.index;
+		_mercGroupIndex[(int)info.rarity-1] = info.index;
 
 		// Only the first variant loads the portrait, so the entry shows the first one's image.
 		if ( _uiTextureIcon.mainTexture == null )
@@ -74,7 +74,7 @@ public class UIBook_Merc : MonoBehaviour
 
 	public void AddMerc (MercenaryInfo info)
 	{
-		_mercGroupIndex[info.rarity-1] = info.index;
+		_mercGroupIndex[(int)info.rarity-1] = info.index;
 
         int groupIndex = 0;
         int maskIndex = 0;

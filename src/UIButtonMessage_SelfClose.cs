@@ -1,5 +1,4 @@
 using System;
-using PELVAVIO;
 
 public class UIButtonMessage_SelfClose : UIButtonMessage 
 {

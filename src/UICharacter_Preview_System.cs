@@ -244,7 +244,7 @@ public class UICharacter_Preview_System : MonoBehaviour
                 {
                     // Mercenary tooltips use the table's skill level; player skills always show
                     // level 1.
-                    UITooltip.ShowSkill((int)skillInfo.nSkillIndex, skillInfo.byLevel, false, obj);
+                    UITooltip.ShowSkill(skillInfo.nSkillIndex, skillInfo.byLevel, false, obj);
                 }
                 else
                 {

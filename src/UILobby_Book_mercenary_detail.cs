@@ -333,7 +333,7 @@ public class UILobby_Book_mercenary_detail : MonoBehaviour
 			AttackSkillInfo skill		= condition.cSkill[ idx ];
 			if( skill.nSkillIndex > 0 )
 			{
-				UITooltip.ShowSkill( (int)skill.nSkillIndex, (int)skill.byLevel, false, obj );
+				UITooltip.ShowSkill( skill.nSkillIndex, skill.byLevel, false, obj );
 			}
 			else
 			{

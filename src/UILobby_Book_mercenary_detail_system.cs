@@ -56,7 +56,7 @@ public class UILobby_Book_mercenary_detail_system : MonoBehaviour
 		}
 		else
 		{
-			_uiToggleTrophy[ mercenaryInfo.rarity-1 ].value	= true;
+			_uiToggleTrophy[ (int)mercenaryInfo.rarity-1 ].value	= true;
 		}
 	}
 

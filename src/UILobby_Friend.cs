@@ -6,6 +6,7 @@ using Nettention.Proud;
 /// </summary>
 public class UILobby_Friend : MonoBehaviour
 {
+	public enum E_TYPE { SOCIAL = 0, GAME = 2, REQ_GAME = 3 }
 	[SerializeField]
 	private UILobby_Friend_Game _scGameFriend = null;
 	[SerializeField]

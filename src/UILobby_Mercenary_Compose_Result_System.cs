@@ -38,7 +38,7 @@ public class UILobby_Mercenary_Compose_Result_System : MonoBehaviour
 			StartCoroutine("SpriteUpdate");
 			_uiLabelName.text = mercNameInfo.name;
 			// Rarity 1 maps to QUALITY1_TEXT, and higher rarities to the following text IDs.
-			_uiLabelRarity.text = TextTranslation.GetText(T_ID.QUALITY1_TEXT+(mercenaryInfo.rarity - 1));
+			_uiLabelRarity.text = TextTranslation.GetText(T_ID.QUALITY1_TEXT+((int)mercenaryInfo.rarity - 1));
 			_uiLabelRarity.color = UtilityColor.GetRarityColor(mercenaryInfo.rarity);
 		}
 	}

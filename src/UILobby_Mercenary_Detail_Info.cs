@@ -255,7 +255,7 @@ public class UILobby_Mercenary_Detail_Info : MonoBehaviour
 			// Rarity starts at 1 and the rarity words are laid out in order from
 			// WORD_RARITY_COMMON, so rarity 1 gives the common word and rarity 3 gives the word
 			// two places after it. A rarity of 0 would point before the first word.
-			_uiLabelRarity.text = TextTranslation.GetText((T_ID)((mercInfo.rarity - 1) + T_ID.WORD_RARITY_COMMON));
+			_uiLabelRarity.text = TextTranslation.GetText((T_ID)(((int)mercInfo.rarity - 1) + T_ID.WORD_RARITY_COMMON));
 			_uiLabelRarity.color = UtilityColor.GetRarityColor(mercInfo.rarity);	
 			
             //Last
@@ -281,7 +281,7 @@ public class UILobby_Mercenary_Detail_Info : MonoBehaviour
                 if (teamSkill.iSkillLevel == 0)
                     continue;                
                 
-                TeamSkillInfo tmaSkillInfo = tb_skill_team.GetTeamSkillInfo((int)teamSkill.iSkillIndex);
+                TeamSkillInfo tmaSkillInfo = tb_skill_team.GetTeamSkillInfo(teamSkill.iSkillIndex);
                 if (tmaSkillInfo != null)
                 {
                     // Team skill levels start at 1, while effectValue is indexed from 0, so level
@@ -567,7 +567,7 @@ public class UILobby_Mercenary_Detail_Info : MonoBehaviour
             if (teamSkill.iSkillLevel == 0)
                 continue;                
               
-			TeamSkillInfo tmaSkillInfo = tb_skill_team.GetTeamSkillInfo((int)teamSkill.iSkillIndex);
+			TeamSkillInfo tmaSkillInfo = tb_skill_team.GetTeamSkillInfo(teamSkill.iSkillIndex);
             if (tmaSkillInfo != null)
             {
                 Utility.GetOptionStatus(tmaSkillInfo.effectID,
@@ -713,7 +713,7 @@ public class UILobby_Mercenary_Detail_Info : MonoBehaviour
             AttackSkillInfo attackSkillInfo = tbMercCondition.cSkill[iSlotIndex];
             if (attackSkillInfo.nSkillIndex > 0)
             {
-                UITooltip.ShowSkill((int)attackSkillInfo.nSkillIndex, (byte)attackSkillInfo.byLevel, false, obj);
+                UITooltip.ShowSkill(attackSkillInfo.nSkillIndex, (byte)attackSkillInfo.byLevel, false, obj);
             }
             else
             {

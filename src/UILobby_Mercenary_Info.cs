@@ -237,7 +237,7 @@ public class UILobby_Mercenary_Info : MonoBehaviour {
 	{
 		_goSelect.SetActive(false);
 		
-		GameObject pObj = MonoSingleton<UIManager>.Instance.OpenPanel(G_ID.LOBBY_MERCENARY_DETAIL_INFO, null);
+		GameObject pObj = MonoSingleton<UIManager>.Instance.OpenPanel(G_ID.LOBBY_MERCENARY_DETAIL_INFO, null).gameObject;
 		UILobby_Mercenary_Detail_Info script = pObj.GetComponent<UILobby_Mercenary_Detail_Info>();
 		UIPortrait_MercenaryInfo obj_script = obj.GetComponent<UIPortrait_MercenaryInfo>();
 		script.SetMercenary(obj_script.MercPosX);

@@ -388,7 +388,7 @@ public class UILobby_Mercenary_Promote : MonoBehaviour {
 			return;
 		}
 
-		GameObject goPanel = MonoSingleton<UIManager>.Instance.OpenPanel(G_ID.LOBBY_MERCENARY_PROMOTE_MSGBOX, null);
+		GameObject goPanel = MonoSingleton<UIManager>.Instance.OpenPanel(G_ID.LOBBY_MERCENARY_PROMOTE_MSGBOX, null).gameObject;
 		UILobby_Mercenary_Promote_Msgbox Msgbox = goPanel.GetComponent<UILobby_Mercenary_Promote_Msgbox>() as UILobby_Mercenary_Promote_Msgbox;
 		
 		if (Msgbox != null)

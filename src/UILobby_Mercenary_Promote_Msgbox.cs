@@ -83,7 +83,7 @@ public class UILobby_Mercenary_Promote_Msgbox : MonoBehaviour {
 	
 	public void RecvMercenaryPromote(MysticTower.SMERCENARY Mercenary, byte DeleteMercPosx, byte DeleteSubPosx, int TotalGold)
 	{
-		GameObject goPanelResult = MonoSingleton<UIManager>.Instance.OpenPanel(G_ID.LOBBY_MERCENARY_PROMOTE_RESULT, null);
+		GameObject goPanelResult = MonoSingleton<UIManager>.Instance.OpenPanel(G_ID.LOBBY_MERCENARY_PROMOTE_RESULT, null).gameObject;
 		UILobby_Mercenary_Promote_Result _Result = goPanelResult.GetComponent<UILobby_Mercenary_Promote_Result>() as UILobby_Mercenary_Promote_Result;
 
 		if (_Result != null)

@@ -36,7 +36,7 @@ public class UILobby_Mercenary_Promote_Result_System : MonoBehaviour
 
 			// Rarity text IDs are taken as consecutive from RARITY_NORMAL, so rarity 1 maps to
 			// RARITY_NORMAL and 2 to the next ID.
-			_uiLabelRarity.text = TextTranslation.GetText (T_ID.RARITY_NORMAL + (info.rarity - 1));
+			_uiLabelRarity.text = TextTranslation.GetText (T_ID.RARITY_NORMAL + ((int)info.rarity - 1));
 			_uiLabelRarity.color = UtilityColor.GetRarityColor (info.rarity);
 		}
 	}

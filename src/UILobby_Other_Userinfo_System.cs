@@ -1,5 +1,4 @@
 using MysticTower;
-using SimpleJSON;
 using UnityEngine;
 
 public class UILobby_Other_Userinfo_System : MonoBehaviour

@@ -2,7 +2,6 @@ using MysticTower;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using TableData;
 using UnityEngine;
 
 public class UIManager : MonoSingleton<UIManager>
@@ -668,7 +667,7 @@ public class UIManager : MonoSingleton<UIManager>
 		return CachePanels.ContainsKey(gid);
 	}
 
-	public void OpenSystemMsgBox(string title, string note, Action<GameObject> callback)
+	public void OpenSystemMsgBox(string title, string note, Action<GameObject> callback = null)
 	{
 		MonoSingleton<UIMessageBoxManager>.Instance.SetMsgBox(true, title, note, callback);
 	}
@@ -678,7 +677,7 @@ public class UIManager : MonoSingleton<UIManager>
 		MonoSingleton<UIMessageBoxManager>.Instance.SetMsgBox(true, title, note, ok, cancel);
 	}
 
-	public void OpenMsgBox(string title, string note, Action<GameObject> callback)
+	public void OpenMsgBox(string title, string note, Action<GameObject> callback = null)
 	{
 		MonoSingleton<UIMessageBoxManager>.Instance.SetMsgBox(false, title, note, callback);
 	}

@@ -78,7 +78,7 @@ public class UIShop_PickItem_System :  MonoBehaviour
 		MercNameInfo nameInfo = tb_text_merc.GetMercName(info.index);
 		_uiLabelName.text = nameInfo.name;
 		// Rarity 1 maps to RARITY_COMMON; each higher rarity uses the next consecutive text id.
-		_uiLabelRarity.text = TextTranslation.GetText((T_ID.RARITY_COMMON + (info.rarity - 1)));
+		_uiLabelRarity.text = TextTranslation.GetText((T_ID.RARITY_COMMON + ((int)info.rarity - 1)));
 		_uiLabelRarity.color = UtilityColor.GetRarityColor(info.rarity);
 
 		_goMerc.SetActive(true);

@@ -1,7 +1,4 @@
 using UnityEngine;
-using PELVAVIO.Data;
-using PELVAVIO;
-using PELVAVIO.Model;
 
 /// <summary>
 /// Example script showing how to add tooltips to your interface. Attach this to a camera, then attach "UITooltipTrigger" to other objects.

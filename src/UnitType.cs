@@ -8,5 +8,6 @@ public enum UnitType : byte
 	Friend,
 	Monster,
 	OtherPlayer,
-	OtherMercenary
+	OtherMercenary,
+	Character = Player
 }

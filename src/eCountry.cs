@@ -6,5 +6,6 @@ using UnityEngine;
 public enum eCountry : byte
 {
 	Eng,
-	Kor
+	Kor,
+	Ina
 }

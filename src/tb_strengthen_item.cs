@@ -49,7 +49,7 @@ public class tb_strengthen_item : TableBase
     /// <summary>
     /// Returns 0 when upCount is 0; upCount above 5 throws IndexOutOfRange.
     /// </summary>
-    public static int GetUpgradeValue(ItemInfo itemInfo, byte upCount)
+    public static int GetUpgradeValue(ItemInfo itemInfo, int upCount)
     {
         if (itemInfo == null || upCount == 0)
             return 0;

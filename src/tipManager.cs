@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using TABLE;
 
 /// <summary>
 /// Shows one random tip row every three minutes, only while the current scene is MainScene.

@@ -6,7 +6,6 @@ using Nettention.Proud;
 using ICSharpCode.SharpZipLib.GZip;
 using MysticTower;
 using PROTOCOL;
-using PROTOCOL.BASE;
 
 namespace PROTOCOL
 {

@@ -1,0 +1,63 @@
+using System.Collections;
+using PROTOCOL;
+using UnityEngine;
+
+/// <summary>
+/// Scene object of level 0 (named "IntroScene"): starts the application, patches, loads the font,
+/// atlas and translations, connects and opens the login panels.
+/// </summary>
+public class IntroScene : SceneBase
+{
+	void Awake()
+	{
+		persType = PersistenceType.Instance;
+		gameObject.SetActive(false);
+
+		if (!MonoSingleton<SceneManager>.Instance.AddScene("IntroScene", this))
+		{
+			LogManager.LogError("IntroScene Add Error");
+		}
+	}
+
+	public override void BeginScene()
+	{
+		base.BeginScene();
+
+		MonoSingleton<GameManager>.Instance.StartApplication();
+
+		// NetBase.Start (handlers, server entry) has to run before ConnectToServer.
+		MonoSingleton<NetBase>.Instance.enabled = true;
+	}
+
+	public override IEnumerator PreLoad()
+	{
+		yield return StartCoroutine(MonoSingleton<TableManager>.Instance.TextTranslationTableLoad());
+
+		yield return StartCoroutine(MonoSingleton<PatchProcess>.Instance.StartPatch());
+
+		yield return StartCoroutine(MonoSingleton<ResourceManager>.Instance.Load_AssetBundle_Font());
+		yield return StartCoroutine(MonoSingleton<UIManager>.Instance.SetAtlasTexture_Coroutine(UIManager.AtlasName.mainui));
+		MonoSingleton<UIManager>.Instance.LoadNextLoadingImg(1, null);
+
+		// The patch may have brought a newer translation table.
+		yield return StartCoroutine(MonoSingleton<TableManager>.Instance.TextTranslationTableLoad(true));
+
+		yield return StartCoroutine(MonoSingleton<NetBase>.Instance.ConnectToServer());
+
+		// Failed attempts retry on NetBase itself; the login panel waits for the connection.
+		while (MonoSingleton<NetBase>.Instance._netState != NetState.Connected)
+		{
+			yield return null;
+		}
+
+		MonoSingleton<UIManager>.Instance.OpenPanel(G_ID.INTRO);
+		MonoSingleton<UIManager>.Instance.OpenPanel(G_ID.INTRO_LOGIN);
+	}
+
+	public override void EndScene()
+	{
+		MonoSingleton<UIManager>.Instance.ClosePanel(G_ID.INTRO, true);
+
+		base.EndScene();
+	}
+}

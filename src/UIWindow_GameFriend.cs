@@ -1,0 +1,82 @@
+using System;
+using MysticTower;
+using UnityEngine;
+
+// A friend row of the game and social friend lists: send a heart, delete the friend.
+public class UIWindow_GameFriend : MonoBehaviour
+{
+	[SerializeField] UITexture _uiTexIcon;
+	[SerializeField] UILabel _uiLabelName;
+	[SerializeField] UILabel _uiLabelLevel;
+	[SerializeField] UILabel _uiLabelLogout;
+	[SerializeField] UIButton _uiButtonHeart;
+	[SerializeField] UILabel _uiLabelHeartTime;
+	[SerializeField] GameObject _goDeleteConfirm;
+
+	public SFRIEND Friend { get; private set; }
+
+	// A heart can go to each friend once a day.
+	public bool IsSendableHeart
+	{
+		get { TimeSpan t; return !TimesUtility.TryGetTimeCheck(Friend.sHeartTime, 1, out t); }
+	}
+
+	public void SetFriend(SFRIEND friend)
+	{
+		Friend = friend;
+		MonoSingleton<ResourceManager>.Instance.Load_Texture("portraiticons/user/", Utility.GetUserIconName(friend.iClass, friend.iGender), _uiTexIcon);
+		_uiLabelName.text = friend.sName;
+		_uiLabelLevel.text = string.Format(TextTranslation.GetText(T_ID.WORD_LEVEL_ENG), friend.iLevel);
+		_goDeleteConfirm.SetActive(false);
+		UpdateUserTime();
+	}
+
+	public void UpdateUserTime()
+	{
+		TimeSpan t;
+		TimesUtility.TryGetTimeCheck(Friend.sLogoutTime, out t);
+		_uiLabelLogout.text = t.Days > 0 ? string.Format(TextTranslation.GetText(T_ID.WORD_DAY_HOUR), t.Days, t.Hours) : string.Format(TextTranslation.GetText(T_ID.MSG_HOUR_MIN), t.Hours, t.Minutes);
+		RecevieSendHeart();
+	}
+
+	public void RecevieSendHeart()
+	{
+		TimeSpan t;
+		bool isWait = TimesUtility.TryGetTimeCheck(Friend.sHeartTime, 1, out t);
+		_uiButtonHeart.isEnabled = !isWait;
+		_uiLabelHeartTime.text = isWait ? string.Format("{0:00}:{1:00}", t.Hours, t.Minutes) : string.Empty;
+	}
+
+	public void BtnTouch_SendHeart()
+	{
+		if (!IsSendableHeart)
+			return;
+
+		if (MonoSingleton<UserInfo>.Instance.CashInfo.iHeart >= GameSetting.MAX_HEART)
+			MonoSingleton<UIManager>.Instance.OpenMsgBox(string.Empty, TextTranslation.GetText(T_ID.MSG_WARNING_MAX_HEART_SEND), SendHeart_OK, null);
+		else
+			SendHeart_OK(null);
+	}
+
+	void SendHeart_OK(GameObject go)
+	{
+		NetBase_Request.Send(R_ID.RequestFriendSendHeart, Friend.iUserIndex, true);
+	}
+
+	// The confirm window holds its own text and OK / cancel buttons.
+	public void BtnTouch_Delete()
+	{
+		_goDeleteConfirm.SetActive(true);
+	}
+
+	public void BtnTouch_DeleteCancel()
+	{
+		_goDeleteConfirm.SetActive(false);
+	}
+
+	public void BtnTouch_DeleteOK()
+	{
+		_goDeleteConfirm.SetActive(false);
+		NetBase_Request.Send(R_ID.RequestFriendDelete, Friend.iUserIndex);
+	}
+}

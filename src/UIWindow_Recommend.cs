@@ -1,0 +1,40 @@
+using System;
+using MysticTower;
+using UnityEngine;
+
+// A recommended or searched player who can be asked to be a friend.
+public class UIWindow_Recommend : MonoBehaviour
+{
+	[SerializeField] UITexture _uiTexIcon;
+	[SerializeField] UILabel _uiLabelName;
+	[SerializeField] UILabel _uiLabelLevel;
+	[SerializeField] UILabel _uiLabelLogon;
+	[SerializeField] UIButton _uiButtonAdd;
+
+	SFRIEND_S _friend;
+
+	public void SetFriend(SFRIEND_S friend)
+	{
+		_friend = friend;
+		MonoSingleton<ResourceManager>.Instance.Load_Texture("portraiticons/user/", Utility.GetUserIconName(friend.iClass, friend.iGender), _uiTexIcon);
+		_uiLabelName.text = friend.sName;
+		_uiLabelLevel.text = string.Format(TextTranslation.GetText(T_ID.WORD_LEVEL_ENG), friend.iLevel);
+
+		TimeSpan t;
+		TimesUtility.TryGetTimeCheck(friend.sLogonTime, out t);
+		_uiLabelLogon.text = t.Days > 0 ? string.Format(TextTranslation.GetText(T_ID.WORD_DAY_HOUR), t.Days, t.Hours) : string.Format(TextTranslation.GetText(T_ID.MSG_HOUR_MIN), t.Hours, t.Minutes);
+	}
+
+	public void BtnTouch_Add()
+	{
+		NetBase_Request.Send(R_ID.RequestFriendAdd, (byte)LoginType.eGuest, _friend.iUserIndex, string.Empty);
+	}
+
+	public void ReceiveAddFriend()
+	{
+		_uiButtonAdd.isEnabled = false;
+
+		if (MonoSingleton<TutorialManager>.Instance.IsTutorialOpen(TUTORIAL_ID.ADD_FRIEND))
+			MonoSingleton<TutorialManager>.Instance.SendMessage("Step_3_AddFriend", SendMessageOptions.DontRequireReceiver);
+	}
+}

@@ -1,0 +1,91 @@
+// Stand-in for the Google Play Games plugin and the engine's Social API: a stand-in player signs in once the platform is active.
+using System;
+using System.Collections.Generic;
+using UnityEngine.SocialPlatforms;
+
+namespace GooglePlayGames
+{
+	public class PlayGamesPlatform
+	{
+		public static PlayGamesPlatform Instance { get; } = new PlayGamesPlatform();
+		public static bool Activated { get; private set; }
+
+		public static PlayGamesPlatform Activate()
+		{
+			Activated = true;
+			return Instance;
+		}
+
+		public void SignOut() { UnityEngine.Social.LocalUser.authenticated = false; }
+	}
+}
+
+namespace GooglePlayGames.BasicApi
+{
+	public interface OnStateLoadedListener
+	{
+	}
+}
+
+namespace GooglePlayGames.BasicApi.Multiplayer
+{
+	public class Invitation
+	{
+	}
+
+	public class TurnBasedMatch
+	{
+	}
+}
+
+namespace UnityEngine.SocialPlatforms
+{
+	public interface ILocalUser
+	{
+		bool authenticated { get; }
+		void Authenticate(Action<bool> callback);
+	}
+}
+
+namespace UnityEngine
+{
+	public static class Social
+	{
+		internal class User : ILocalUser
+		{
+			public bool authenticated { get; set; }
+
+			public void Authenticate(Action<bool> callback)
+			{
+				authenticated = GooglePlayGames.PlayGamesPlatform.Activated;
+				callback(authenticated);
+			}
+		}
+
+		internal static readonly User LocalUser = new User();
+
+		// What was reported, by achievement and by leaderboard.
+		public static readonly Dictionary<string, double> Progress = new Dictionary<string, double>();
+		public static readonly Dictionary<string, long> Scores = new Dictionary<string, long>();
+
+		public static ILocalUser localUser { get { return LocalUser; } }
+
+		public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
+		{
+			if (LocalUser.authenticated)
+				Progress[achievementID] = progress;
+			callback(LocalUser.authenticated);
+		}
+
+		public static void ReportScore(long score, string board, Action<bool> callback)
+		{
+			if (LocalUser.authenticated)
+				Scores[board] = score;
+			callback(LocalUser.authenticated);
+		}
+
+		public static void ShowAchievementsUI() { Debug.Log("[Social] ShowAchievementsUI"); }
+
+		public static void ShowLeaderboardUI() { Debug.Log("[Social] ShowLeaderboardUI"); }
+	}
+}
