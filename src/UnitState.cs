@@ -10,10 +10,6 @@ using MysticTower;
 /// </summary>
 public class UnitState : MonoBehaviour
 {
-	// The models' clips are placeholders, so a clip started here lasts this long and its end event
-	// is sent from here.
-	private const float CLIP_TIME = 0.5f;
-
 	public UnitType ThisUnitType;
 	public bool IsAllience;
 	public int Key;
@@ -46,8 +42,6 @@ public class UnitState : MonoBehaviour
 	public List<HaveSubActiveData> SaveSubActiveList = new List<HaveSubActiveData>();
 	public Dictionary<EffectType, GameObject> SubEffectList = new Dictionary<EffectType, GameObject>();
 	public List<GameObject> EffectList = new List<GameObject>();
-
-	private Dictionary<string, float> _animEnd = new Dictionary<string, float>();
 
 	public bool IsDeath { get; private set; }
 	public Play_Data UIPlayData { get; private set; }
@@ -220,12 +214,10 @@ public class UnitState : MonoBehaviour
 	public void SetAnimBoolean(string name, bool value)
 	{
 		Anim.SetBool(name, value);
-		// A state held by a flag (Move, Charging) lasts while the flag is up.
-		_animEnd[name] = value ? float.MaxValue : 0f;
 		if (name == "Death" && value)
 		{
 			IsDeath = true;
-			StartCoroutine(ClipEnd(() => BattleManager.Instance.DeathUnit()));
+			StartCoroutine(PlayClip("Death", () => BattleManager.Instance.DeathUnit()));
 		}
 	}
 
@@ -234,13 +226,12 @@ public class UnitState : MonoBehaviour
 		Anim.SetInteger(name, value);
 		// An action type starts the attack clip, whose end TurnProcess waits for.
 		if (name == "ActionType" && value != 0)
-			StartCoroutine(ClipEnd(() => TurnProcess.Instance.AttackEnd(this)));
+			StartCoroutine(PlayClip("Attack", () => TurnProcess.Instance.AttackEnd(this)));
 	}
 
 	public void SetAnimDamage()
 	{
 		Anim.Play("Damage", 0, 0f);
-		_animEnd["Damage"] = Time.time + CLIP_TIME;
 		// A hit wakes a sleeping unit.
 		if (CheckSubState(EffectType.Sleep))
 			AttackProcess.Instance.RemoveSubActiveData(this, new List<EffectType> { EffectType.Sleep });
@@ -248,17 +239,15 @@ public class UnitState : MonoBehaviour
 
 	public IEnumerator WaitAnimationEnd(string name)
 	{
-		float end;
-		while (_animEnd.TryGetValue(name, out end) && Time.time < end)
+		while (Anim.GetCurrentAnimatorStateInfo(0).IsName(name) && Anim.GetCurrentAnimatorStateInfo(0).normalizedTime < 1f)
 			yield return null;
 	}
 
-	// A clip plays after the flags set in the same frame and after any charge, then sends its end.
-	IEnumerator ClipEnd(Action clipEnd)
+	// The models' clips are placeholders without events, so the end event of a clip is sent here.
+	IEnumerator PlayClip(string state, Action clipEnd)
 	{
-		yield return null;
-		yield return StartCoroutine(WaitAnimationEnd("Charging"));
-		yield return new WaitForSeconds(CLIP_TIME);
+		Anim.Play(state, 0, 0f);
+		yield return StartCoroutine(WaitAnimationEnd(state));
 		clipEnd();
 	}
 

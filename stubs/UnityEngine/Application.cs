@@ -23,8 +23,6 @@ namespace UnityEngine
 		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
 		public static void Quit() { EngineHost.QuitRequested = true; }
 
-		public static int loadedLevel { get; internal set; } = -1;
-		public static string loadedLevelName { get; internal set; } = "";
 		// Levels load at the end of the frame through the registry the start fills (EngineHost.RegisterLevel).
 		public static void LoadLevel(int index) { EngineHost.QueueLevel(index, false); }
 		public static void LoadLevel(string name) { EngineHost.QueueLevel(name, false); }

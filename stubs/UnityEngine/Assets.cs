@@ -99,7 +99,7 @@ namespace UnityEngine
 		}
 	}
 
-	// file:// reads the disk, http:// does a real GET; both off the main thread.
+	// file:// reads the disk, http:// does a real GET (to this machine only); both off the main thread.
 	public sealed class WWW : IDisposable
 	{
 		static readonly HttpClient _http = new HttpClient();
@@ -112,12 +112,15 @@ namespace UnityEngine
 
 		public WWW(string url)
 		{
+			foreach (var m in EngineHost.UrlMap) if (url.StartsWith(m.Key)) { url = m.Value + url.Substring(m.Key.Length); break; }
 			this.url = url;
 			Interlocked.Increment(ref _pending);
 			Task.Run(async () => {
 				try {
 					if (url.StartsWith("file://")) {
 						_bytes = await File.ReadAllBytesAsync(Uri.UnescapeDataString(url.Substring(7)));
+					} else if (!new Uri(url).IsLoopback) {
+						_error = "Could not resolve host: only 127.0.0.1 is reachable here";
 					} else {
 						using (HttpResponseMessage r = await _http.GetAsync(url)) {
 							if (r.IsSuccessStatusCode) _bytes = await r.Content.ReadAsByteArrayAsync();

@@ -15,11 +15,11 @@ namespace UnityEngine
 		public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
 		public float aspect { get { return Screen.width * rect.width / (Screen.height * rect.height); } }
 
-		public static Camera[] allCameras { get { return System.Array.FindAll(FindObjectsOfType<Camera>(), c => c._enabled); } }
+		public static Camera[] allCameras { get { return System.Array.FindAll((Camera[])FindObjectsOfType(typeof(Camera)), c => c._enabled); } }
 		// The first enabled camera tagged "MainCamera".
 		public static Camera main {
 			get {
-				foreach (Camera c in FindObjectsOfType<Camera>()) if (c._enabled && c.tag == "MainCamera") return c;
+				foreach (Camera c in allCameras) if (c.tag == "MainCamera") return c;
 				return null;
 			}
 		}

@@ -28,6 +28,8 @@ namespace UnityEngine
 		public static string DataPath = Path.Combine(Path.GetTempPath(), "engine-data");
 		/// <summary>Root of the Resources/ views and texts (default: nearest "Resources" folder above the working directory).</summary>
 		public static string ResourcesPath = FindResources();
+		/// <summary>URL prefixes WWW rewrites before it fetches (e.g. a fixed patch address to the local patch server).</summary>
+		public static readonly Dictionary<string, string> UrlMap = new Dictionary<string, string>();
 		/// <summary>Nominal play time of an animation clip, in game seconds.</summary>
 		public static float ClipLength = 1f;
 		/// <summary>Set by Application.Quit; the host ends its run when it sees it.</summary>
@@ -122,8 +124,6 @@ namespace UnityEngine
 			PlayerPrefs._prefs = null;
 			Debug._callback = null;
 			Time.Reset();
-			Application.loadedLevel = -1;
-			Application.loadedLevelName = "";
 			QuitRequested = _quitSent = false;
 		}
 
@@ -155,8 +155,6 @@ namespace UnityEngine
 			if (!load.additive)
 				foreach (GameObject root in Roots)
 					if (!root.GetComponentsInChildren<Transform>(true).Any(t => t._go._dontDestroy)) Object.Kill(root);
-			Application.loadedLevel = load.level.index;
-			Application.loadedLevelName = load.level.name;
 			load.level.build();
 			if (load.op != null) load.op.isDone = true;
 		}

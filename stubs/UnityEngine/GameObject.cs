@@ -15,7 +15,6 @@ namespace UnityEngine
 		internal int _layer;
 
 		internal GameObject(string name, bool asset) { _name = name; _asset = asset; _tf = (Transform)Attach(typeof(Transform)); }
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, Type.EmptyTypes) { }
 		public GameObject(string name, params Type[] components) : this(name, false)
 		{
@@ -70,11 +69,10 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type) { return _comps.FirstOrDefault(c => !c._destroyed && type.IsInstanceOfType(c)); }
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public Component[] GetComponents(Type type) { return Typed<Component>(type, _comps.Where(c => !c._destroyed && type.IsInstanceOfType(c))); }
+		internal Component[] GetComponents(Type type) { return Typed<Component>(type, _comps.Where(c => !c._destroyed && type.IsInstanceOfType(c))); }
 		public T[] GetComponents<T>() { return (T[])(object)GetComponents(typeof(T)); }
-		public Component GetComponentInChildren(Type type) { return GetComponentsInChildren(type).FirstOrDefault(); }
-		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
+		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
+		internal Component[] GetComponentsInChildren(Type type, bool includeInactive)
 		{
 			var list = new List<Component>();
 			if (includeInactive || _asset || activeInHierarchy) Collect(type, includeInactive, list);
@@ -99,9 +97,6 @@ namespace UnityEngine
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 
 		public static GameObject Find(string name)
 		{
@@ -149,12 +144,10 @@ namespace UnityEngine
 		public GameObject gameObject { get { return _go; } }
 		public Transform transform { get { return _go?._tf; } }
 		public string tag { get { return _go.tag; } set { _go.tag = value; } }
-		public Component GetComponent(Type type) { return _go.GetComponent(type); }
 		public T GetComponent<T>() { return _go.GetComponent<T>(); }
 		public T[] GetComponents<T>() { return _go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return _go.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return _go.GetComponentsInChildren<T>(includeInactive); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return _go.GetComponentsInChildren(type, includeInactive); }
 		public void SendMessage(string methodName, SendMessageOptions options) { _go.SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { _go.SendMessage(methodName, value, options); }
 		public void BroadcastMessage(string methodName, SendMessageOptions options) { _go.BroadcastMessage(methodName, null, options); }
@@ -163,9 +156,6 @@ namespace UnityEngine
 		public Collider collider { get { return _go.collider; } }
 		public Camera camera { get { return _go.camera; } }
 		public ParticleSystem particleSystem { get { return _go.particleSystem; } }
-		public Animation animation { get { return _go.animation; } }
-		public Light light { get { return _go.light; } }
-		public Rigidbody rigidbody { get { return _go.rigidbody; } }
 
 		internal virtual void Activate() { _awoken = true; }
 		internal virtual void Deactivate() { }

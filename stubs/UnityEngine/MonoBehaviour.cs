@@ -56,19 +56,16 @@ namespace UnityEngine
 		}
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCo(this, routine, null); }
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-		public Coroutine StartCoroutine(string methodName, object value)
+		public Coroutine StartCoroutine(string methodName)
 		{
-			MethodInfo m = Msg.Find(GetType(), methodName, value != null);
+			MethodInfo m = Msg.Find(GetType(), methodName, false);
 			if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType)) {
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 				return null;
 			}
-			return EngineHost.StartCo(this, (IEnumerator)m.Invoke(this, Msg.Args(m, value)), methodName);
+			return EngineHost.StartCo(this, (IEnumerator)m.Invoke(this, Msg.Args(m, null)), methodName);
 		}
 		public void StopCoroutine(string methodName) { EngineHost.StopCo(c => c._owner == this && c._name == methodName); }
-		public void StopCoroutine(IEnumerator routine) { EngineHost.StopCo(c => c._owner == this && c._it == routine); }
-		public void StopCoroutine(Coroutine routine) { EngineHost.StopCo(c => c == routine); }
 		public void StopAllCoroutines() { EngineHost.StopCo(c => c._owner == this); }
 
 		public void Invoke(string methodName, float time) { EngineHost._invokes.Add(new EngineHost.Invocation { owner = this, name = methodName, time = Time.time + time }); }

@@ -52,7 +52,6 @@ namespace UnityEngine
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { if (obj) EngineHost._toDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + t)); }
 		public static void DestroyImmediate(Object obj) { Kill(obj); }
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { Kill(obj); }
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?._go;
@@ -81,7 +80,6 @@ namespace UnityEngine
 		}
 
 		public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			var found = EngineHost._objects.Where(go => !go._destroyed && go._activeH)
@@ -90,13 +88,8 @@ namespace UnityEngine
 			for (int i = 0; i < found.Count; i++) arr.SetValue(found[i], i);
 			return (Object[])arr;
 		}
-		public static T[] FindObjectsOfType<T>() where T : Object { return (T[])FindObjectsOfType(typeof(T)); }
 
-		public static Object Instantiate(Object original) { return Clone(original, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, position, rotation); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, null); }
-
-		static Object Clone(Object original, Vector3? position, Quaternion? rotation)
+		public static Object Instantiate(Object original)
 		{
 			if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = original as GameObject ?? (original as Component)?._go;
@@ -111,8 +104,6 @@ namespace UnityEngine
 			foreach (var pair in map)
 				if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
 			root._name = src._name + "(Clone)";
-			if (position.HasValue) root._tf.position = position.Value;
-			if (rotation.HasValue) root._tf.rotation = rotation.Value;
 			foreach (var obj in map.Values) if (obj is GameObject g) { g._asset = false; EngineHost.Register(g); }
 			GameObject.Refresh(root);
 			return map[original];

@@ -10,6 +10,7 @@ using RmiID = MysticTower.RmiID;
 
 // Round trips over loopback: NetBase_Request -> NetClient -> NetServer -> EntryC2S.Stub, and replies
 // written in the EntryS2C layout -> NetClient -> NetBase's handlers.
+[Collection("Engine")]
 public class NetworkTests : IDisposable
 {
 	class Sender : RmiProxy
