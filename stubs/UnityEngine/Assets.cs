@@ -54,7 +54,13 @@ namespace UnityEngine
 		public static Object Load(string path)
 		{
 			if (_cache.TryGetValue(path, out Object o) && o) return o;
-			string file = Path.Combine(EngineHost.ResourcesPath, path);
+			string file = EngineHost.ResourcesPath;
+			// Resource paths ignore case, as in the engine.
+			foreach (string part in path.Split('/')) {
+				string hit = Directory.Exists(file) ? Directory.EnumerateFileSystemEntries(file).Select(Path.GetFileName).FirstOrDefault(n =>
+					string.Equals(n, part, StringComparison.OrdinalIgnoreCase) || string.Equals(Path.GetFileNameWithoutExtension(n), part, StringComparison.OrdinalIgnoreCase)) : null;
+				file = Path.Combine(file, hit == null || string.Equals(hit, part, StringComparison.OrdinalIgnoreCase) ? hit ?? part : Path.GetFileNameWithoutExtension(hit));
+			}
 			foreach (string ext in new[] { ".json", ".txt", ".bytes", ".xml", ".csv", ".png", ".jpg", ".tga", ".wav", ".ogg", ".mp3" }) {
 				if (!File.Exists(file + ext)) continue;
 				string name = Path.GetFileName(path);

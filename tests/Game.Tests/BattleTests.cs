@@ -32,14 +32,14 @@ public class BattleTests : IDisposable
 	public BattleTests()
 	{
 		EngineHost.Reset();
-		EngineHost.ResourcesPath = Path.Combine(Path.GetTempPath(), "battle-views");
+		EngineHost.ResourcesPath = Path.Combine(Path.GetTempPath(), "battle-views-" + Guid.NewGuid().ToString("N"));
 		var views = new Dictionary<string, string> {
 			{ "unit", "{'components':{'Animator':{},'EffectDummy':{}}}" },
 			{ "DirectScene", "{'components':{'DirectScene':{}}}" },
 			{ "prefab/ui/BATTLE_NAME", "{'components':{'UIPanel':{}}}" },
 			{ "prefab/ui/BATTLE_SKILLNAME", "{'components':{'UIPanel':{}}}" },
 			{ "prefab/ui_icon/battlename", "{'components':{'UIName':{}}}" },
-			{ "Prefab/Trace2/trace_a", "{'components':{'LookAtTarget':{}}}" },
+			{ "prefab/trace2/trace_a", "{'components':{'LookAtTarget':{}}}" },
 			{ "effect/skill/monster/hit", "{'components':{'EffectProperty':{'ComboCount':1,'ActionType':'Action','BombList':[{'BombList':[{}]}]}}}" },
 		};
 		foreach (var view in views)
@@ -79,6 +79,7 @@ public class BattleTests : IDisposable
 	{
 		Rng.SetValue(null, _rng);
 		EngineHost.Reset();
+		Directory.Delete(EngineHost.ResourcesPath, true);
 		EngineHost.ResourcesPath = _resources;
 		GameSetting.CountryCode = _country;
 	}
