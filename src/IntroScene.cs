@@ -31,15 +31,13 @@ public class IntroScene : SceneBase
 
 	public override IEnumerator PreLoad()
 	{
-		yield return StartCoroutine(MonoSingleton<TableManager>.Instance.TextTranslationTableLoad());
-
+		// The translation table comes with the patch, so the patch runs first.
 		yield return StartCoroutine(MonoSingleton<PatchProcess>.Instance.StartPatch());
 
 		yield return StartCoroutine(MonoSingleton<ResourceManager>.Instance.Load_AssetBundle_Font());
 		yield return StartCoroutine(MonoSingleton<UIManager>.Instance.SetAtlasTexture_Coroutine(UIManager.AtlasName.mainui));
 		MonoSingleton<UIManager>.Instance.LoadNextLoadingImg(1, null);
 
-		// The patch may have brought a newer translation table.
 		yield return StartCoroutine(MonoSingleton<TableManager>.Instance.TextTranslationTableLoad(true));
 
 		yield return StartCoroutine(MonoSingleton<NetBase>.Instance.ConnectToServer());
@@ -57,6 +55,12 @@ public class IntroScene : SceneBase
 	public override void EndScene()
 	{
 		MonoSingleton<UIManager>.Instance.ClosePanel(G_ID.INTRO, true);
+		MonoSingleton<UIManager>.Instance.ClosePanel(G_ID.INTRO_LOGIN, true);
+		// Create may be tapped during the last step of the character-edit tutorial, which then ends here.
+		if (MonoSingleton<UIManager>.Instance.GetPanelActive(G_ID.TUTORIAL_FORCE))
+		{
+			MonoSingleton<UIManager>.Instance.GetPanel(G_ID.TUTORIAL_FORCE).GetComponent<UITutorial_Force>().EndTutorial();
+		}
 
 		base.EndScene();
 	}

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -17,9 +18,10 @@ public class MainScene : SceneBase
 		}
 	}
 
-	public override void BeginScene()
+	public override IEnumerator PreLoad()
 	{
-		base.BeginScene();
+		// The lobby shows the player's unit, which UnitManager builds for the scenes that use it.
+		yield return StartCoroutine(MonoSingleton<UnitManager>.Instance.CreateUnit());
 
 		MonoSingleton<UIManager>.Instance.OpenPanel(G_ID.LOBBY);
 

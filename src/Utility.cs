@@ -30,8 +30,9 @@ public static class Utility
 	/// </summary>
 	public static string GetPacketErr(byte result, params T_ID[] errIds)
 	{
-		if (result >= 1 && result <= errIds.Length && errIds[result - 1] != T_ID.NONE)
-			return TextTranslation.GetText(errIds[result - 1]);
+		// Result 1 is success, so the first id is the text of result 2.
+		if (result >= 2 && result - 2 < errIds.Length && errIds[result - 2] != T_ID.NONE)
+			return TextTranslation.GetText(errIds[result - 2]);
 
 		return TextTranslation.GetText(T_ID.ERR_DB);
 	}

@@ -120,8 +120,9 @@ namespace UnityEngine
 
 	public static class SystemInfo
 	{
+		// One device per data folder (its storage), so each data path is a new install on a new device.
 		public static string deviceUniqueIdentifier {
-			get { return Convert.ToHexString(SHA1.HashData(Encoding.UTF8.GetBytes(Environment.MachineName + "/" + Environment.UserName))).ToLowerInvariant(); }
+			get { return Convert.ToHexString(SHA1.HashData(Encoding.UTF8.GetBytes(Environment.MachineName + "/" + Environment.UserName + "/" + EngineHost.DataPath))).ToLowerInvariant(); }
 		}
 	}
 

@@ -28,9 +28,9 @@ public class HelperTests : IDisposable
 		TextTranslation.LoadTable("id\ttext\nint\tstring\n" + (int)T_ID.ERR_DB + "\tdb\n"
 			+ (int)T_ID.ERR_ID_WARNING + "\tid\n" + (int)T_ID.ERR_BLOCK_USER + "\tblocked\n");
 
-		Assert.Equal("id", Utility.GetPacketErr(1, T_ID.ERR_ID_WARNING, T_ID.ERR_PW_WARNING));
-		Assert.Equal("blocked", Utility.GetPacketErr(4, T_ID.ERR_ID_WARNING, T_ID.ERR_PW_WARNING, T_ID.ERR_SAME_LOGIN, T_ID.ERR_BLOCK_USER, T_ID.NONE));
-		Assert.Equal("db", Utility.GetPacketErr(5, T_ID.ERR_ID_WARNING, T_ID.ERR_PW_WARNING, T_ID.ERR_SAME_LOGIN, T_ID.ERR_BLOCK_USER, T_ID.NONE));
+		Assert.Equal("id", Utility.GetPacketErr(2, T_ID.ERR_ID_WARNING, T_ID.ERR_PW_WARNING));
+		Assert.Equal("blocked", Utility.GetPacketErr(5, T_ID.ERR_ID_WARNING, T_ID.ERR_PW_WARNING, T_ID.ERR_SAME_LOGIN, T_ID.ERR_BLOCK_USER, T_ID.NONE));
+		Assert.Equal("db", Utility.GetPacketErr(6, T_ID.ERR_ID_WARNING, T_ID.ERR_PW_WARNING, T_ID.ERR_SAME_LOGIN, T_ID.ERR_BLOCK_USER, T_ID.NONE));
 		Assert.Equal("db", Utility.GetPacketErr(3, T_ID.ERR_ID_WARNING));
 		Assert.Equal("db", Utility.GetPacketErr(2));
 	}
