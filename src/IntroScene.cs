@@ -10,13 +10,7 @@ public class IntroScene : SceneBase
 {
 	void Awake()
 	{
-		persType = PersistenceType.Instance;
-		gameObject.SetActive(false);
-
-		if (!MonoSingleton<SceneManager>.Instance.AddScene("IntroScene", this))
-		{
-			LogManager.LogError("IntroScene Add Error");
-		}
+		Register("IntroScene", PersistenceType.Instance);
 	}
 
 	public override void BeginScene()

@@ -9,13 +9,7 @@ public class MainScene : SceneBase
 {
 	void Awake()
 	{
-		persType = PersistenceType.Permanent;
-		gameObject.SetActive(false);
-
-		if (!MonoSingleton<SceneManager>.Instance.AddScene("MainScene", this))
-		{
-			LogManager.LogError("MainScene Add Error");
-		}
+		Register("MainScene", PersistenceType.Permanent);
 	}
 
 	public override IEnumerator PreLoad()

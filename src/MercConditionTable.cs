@@ -31,23 +31,29 @@ public class UnitConditionInfo
 	public BaseAttackInfo		cBaseInfo = new BaseAttackInfo();
 	public AttackSkillInfo[]	cSkill = new AttackSkillInfo[4];
 
-	public static UnitConditionInfo Read(TableRow r)
+	// Refills dic from the rows of either condition table; a duplicate index keeps the first row.
+	public static void Load(Dictionary<int, UnitConditionInfo> dic, string text)
 	{
-		UnitConditionInfo info = new UnitConditionInfo();
-		info.index = r.Int();
-		info.cBaseInfo.nBaseIndex = r.Short();
-		info.cBaseInfo.byLevel = r.Byte();
-		info.cBaseInfo.strEffect = r.Str();
-		for (int i = 0; i < info.cSkill.Length; ++i)
+		dic.Clear();
+
+		TableBase.ReadRows(text, r =>
 		{
-			AttackSkillInfo skill = new AttackSkillInfo();
-			skill.nSkillIndex = r.Short();
-			skill.byLevel = r.Byte();
-			skill.nAnimationNum = r.Int();
-			skill.strEffect = r.Str();
-			info.cSkill[i] = skill;
-		}
-		return info;
+			UnitConditionInfo info = new UnitConditionInfo();
+			info.index = r.Int();
+			info.cBaseInfo.nBaseIndex = r.Short();
+			info.cBaseInfo.byLevel = r.Byte();
+			info.cBaseInfo.strEffect = r.Str();
+			for (int i = 0; i < info.cSkill.Length; ++i)
+			{
+				AttackSkillInfo skill = new AttackSkillInfo();
+				skill.nSkillIndex = r.Short();
+				skill.byLevel = r.Byte();
+				skill.nAnimationNum = r.Int();
+				skill.strEffect = r.Str();
+				info.cSkill[i] = skill;
+			}
+			TableBase.AddFirst(dic, info.index, info);
+		});
 	}
 }
 
@@ -62,13 +68,7 @@ public class MercConditionTable : TableBase
 
 	public override void Load(string fileName)
 	{
-		_dic.Clear();
-
-		ReadRows(fileName, r =>
-		{
-			UnitConditionInfo info = UnitConditionInfo.Read(r);
-			AddFirst(_dic, info.index, info);
-		});
+		UnitConditionInfo.Load(_dic, fileName);
 	}
 }
 
@@ -83,12 +83,6 @@ public class MonsterConditionTable : TableBase
 
 	public override void Load(string fileName)
 	{
-		_dic.Clear();
-
-		ReadRows(fileName, r =>
-		{
-			UnitConditionInfo info = UnitConditionInfo.Read(r);
-			AddFirst(_dic, info.index, info);
-		});
+		UnitConditionInfo.Load(_dic, fileName);
 	}
 }

@@ -16,6 +16,18 @@ public class SceneBase : MonoBehaviour
 		get { return persType == PersistenceType.Instance ? SCENE_PERSISTENCE.NONPERSIST : SCENE_PERSISTENCE.PERSIST; }
 	}
 
+	// Joins SceneManager under key; the scene stays inactive until it begins.
+	protected void Register(string key, PersistenceType type)
+	{
+		persType = type;
+		gameObject.SetActive(false);
+
+		if (!MonoSingleton<SceneManager>.Instance.AddScene(key, this))
+		{
+			LogManager.LogError(key + " Add Error");
+		}
+	}
+
 	public virtual void BeginScene()
 	{
 		gameObject.SetActive(true);

@@ -69,7 +69,6 @@ public class TableRow
 	public short Short() { return short.Parse(Str()); }
 	public int Int() { return int.Parse(Str()); }
 	public long Long() { return long.Parse(Str()); }
-	public float Float() { return float.Parse(Str()); }
 	public double Double() { return double.Parse(Str()); }
 	public bool Bool() { return Int() != 0; }
 	public T Enum<T>() { return (T)System.Enum.Parse(typeof(T), Str()); }

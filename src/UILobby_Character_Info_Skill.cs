@@ -35,8 +35,14 @@ public class UILobby_Character_Info_Skill : MonoBehaviour
 		_tfSelectUI.gameObject.SetActive(false);
 		UpdateSkill();
 
+		TutorialStep("Step_6_ItemSkill");
+	}
+
+	// Moves the item and skill tutorial on when it is running.
+	void TutorialStep(string step)
+	{
 		if (MonoSingleton<TutorialManager>.Instance.IsTutorialOpen(TUTORIAL_ID.ITEM_SKILL))
-			MonoSingleton<TutorialManager>.Instance.SendMessage("Step_6_ItemSkill", SendMessageOptions.DontRequireReceiver);
+			MonoSingleton<TutorialManager>.Instance.SendMessage(step, SendMessageOptions.DontRequireReceiver);
 	}
 
 	void UpdateSkill()
@@ -75,8 +81,7 @@ public class UILobby_Character_Info_Skill : MonoBehaviour
 		_tfSelectUI.gameObject.SetActive(true);
 		UpdateSkill();
 
-		if (MonoSingleton<TutorialManager>.Instance.IsTutorialOpen(TUTORIAL_ID.ITEM_SKILL))
-			MonoSingleton<TutorialManager>.Instance.SendMessage("Step_7_ItemSkill", SendMessageOptions.DontRequireReceiver);
+		TutorialStep("Step_7_ItemSkill");
 	}
 
 	public void BtnTouch_Learn()
@@ -102,8 +107,7 @@ public class UILobby_Character_Info_Skill : MonoBehaviour
 
 		_goApplyMark.SetActive(true);
 
-		if (MonoSingleton<TutorialManager>.Instance.IsTutorialOpen(TUTORIAL_ID.ITEM_SKILL))
-			MonoSingleton<TutorialManager>.Instance.SendMessage("Step_9_ItemSkill", SendMessageOptions.DontRequireReceiver);
+		TutorialStep("Step_9_ItemSkill");
 	}
 
 	// The slot buttons are named 1 to 4; a tap only counts after Apply.
@@ -137,8 +141,7 @@ public class UILobby_Character_Info_Skill : MonoBehaviour
 		skill.iSkillLevel = skillLevel;
 		UpdateSkill();
 
-		if (MonoSingleton<TutorialManager>.Instance.IsTutorialOpen(TUTORIAL_ID.ITEM_SKILL))
-			MonoSingleton<TutorialManager>.Instance.SendMessage("Step_8_ItemSkill", SendMessageOptions.DontRequireReceiver);
+		TutorialStep("Step_8_ItemSkill");
 	}
 
 	public void ReceiveSkillSetting(short skillIndex, byte skillSlot)
@@ -157,8 +160,7 @@ public class UILobby_Character_Info_Skill : MonoBehaviour
 		u.UseSkillIdx[skillSlot - 1] = skillIndex;
 		UpdateSkill();
 
-		if (MonoSingleton<TutorialManager>.Instance.IsTutorialOpen(TUTORIAL_ID.ITEM_SKILL))
-			MonoSingleton<TutorialManager>.Instance.SendMessage("Step_End_ItemSkill", SendMessageOptions.DontRequireReceiver);
+		TutorialStep("Step_End_ItemSkill");
 	}
 
 	public void RecevieSkillRelease(short skillIndex, byte skillSlot)

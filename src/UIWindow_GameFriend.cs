@@ -33,9 +33,7 @@ public class UIWindow_GameFriend : MonoBehaviour
 
 	public void UpdateUserTime()
 	{
-		TimeSpan t;
-		TimesUtility.TryGetTimeCheck(Friend.sLogoutTime, out t);
-		_uiLabelLogout.text = t.Days > 0 ? string.Format(TextTranslation.GetText(T_ID.WORD_DAY_HOUR), t.Days, t.Hours) : string.Format(TextTranslation.GetText(T_ID.MSG_HOUR_MIN), t.Hours, t.Minutes);
+		_uiLabelLogout.text = Utility.GetPassedTimeText(Friend.sLogoutTime);
 		RecevieSendHeart();
 	}
 

@@ -1,4 +1,3 @@
-using System;
 using MysticTower;
 using UnityEngine;
 
@@ -19,10 +18,7 @@ public class UIWindow_Recommend : MonoBehaviour
 		MonoSingleton<ResourceManager>.Instance.Load_Texture("portraiticons/user/", Utility.GetUserIconName(friend.iClass, friend.iGender), _uiTexIcon);
 		_uiLabelName.text = friend.sName;
 		_uiLabelLevel.text = string.Format(TextTranslation.GetText(T_ID.WORD_LEVEL_ENG), friend.iLevel);
-
-		TimeSpan t;
-		TimesUtility.TryGetTimeCheck(friend.sLogonTime, out t);
-		_uiLabelLogon.text = t.Days > 0 ? string.Format(TextTranslation.GetText(T_ID.WORD_DAY_HOUR), t.Days, t.Hours) : string.Format(TextTranslation.GetText(T_ID.MSG_HOUR_MIN), t.Hours, t.Minutes);
+		_uiLabelLogon.text = Utility.GetPassedTimeText(friend.sLogonTime);
 	}
 
 	public void BtnTouch_Add()

@@ -1,4 +1,3 @@
-using System;
 using MysticTower;
 using UnityEngine;
 
@@ -27,9 +26,7 @@ public class UIWindow_WaitRecommend : MonoBehaviour
 
 	public void UpdateUserTime()
 	{
-		TimeSpan t;
-		TimesUtility.TryGetTimeCheck(Friend.sLogoutTime, out t);
-		_uiLabelLogout.text = t.Days > 0 ? string.Format(TextTranslation.GetText(T_ID.WORD_DAY_HOUR), t.Days, t.Hours) : string.Format(TextTranslation.GetText(T_ID.MSG_HOUR_MIN), t.Hours, t.Minutes);
+		_uiLabelLogout.text = Utility.GetPassedTimeText(Friend.sLogoutTime);
 	}
 
 	public void BtnTouch_Accept()

@@ -9,11 +9,6 @@ using UnityEngine;
 /// </summary>
 public static class Utility
 {
-	public static string InsertComma(int value)
-	{
-		return string.Format("{0:#,##0}", value);
-	}
-
 	public static string InsertComma(double value)
 	{
 		return string.Format("{0:#,##0}", value);
@@ -266,6 +261,14 @@ public static class Utility
 		case 3: return TextTranslation.GetText(T_ID.WORD_MISSION_GET_SELECT);
 		}
 		return string.Empty;
+	}
+
+	// Time passed since a server time: days and hours, or hours and minutes within a day.
+	public static string GetPassedTimeText(string time)
+	{
+		System.TimeSpan t;
+		TimesUtility.TryGetTimeCheck(time, out t);
+		return t.Days > 0 ? string.Format(TextTranslation.GetText(T_ID.WORD_DAY_HOUR), t.Days, t.Hours) : string.Format(TextTranslation.GetText(T_ID.MSG_HOUR_MIN), t.Hours, t.Minutes);
 	}
 
 	#region asset and sprite names

@@ -22,7 +22,6 @@ public class tb_mob_leveled : TableBase
 			int index = r.Int();
 			BatchInfo info = new BatchInfo();
 			info.groupID = r.Int();
-			info.listMonster = new List<int>();
 			while (r.HasMore)
 			{
 				int monster = r.Int();

@@ -62,7 +62,7 @@ class Account
 	}
 
 	// A new mercenary takes the next free slot of deck 1, if any; the book marks it as gained.
-	public SMERCENARY AddMerc(int index, short level)
+	public void AddMerc(int index, short level)
 	{
 		SMERCENARY merc = new SMERCENARY { iMercIndex = index, iPosx = (byte)Mercs.Count, iMaxLevel = GameSetting.MAX_MERC_LEVEL, iLevel = level, iTactics = Tactics(ServerData.MercJob[index]) };
 		SUSEMERC slot = Array.Find(Decks[0].sUseMerc, s => s.iUsePosx == 0);
@@ -75,7 +75,6 @@ class Account
 		}
 		Book.pMercGain[index / 64] |= 1L << (index % 64);
 		Mercs.Add(merc);
-		return merc;
 	}
 
 	// Front row for warriors, middle for mages, back for archers.

@@ -38,7 +38,6 @@ class GameServer
 	readonly EntryS2C.Proxy _s2c = new EntryS2C.Proxy();
 	readonly List<Account> _accounts = new List<Account>();
 	readonly Dictionary<HostID, Account> _hosts = new Dictionary<HostID, Account>();
-	volatile bool _stop;
 
 	public int Port { get { return _net.Port; } }
 
@@ -64,10 +63,8 @@ class GameServer
 	public void Start(int port)
 	{
 		_net.Start(port, GameSetting.ServerGuid[GameSetting.SelectServerIndex]);
-		new Thread(() => { while (!_stop) { _net.FrameMove(); Thread.Sleep(5); } }) { IsBackground = true }.Start();
+		new Thread(() => { while (true) { _net.FrameMove(); Thread.Sleep(5); } }) { IsBackground = true }.Start();
 	}
-
-	public void Stop() { _stop = true; _net.Stop(); }
 
 	// The account logged on from this host; a request without one is refused.
 	Account Acc(HostID h)

@@ -78,10 +78,8 @@ class PatchServer
 
 	void Add(StringBuilder list, string address, string name, string body)
 	{
-		if (_files.ContainsKey(string.Format("android/1/{0}/{1}", address, name)))
-			return;
-		_files[string.Format("android/1/{0}/{1}", address, name)] = Encoding.UTF8.GetBytes(body);
-		list.AppendFormat("{0}\t{1}\t1\n", address, name);
+		if (_files.TryAdd(string.Format("android/1/{0}/{1}", address, name), Encoding.UTF8.GetBytes(body)))
+			list.AppendFormat("{0}\t{1}\t1\n", address, name);
 	}
 
 	public void Start(int port)
@@ -104,6 +102,4 @@ class PatchServer
 			}
 		}) { IsBackground = true }.Start();
 	}
-
-	public void Stop() { _http.Stop(); }
 }

@@ -10,12 +10,6 @@ public class Spin : MonoBehaviour
 public class SpinWithMouse : MonoBehaviour
 {
 	public Transform target;
-	public float speed = 1f;
-	protected void OnDrag(Vector2 delta)
-	{
-		Transform t = target != null ? target : transform;
-		t.localRotation = Quaternion.Euler(0f, -0.5f * delta.x * speed, 0f) * t.localRotation;
-	}
 }
 
 public class LookAtTarget : MonoBehaviour

@@ -42,21 +42,16 @@ public class UIButton : MonoBehaviour
 
 public class UIButtonMessage : MonoBehaviour
 {
-	public enum Trigger { OnClick, OnPress, OnRelease }
 	public GameObject target;
 	public string functionName;
-	public Trigger trigger = Trigger.OnClick;
-	public bool includeChildren;
 
-	protected void OnClick() { if (enabled && trigger == Trigger.OnClick) Send(); }
-	protected void OnPress(bool isPressed) { if (enabled && trigger == (isPressed ? Trigger.OnPress : Trigger.OnRelease)) Send(); }
+	protected void OnClick() { if (enabled) Send(); }
 
 	protected virtual void Send()
 	{
 		if (string.IsNullOrEmpty(functionName)) return;
 		if (target == null) target = gameObject;
-		if (!includeChildren) { target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver); return; }
-		foreach (Transform t in target.GetComponentsInChildren<Transform>()) t.gameObject.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+		target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
 	}
 }
 
@@ -65,43 +60,31 @@ public class UIEventListener : MonoBehaviour
 	public delegate void VoidDelegate(GameObject go);
 	public VoidDelegate onClick;
 	protected void OnClick() { if (onClick != null) onClick(gameObject); }
-	public static UIEventListener Get(GameObject go)
-	{
-		UIEventListener l = go.GetComponent<UIEventListener>();
-		return l != null ? l : go.AddComponent<UIEventListener>();
-	}
 }
 
 public class UIToggle : MonoBehaviour
 {
 	static List<UIToggle> list = new List<UIToggle>();
-	public static UIToggle current;
 	public int group;
-	public bool startsActive, optionCanBeNone;
-	public List<EventDelegate> onChange = new List<EventDelegate>();
+	public bool startsActive;
 	bool mIsActive, mStarted;
 
 	// In a group a toggle cannot be switched off directly: one stays on.
 	public bool value {
 		get { return mStarted ? mIsActive : startsActive; }
-		set { if (!mStarted) startsActive = value; else if (group == 0 || value || optionCanBeNone) Set(value); }
+		set { if (!mStarted) startsActive = value; else if (group == 0 || value) Set(value); }
 	}
 
 	protected void OnEnable() { list.Add(this); }
 	protected void OnDisable() { list.Remove(this); }
-	protected void Start() { mIsActive = !startsActive; mStarted = true; Set(startsActive); }
+	protected void Start() { mStarted = true; Set(startsActive); }
 	protected void OnClick() { if (enabled) value = !value; }
 
 	void Set(bool state)
 	{
-		if (mIsActive == state) return;
 		if (group != 0 && state)
 			foreach (UIToggle t in list.ToArray()) if (t != null && t != this && t.group == group) t.Set(false);
 		mIsActive = state;
-		UIToggle prev = current;
-		current = this;
-		EventDelegate.Execute(onChange);
-		current = prev;
 	}
 }
 
@@ -109,7 +92,6 @@ public class UIInput : MonoBehaviour
 {
 	public static UIInput selection;
 	public UILabel label;
-	public List<EventDelegate> onSubmit = new List<EventDelegate>();
 	[SerializeField] protected string mValue = "";
 
 	public string value {
@@ -120,7 +102,6 @@ public class UIInput : MonoBehaviour
 		get { return selection == this; }
 		set { if (value) selection = this; else if (selection == this) selection = null; }
 	}
-	public void Submit() { if (NGUITools.GetActive(gameObject)) EventDelegate.Execute(onSubmit); }
 }
 
 public class UIProgressBar : MonoBehaviour
@@ -136,22 +117,17 @@ public class UIScrollBar : UIProgressBar { }
 public class UIScrollView : MonoBehaviour
 {
 	public UIProgressBar verticalScrollBar;
-	public float scrollWheelFactor = 0.25f;
-	public bool noDrag { get; private set; }
 	public void ResetPosition() { if (verticalScrollBar != null) verticalScrollBar.value = 0f; }
-	public void Scroll(float delta) { if (verticalScrollBar != null) verticalScrollBar.value -= delta * scrollWheelFactor; }
-	public void SetNoDrag(bool on) { noDrag = on; }
+	public void Scroll(float delta) { }
+	public void SetNoDrag(bool on) { }
 }
 
 public class UICenterOnChild : MonoBehaviour
 {
-	public GameObject centeredObject { get; private set; }
-	public void CenterOn(Transform target) { centeredObject = target != null ? target.gameObject : null; }
+	public void CenterOn(Transform target) { }
 }
 
 public class UISpriteAnimation : MonoBehaviour
 {
-	public bool isPlaying { get; private set; } = true;
-	public int frameIndex { get; private set; }
-	public void Reset() { isPlaying = true; frameIndex = 0; }
+	public void Reset() { }
 }

@@ -8,7 +8,6 @@ public class BetterList<T>
 {
 	public T[] buffer = new T[8];
 	public int size;
-	public T this[int i] { get { return buffer[i]; } set { buffer[i] = value; } }
 	public void Add(T item) { if (size == buffer.Length) Array.Resize(ref buffer, size * 2); buffer[size++] = item; }
 	public IEnumerator<T> GetEnumerator() { for (int i = 0; i < size; ++i) yield return buffer[i]; }
 }
@@ -17,7 +16,6 @@ public class UIWidgetContainer : MonoBehaviour
 {
 	public enum Sorting { None, Alphabetic }
 	public Sorting sorting = Sorting.None;
-	public bool hideInactive = true;
 	protected bool mDescending;
 
 	// Names that are numbers sort by value, others ordinally; the sort is stable.
@@ -30,10 +28,7 @@ public class UIWidgetContainer : MonoBehaviour
 	public BetterList<Transform> GetChildList()
 	{
 		List<Transform> l = new List<Transform>();
-		for (int i = 0; i < transform.childCount; ++i) {
-			Transform t = transform.GetChild(i);
-			if (!hideInactive || t.gameObject.activeSelf) l.Add(t);
-		}
+		foreach (Transform t in transform) if (t.gameObject.activeSelf) l.Add(t);
 		if (sorting == Sorting.Alphabetic) {
 			l = l.OrderBy(t => t.name, Comparer<string>.Create(CompareNames)).ToList();
 			if (mDescending) l.Reverse();
@@ -46,10 +41,7 @@ public class UIWidgetContainer : MonoBehaviour
 
 public class UIGrid : UIWidgetContainer
 {
-	public enum Arrangement { Horizontal, Vertical }
-	public Arrangement arrangement = Arrangement.Horizontal;
-	public float cellWidth = 200f, cellHeight = 200f;
-	public int maxPerLine;
+	public float cellWidth = 200f;
 
 	// Setting it asks for name order, ascending or descending.
 	public bool Ascending { get { return !mDescending; } set { mDescending = !value; sorting = Sorting.Alphabetic; } }
@@ -59,41 +51,28 @@ public class UIGrid : UIWidgetContainer
 	public Transform GetChild(int index)
 	{
 		BetterList<Transform> l = GetChildList();
-		return index < l.size ? l[index] : null;
+		return index < l.size ? l.buffer[index] : null;
 	}
 
 	public void Reposition()
 	{
-		BetterList<Transform> l = GetChildList();
-		for (int i = 0; i < l.size; ++i) {
-			int x = maxPerLine > 0 ? i % maxPerLine : i, y = maxPerLine > 0 ? i / maxPerLine : 0;
-			if (arrangement == Arrangement.Vertical) { int s = x; x = y; y = s; }
-			l[i].localPosition = new Vector3(cellWidth * x, -cellHeight * y, l[i].localPosition.z);
-		}
+		int i = 0;
+		foreach (Transform t in GetChildList()) t.localPosition = new Vector3(cellWidth * i++, 0f, t.localPosition.z);
 	}
 }
 
 public class UITable : UIWidgetContainer
 {
-	public enum Direction { Down, Up }
-	public int columns;
-	public Direction direction = Direction.Down;
-	public Vector2 padding = Vector2.zero;
-
 	protected void Start() { Reposition(); }
 
-	// Rows of `columns` children (one row when 0), each child as large as its widget.
+	// One row, each child as wide as its widget.
 	public void Reposition()
 	{
-		float x = 0f, y = 0f, rowHeight = 0f;
-		int col = 0;
+		float x = 0f;
 		foreach (Transform t in GetChildList()) {
 			UIWidget w = t.GetComponent<UIWidget>();
-			Vector2 size = w != null ? w.localSize : Vector2.zero;
-			t.localPosition = new Vector3(x, direction == Direction.Down ? -y : y, t.localPosition.z);
-			x += size.x + padding.x;
-			rowHeight = Mathf.Max(rowHeight, size.y + padding.y);
-			if (++col >= columns && columns > 0) { col = 0; x = 0f; y += rowHeight; rowHeight = 0f; }
+			t.localPosition = new Vector3(x, 0f, t.localPosition.z);
+			if (w != null) x += w.width;
 		}
 	}
 }

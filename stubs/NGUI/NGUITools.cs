@@ -1,4 +1,5 @@
 // Stand-in for the UI toolkit (NGUI): NGUITools, NGUIText, NGUIMath and RealTime helpers.
+using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 
@@ -37,17 +38,14 @@ public static class NGUITools
 
 	public static Camera FindCameraForLayer(int layer)
 	{
-		int mask = 1 << layer;
 		Camera cam = Camera.main;
-		if (cam != null && (cam.cullingMask & mask) != 0) return cam;
-		foreach (Camera c in Camera.allCameras) if ((c.cullingMask & mask) != 0) return c;
-		return null;
+		return cam != null ? cam : Camera.allCameras.FirstOrDefault();
 	}
 }
 
 public static class NGUIText
 {
-	public enum SymbolStyle { None, Normal, Colored }
+	public enum SymbolStyle { None, Normal }
 	static readonly Regex mSymbol = new Regex(@"\[(?:[0-9a-fA-F]{8}|[0-9a-fA-F]{6}|[0-9a-fA-F]{2}|-|/?[bisuc]|/?su[bp]|url=[^\]]*|/url)\]");
 	public static string StripSymbols(string text) { return text == null ? null : mSymbol.Replace(text, ""); }
 }

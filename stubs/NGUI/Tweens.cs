@@ -9,12 +9,10 @@ public class EventDelegate
 	public delegate void Callback();
 	public MonoBehaviour target;
 	public string methodName;
-	public bool oneShot;
 	Callback mCallback;
 
 	public EventDelegate() { }
 	public EventDelegate(Callback call) { mCallback = call; }
-	public EventDelegate(MonoBehaviour target, string methodName) { this.target = target; this.methodName = methodName; }
 
 	public bool Execute()
 	{
@@ -29,11 +27,7 @@ public class EventDelegate
 	public static void Execute(List<EventDelegate> list)
 	{
 		if (list == null) return;
-		foreach (EventDelegate d in list.ToArray()) {
-			if (d == null) continue;
-			d.Execute();
-			if (d.oneShot) list.Remove(d);
-		}
+		foreach (EventDelegate d in list.ToArray()) if (d != null) d.Execute();
 	}
 
 	public static void Set(List<EventDelegate> list, Callback callback) { if (list != null) { list.Clear(); list.Add(new EventDelegate(callback)); } }
@@ -50,35 +44,26 @@ public class EventDelegate
 
 public abstract class UITweener : MonoBehaviour
 {
-	public enum Style { Once, Loop, PingPong }
+	public enum Style { Once }
 	public static UITweener current;
 	public Style style = Style.Once;
-	public bool ignoreTimeScale = true;
 	public float delay, duration = 1f;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 	public GameObject eventReceiver;
 	public string callWhenFinished;
 	bool mStarted;
-	float mWait, mFactor, mAmountPerDelta = 1000f;
-
-	float amountPerDelta { get { return (duration > 0f ? 1f / duration : 1000f) * Mathf.Sign(mAmountPerDelta); } }
+	float mWait, mFactor;
 
 	protected void Update()
 	{
-		float delta = ignoreTimeScale ? RealTime.deltaTime : Time.deltaTime;
+		float delta = RealTime.deltaTime;
 		if (!mStarted) { mStarted = true; mWait = delay; }
 		else if (mWait > 0f) mWait -= delta;
 		if (mWait > 0f) return;
-		mFactor += amountPerDelta * delta;
-		if (style == Style.Loop) {
-			if (mFactor > 1f) mFactor -= Mathf.Floor(mFactor);
-		} else if (style == Style.PingPong && (mFactor > 1f || mFactor < 0f)) {
-			mFactor = mFactor > 1f ? 2f - mFactor : -mFactor;
-			mAmountPerDelta = -mAmountPerDelta;
-		}
-		if (style != Style.Once || (duration != 0f && mFactor >= 0f && mFactor <= 1f)) { OnUpdate(Mathf.Clamp01(mFactor), false); return; }
-		mFactor = Mathf.Clamp01(mFactor);
-		OnUpdate(mFactor, true);
+		mFactor += (duration > 0f ? 1f / duration : 1000f) * delta;
+		if (duration != 0f && mFactor <= 1f) { OnUpdate(mFactor); return; }
+		mFactor = 1f;
+		OnUpdate(1f);
 		enabled = false;
 		if (current != null) return;
 		current = this;
@@ -87,34 +72,34 @@ public abstract class UITweener : MonoBehaviour
 		current = null;
 	}
 
-	public void PlayForward() { mAmountPerDelta = Mathf.Abs(amountPerDelta); enabled = true; }
+	public void PlayForward() { enabled = true; }
 
 	public void ResetToBeginning()
 	{
 		mStarted = false;
-		mFactor = amountPerDelta < 0f ? 1f : 0f;
-		OnUpdate(mFactor, false);
+		mFactor = 0f;
+		OnUpdate(0f);
 	}
 
-	protected abstract void OnUpdate(float factor, bool isFinished);
+	protected abstract void OnUpdate(float factor);
 }
 
 public class TweenPosition : UITweener
 {
 	public Vector3 from, to;
-	protected override void OnUpdate(float factor, bool isFinished) { transform.localPosition = from * (1f - factor) + to * factor; }
+	protected override void OnUpdate(float factor) { transform.localPosition = from * (1f - factor) + to * factor; }
 }
 
 public class TweenRotation : UITweener
 {
 	public Vector3 from, to;
-	protected override void OnUpdate(float factor, bool isFinished) { transform.localRotation = Quaternion.Euler(from * (1f - factor) + to * factor); }
+	protected override void OnUpdate(float factor) { transform.localRotation = Quaternion.Euler(from * (1f - factor) + to * factor); }
 }
 
 public class TweenAlpha : UITweener
 {
 	public float from = 1f, to = 1f;
-	protected override void OnUpdate(float factor, bool isFinished)
+	protected override void OnUpdate(float factor)
 	{
 		UIRect rect = GetComponent<UIRect>();
 		if (rect == null) rect = GetComponentInChildren<UIRect>();
@@ -125,7 +110,7 @@ public class TweenAlpha : UITweener
 public class TweenFOV : UITweener
 {
 	public float from = 45f, to = 45f;
-	protected override void OnUpdate(float factor, bool isFinished)
+	protected override void OnUpdate(float factor)
 	{
 		Camera cam = GetComponent<Camera>();
 		if (cam != null) cam.fieldOfView = Mathf.Lerp(from, to, factor);

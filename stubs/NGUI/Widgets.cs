@@ -4,9 +4,8 @@ using UnityEngine;
 
 public abstract class UIRect : MonoBehaviour
 {
-	public Transform anchorTarget { get; private set; }
 	public abstract float alpha { get; set; }
-	public void SetAnchor(GameObject go) { anchorTarget = go != null ? go.transform : null; }
+	public void SetAnchor(GameObject go) { }
 }
 
 public class UIWidget : UIRect
@@ -25,7 +24,7 @@ public class UILabel : UIWidget
 	public string text = "";
 	public int fontSize = 16, maxLineCount;
 	public bool applyGradient, supportEncoding = true;
-	public Color gradientTop = Color.white, gradientBottom = new Color(0.7f, 0.7f, 0.7f);
+	public Color gradientTop, gradientBottom;
 	public NGUIText.SymbolStyle symbolStyle = NGUIText.SymbolStyle.Normal;
 	// No font here: each character counts half the font size wide, each line one font size high.
 	public Vector2 printedSize {
@@ -64,10 +63,8 @@ public class UIPanel : UIRect
 
 public class UIRoot : MonoBehaviour
 {
-	public enum Scaling { PixelPerfect, FixedSize }
-	public Scaling scalingStyle = Scaling.PixelPerfect;
-	public int manualHeight = 720, minimumHeight = 320, maximumHeight = 1536;
-	public int activeHeight { get { return scalingStyle == Scaling.FixedSize ? manualHeight : Mathf.Clamp(Mathf.Max(2, Screen.height), minimumHeight, maximumHeight); } }
+	public int manualHeight = 720, minimumHeight = 320;
+	public int activeHeight { get { return Mathf.Max(Screen.height, minimumHeight); } }
 }
 
 public class UIAtlas : MonoBehaviour

@@ -9,7 +9,7 @@ public class iTween : MonoBehaviour
 	Hashtable mArgs;
 	string mType;
 	bool mStarted, mLocal;
-	float mTime = 1f, mDelay, mElapsed;
+	float mTime = 1f, mElapsed;
 	EaseType mEase = EaseType.easeOutExpo;
 	Vector3 mFrom, mTo;
 	Quaternion mRotFrom, mRotTo;
@@ -36,7 +36,6 @@ public class iTween : MonoBehaviour
 		if (clean.Contains("position") && clean["position"] is Transform) clean["position"] = ((Transform)clean["position"]).position;
 		if (clean.Contains("looktarget") && clean["looktarget"] is Transform) clean["looktarget"] = ((Transform)clean["looktarget"]).position;
 		if (clean.Contains("time")) tw.mTime = Convert.ToSingle(clean["time"]);
-		if (clean.Contains("delay")) tw.mDelay = Convert.ToSingle(clean["delay"]);
 		if (clean.Contains("easetype")) tw.mEase = (EaseType)Enum.Parse(typeof(EaseType), clean["easetype"].ToString(), true);
 		if (clean.Contains("islocal")) tw.mLocal = (bool)clean["islocal"];
 	}
@@ -57,11 +56,7 @@ public class iTween : MonoBehaviour
 
 	protected void Update()
 	{
-		if (!mStarted) {
-			if ((mDelay -= Time.deltaTime) > 0f) return;
-			mStarted = true;
-			Begin();
-		}
+		if (!mStarted) { mStarted = true; Begin(); }
 		mElapsed += Time.deltaTime;
 		float p = mTime > 0f ? Mathf.Clamp01(mElapsed / mTime) : 1f;
 		float e = p >= 1f ? 1f : mEase == EaseType.linear ? p : 1f - Mathf.Pow(2f, -10f * p);

@@ -1,4 +1,4 @@
-// Stand-in for the Prime31 Google billing plugin: billing works but nothing is paid; only a test's ApproveNextPurchaseForTest() lets a purchase succeed.
+// Stand-in for the Prime31 Google billing plugin: billing works but nothing is paid, so every purchase fails.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -12,8 +12,6 @@ public class GooglePurchase
 	public int purchaseState;
 	public string purchaseToken;
 	public string signature;
-
-	public override string ToString() { return string.Format("<GooglePurchase> productId: {0}, orderId: {1}, payload: {2}", productId, orderId, developerPayload); }
 }
 
 public class GoogleSkuInfo
@@ -37,14 +35,6 @@ public static class GoogleIAB
 {
 	const int RESULT_USER_CANCELED = 1;
 
-	static bool _approveNext;
-	static int _orders;
-	// Bought and not yet consumed.
-	static readonly List<GooglePurchase> _owned = new List<GooglePurchase>();
-
-	// Test hook: the next purchaseProduct succeeds. The game never calls it.
-	public static void ApproveNextPurchaseForTest() { _approveNext = true; }
-
 	public static void init(string publicKey)
 	{
 		if (GoogleIABManager.billingSupportedEvent != null)
@@ -58,35 +48,19 @@ public static class GoogleIAB
 	public static void queryInventory(string[] skus)
 	{
 		if (GoogleIABManager.queryInventorySucceededEvent != null)
-			GoogleIABManager.queryInventorySucceededEvent(_owned.FindAll(p => Array.IndexOf(skus, p.productId) >= 0), new List<GoogleSkuInfo>());
+			GoogleIABManager.queryInventorySucceededEvent(new List<GooglePurchase>(), new List<GoogleSkuInfo>());
 	}
 
 	public static void purchaseProduct(string sku, string developerPayload)
 	{
-		if (!_approveNext)
-		{
-			if (GoogleIABManager.purchaseFailedEvent != null)
-				GoogleIABManager.purchaseFailedEvent("stand-in billing: not paid", RESULT_USER_CANCELED);
-			return;
-		}
-		_approveNext = false;
-		GooglePurchase p = new GooglePurchase { packageName = "standin.package", orderId = "STANDIN." + (++_orders), productId = sku, developerPayload = developerPayload, purchaseToken = Guid.NewGuid().ToString("N"), signature = string.Empty };
-		_owned.Add(p);
-		if (GoogleIABManager.purchaseSucceededEvent != null)
-			GoogleIABManager.purchaseSucceededEvent(p);
+		if (GoogleIABManager.purchaseFailedEvent != null)
+			GoogleIABManager.purchaseFailedEvent("stand-in billing: not paid", RESULT_USER_CANCELED);
 	}
 
+	// Nothing is ever bought, so there is nothing to consume.
 	public static void consumeProduct(string sku)
 	{
-		GooglePurchase p = _owned.Find(o => o.productId == sku);
-		if (p == null)
-		{
-			if (GoogleIABManager.consumePurchaseFailedEvent != null)
-				GoogleIABManager.consumePurchaseFailedEvent("not owned: " + sku);
-			return;
-		}
-		_owned.Remove(p);
-		if (GoogleIABManager.consumePurchaseSucceededEvent != null)
-			GoogleIABManager.consumePurchaseSucceededEvent(p);
+		if (GoogleIABManager.consumePurchaseFailedEvent != null)
+			GoogleIABManager.consumePurchaseFailedEvent("not owned: " + sku);
 	}
 }

@@ -1,5 +1,5 @@
 // Replaces the RMI library (Nettention.Proud): client and server over TCP. Each frame is an int length, then the bytes.
-// Handshake: the client sends the 16 bytes of its protocol version; the server answers 1 and the client's HostID, or 0.
+// Handshake: the client sends the 16 bytes of its protocol version; the server answers 1, or 0.
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -81,8 +81,6 @@ namespace Nettention.Proud
 		Link _link;
 		bool _joined;
 
-		public HostID LocalHostID { get; private set; }
-
 		// Runs the connection on a socket thread; the result arrives through JoinServerCompleteHandler in FrameMove.
 		public bool Connect(NetConnectionParam param)
 		{
@@ -105,17 +103,17 @@ namespace Nettention.Proud
 			catch (Exception e) when (e is SocketException || e is ObjectDisposedException)
 			{
 				link.Close();
-				Post(() => Joined(link, ErrorType.TCPConnectFailure, e.Message, HostID.HostID_None));
+				Post(() => Joined(link, ErrorType.TCPConnectFailure));
 				return;
 			}
 			byte[] reply = link.WriteFrame(version) ? link.ReadFrame() : null;
-			if (reply == null || reply.Length != 5 || reply[0] != 1)
+			if (reply == null || reply.Length != 1 || reply[0] != 1)
 			{
 				link.Close();
-				Post(() => Joined(link, reply == null ? ErrorType.TCPConnectFailure : ErrorType.ProtocolVersionMismatch, "join refused", HostID.HostID_None));
+				Post(() => Joined(link, reply == null ? ErrorType.TCPConnectFailure : ErrorType.ProtocolVersionMismatch));
 				return;
 			}
-			Post(() => Joined(link, ErrorType.Ok, null, (HostID)BitConverter.ToInt32(reply, 1)));
+			Post(() => Joined(link, ErrorType.Ok));
 			for (byte[] data; (data = link.ReadFrame()) != null; )
 			{
 				byte[] frame = data;
@@ -124,16 +122,15 @@ namespace Nettention.Proud
 			Post(() => Left(link));
 		}
 
-		void Joined(Link link, ErrorType type, string text, HostID local)
+		void Joined(Link link, ErrorType type)
 		{
 			if (link != _link)
 				return;
 			if (type != ErrorType.Ok)
 				Disconnect();
 			_joined = type == ErrorType.Ok;
-			LocalHostID = local;
 			if (JoinServerCompleteHandler != null)
-				JoinServerCompleteHandler(new ErrorInfo(type, text), new ByteArray());
+				JoinServerCompleteHandler(new ErrorInfo(type), new ByteArray());
 		}
 
 		void Left(Link link)
@@ -143,7 +140,7 @@ namespace Nettention.Proud
 			bool joined = _joined;
 			Disconnect();
 			if (joined && LeaveServerHandler != null)
-				LeaveServerHandler(new ErrorInfo(ErrorType.DisconnectFromRemote, "link dropped"));
+				LeaveServerHandler(new ErrorInfo(ErrorType.DisconnectFromRemote));
 		}
 
 		internal override bool Send(HostID remote, Message msg)
@@ -157,7 +154,6 @@ namespace Nettention.Proud
 				_link.Close();
 			_link = null;
 			_joined = false;
-			LocalHostID = HostID.HostID_None;
 		}
 
 		public void Dispose() { Disconnect(); }
@@ -209,11 +205,8 @@ namespace Nettention.Proud
 				return;
 			}
 			HostID id = (HostID)Interlocked.Increment(ref _lastHostID);
-			byte[] reply = new byte[5];
-			reply[0] = 1;
-			BitConverter.GetBytes((int)id).CopyTo(reply, 1);
 			_clients[id] = link;
-			if (!link.WriteFrame(reply))
+			if (!link.WriteFrame(new byte[] { 1 }))
 			{
 				_clients.TryRemove(id, out link);
 				return;
@@ -234,7 +227,7 @@ namespace Nettention.Proud
 			return _clients.TryGetValue(remote, out link) && link.WriteFrame(msg.ToArray());
 		}
 
-		public void Stop()
+		public void Dispose()
 		{
 			if (_listener != null)
 				_listener.Stop();
@@ -243,7 +236,5 @@ namespace Nettention.Proud
 				link.Close();
 			_clients.Clear();
 		}
-
-		public void Dispose() { Stop(); }
 	}
 }

@@ -19,10 +19,8 @@ namespace Nettention.Proud
 	public class ErrorInfo
 	{
 		public ErrorType errorType;
-		public string comment;
 
-		public ErrorInfo(ErrorType type, string text) { errorType = type; comment = text; }
-		public override string ToString() { return errorType + ": " + comment; }
+		public ErrorInfo(ErrorType type) { errorType = type; }
 	}
 
 	public class RmiContext
@@ -93,15 +91,15 @@ namespace Nettention.Proud
 		public void PostCheckReadMessage(Message msg, string rmiName)
 		{
 			if (msg.ReadOffset != msg.Length)
-				Warn(ErrorType.InvalidPacketFormat, rmiName + ": " + (msg.Length - msg.ReadOffset) + " bytes left unread");
+				Warn(ErrorType.InvalidPacketFormat);
 		}
 
-		public void ShowNotImplementedRmiWarning(string rmiName) { Warn(ErrorType.Unexpected, rmiName + ": handler not implemented"); }
+		public void ShowNotImplementedRmiWarning(string rmiName) { Warn(ErrorType.Unexpected); }
 
-		internal void Warn(ErrorType type, string text)
+		internal void Warn(ErrorType type)
 		{
 			if (WarningHandler != null)
-				WarningHandler(new ErrorInfo(type, text));
+				WarningHandler(new ErrorInfo(type));
 		}
 
 		internal void Post(Action a) { _events.Enqueue(a); }
@@ -119,7 +117,7 @@ namespace Nettention.Proud
 					if (stub.ProcessReceivedMessage(pa, null))
 						return;
 				}
-				Warn(ErrorType.Unexpected, "no stub takes the message from " + from);
+				Warn(ErrorType.Unexpected);
 			}
 			catch (Exception e)
 			{
@@ -147,7 +145,7 @@ namespace Nettention.Proud
 
 		public virtual void NotifyCallFromStub(RmiID rmiID, string rmiName, string args) { Console.WriteLine("[RMI] " + rmiName + "(" + args + ")"); }
 
-		public void ShowUnknownHostIDWarning(HostID remote) { core.Warn(ErrorType.Unexpected, "message from unknown host " + remote); }
+		public void ShowUnknownHostIDWarning(HostID remote) { core.Warn(ErrorType.Unexpected); }
 	}
 
 	public abstract class RmiProxy

@@ -25,8 +25,6 @@ namespace UnityEngine
 
 		// Levels load at the end of the frame through the registry the start fills (EngineHost.RegisterLevel).
 		public static void LoadLevel(int index) { EngineHost.QueueLevel(index, false); }
-		public static void LoadLevel(string name) { EngineHost.QueueLevel(name, false); }
-		public static void LoadLevelAdditive(int index) { EngineHost.QueueLevel(index, true); }
 		public static void LoadLevelAdditive(string name) { EngineHost.QueueLevel(name, true); }
 		public static AsyncOperation LoadLevelAdditiveAsync(string name) { return EngineHost.QueueLevel(name, true); }
 	}
@@ -37,7 +35,6 @@ namespace UnityEngine
 		[ThreadStatic] static bool _inCallback;
 
 		public static void Log(object message) { Write(LogType.Log, message, null); }
-		public static void LogWarning(object message) { Write(LogType.Warning, message, null); }
 		public static void LogError(object message) { Write(LogType.Error, message, null); }
 		public static void LogException(Exception exception) { Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace); }
 
@@ -108,14 +105,13 @@ namespace UnityEngine
 		public const int NeverSleep = -1, SystemSetting = -2;
 	}
 
-	// No touch screen: the mouse is up, no touches; key releases come from EngineHost.PressKey.
+	// No touch screen or keys: the mouse is up, no touches.
 	public static class Input
 	{
-		internal static HashSet<KeyCode> _keysUp = new HashSet<KeyCode>();
-		public static Vector3 mousePosition { get; set; }
+		public static Vector3 mousePosition { get; }
 		public static int touchCount { get { return 0; } }
 		public static bool GetMouseButton(int button) { return false; }
-		public static bool GetKeyUp(KeyCode key) { return _keysUp.Contains(key); }
+		public static bool GetKeyUp(KeyCode key) { return false; }
 	}
 
 	public static class SystemInfo

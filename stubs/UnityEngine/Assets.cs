@@ -37,7 +37,6 @@ namespace UnityEngine
 	}
 	public class Material : Object
 	{
-		public Color color { get; set; } = Color.white;
 		public Texture mainTexture { get; set; }
 		public Shader shader { get; set; }
 		public Vector2 mainTextureScale { get; set; } = Vector2.one;
@@ -71,7 +70,7 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
+		public static void UnloadUnusedAssets() { }
 	}
 
 	// A bundle is a plain file holding its main asset. An optional first line "#asset <Type>" names the asset's type

@@ -1,6 +1,5 @@
 // Stand-in for the game engine (UnityEngine): built-in components holding plain values (camera, renderers, colliders, animation), Physics, Java bridge.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -8,10 +7,7 @@ namespace UnityEngine
 	{
 		public float fieldOfView { get; set; } = 60f;
 		public float nearClipPlane { get; set; } = 0.3f;
-		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; } = 5f;
-		public float depth { get; set; }
-		public int cullingMask { get; set; } = -1;
 		public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
 		public float aspect { get { return Screen.width * rect.width / (Screen.height * rect.height); } }
 
@@ -19,20 +15,22 @@ namespace UnityEngine
 		// The first enabled camera tagged "MainCamera".
 		public static Camera main {
 			get {
-				foreach (Camera c in allCameras) if (c.tag == "MainCamera") return c;
+				foreach (Camera c in allCameras) if (c._go.tag == "MainCamera") return c;
 				return null;
 			}
 		}
 
+		// Half the view height at distance z.
+		float Half(float z) { return z * (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2); }
 		public Vector3 WorldToViewportPoint(Vector3 position)
 		{
 			Vector3 p = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-			float h = orthographic ? orthographicSize : p.z * (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2);
+			float h = Half(p.z);
 			return new Vector3(h == 0 ? 0.5f : p.x / (h * aspect) / 2 + 0.5f, h == 0 ? 0.5f : p.y / h / 2 + 0.5f, p.z);
 		}
 		public Vector3 ViewportToWorldPoint(Vector3 position)
 		{
-			float h = orthographic ? orthographicSize : position.z * (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2);
+			float h = Half(position.z);
 			var p = new Vector3((position.x - 0.5f) * 2 * h * aspect, (position.y - 0.5f) * 2 * h, position.z);
 			return transform.position + transform.rotation * p;
 		}
@@ -41,12 +39,10 @@ namespace UnityEngine
 			Vector3 v = WorldToViewportPoint(position);
 			return new Vector3((rect.x + v.x * rect.width) * Screen.width, (rect.y + v.y * rect.height) * Screen.height, v.z);
 		}
-		public Vector3 ScreenToViewport(Vector3 p) { return new Vector3((p.x / Screen.width - rect.x) / rect.width, (p.y / Screen.height - rect.y) / rect.height, p.z); }
-		public Ray ScreenPointToRay(Vector3 position)
+		public Ray ScreenPointToRay(Vector3 p)
 		{
-			Vector3 v = ScreenToViewport(position);
-			Vector3 near = ViewportToWorldPoint(new Vector3(v.x, v.y, nearClipPlane));
-			return new Ray(orthographic ? near : transform.position, orthographic ? transform.forward : near - transform.position);
+			Vector3 near = ViewportToWorldPoint(new Vector3((p.x / Screen.width - rect.x) / rect.width, (p.y / Screen.height - rect.y) / rect.height, nearClipPlane));
+			return new Ray(transform.position, near - transform.position);
 		}
 	}
 
@@ -55,7 +51,6 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		Material[] _materials = { new Material() };
-		public bool enabled { get; set; } = true;
 		public Material material { get { return _materials[0]; } set { _materials[0] = value; } }
 		public Material[] materials { get { return _materials; } set { _materials = value; } }
 		public Material[] sharedMaterials { get { return _materials; } set { _materials = value; } }
@@ -96,14 +91,12 @@ namespace UnityEngine
 	{
 		internal string _name;
 		public float normalizedTime { get; internal set; }
-		public float length { get { return EngineHost.ClipLength; } }
 		public bool IsName(string name) { return _name == name; }
 	}
 
 	// Records the state and parameters; a state plays for EngineHost.ClipLength game seconds from its last change.
 	public class Animator : Behaviour
 	{
-		Dictionary<string, object> _params = new Dictionary<string, object>();
 		string _state = "";
 		float _since;
 		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
@@ -113,11 +106,8 @@ namespace UnityEngine
 			_state = stateName;
 			_since = Time.time - normalizedTime * EngineHost.ClipLength;
 		}
-		void SetParam(string name, object value) { _params[name] = value; _since = Time.time; }
-		public void SetInteger(string name, int value) { SetParam(name, value); }
-		public void SetBool(string name, bool value) { SetParam(name, value); }
-		public int GetInteger(string name) { return _params.TryGetValue(name, out object v) && v is int i ? i : 0; }
-		public bool GetBool(string name) { return _params.TryGetValue(name, out object v) && v is bool b && b; }
+		public void SetInteger(string name, int value) { _since = Time.time; }
+		public void SetBool(string name, bool value) { _since = Time.time; }
 		public void StartPlayback() { }
 		public void StopPlayback() { }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
@@ -156,12 +146,11 @@ namespace UnityEngine
 	// The Java bridge of the device: calls do nothing and return defaults (an inert object where one is asked for).
 	public class AndroidJavaObject
 	{
-		public AndroidJavaObject(string className, params object[] args) { }
 		public void Call(string methodName, params object[] args) { }
-		public T GetStatic<T>(string fieldName) { return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(fieldName) : default(T); }
+		public T GetStatic<T>(string fieldName) { return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject() : default(T); }
 	}
 	public class AndroidJavaClass : AndroidJavaObject
 	{
-		public AndroidJavaClass(string className) : base(className) { }
+		public AndroidJavaClass(string className) { }
 	}
 }

@@ -21,7 +21,6 @@ namespace UnityEngine
 		internal static readonly List<KeyValuePair<Object, float>> _toDestroy = new List<KeyValuePair<Object, float>>();
 		static readonly List<Level> _levels = new List<Level>();
 		static readonly List<LevelLoad> _loads = new List<LevelLoad>();
-		static HashSet<KeyCode> _pendingKeys = new HashSet<KeyCode>();
 		static bool _quitSent;
 
 		/// <summary>Folder behind Application.dataPath/persistentDataPath and the PlayerPrefs file.</summary>
@@ -30,12 +29,10 @@ namespace UnityEngine
 		public static string ResourcesPath = FindResources();
 		/// <summary>URL prefixes WWW rewrites before it fetches (e.g. a fixed patch address to the local patch server).</summary>
 		public static readonly Dictionary<string, string> UrlMap = new Dictionary<string, string>();
-		/// <summary>Nominal play time of an animation clip, in game seconds.</summary>
-		public static float ClipLength = 1f;
+		// Nominal play time of an animation clip, in game seconds.
+		internal const float ClipLength = 1f;
 		/// <summary>Set by Application.Quit; the host ends its run when it sees it.</summary>
 		public static bool QuitRequested { get; internal set; }
-		/// <summary>The game clock (Time.time).</summary>
-		public static float Now { get { return Time.time; } }
 		/// <summary>Root objects of the running scene.</summary>
 		public static GameObject[] Roots { get { return _objects.Where(g => !g._destroyed && g._tf._parent == null).ToArray(); } }
 
@@ -54,14 +51,11 @@ namespace UnityEngine
 		}
 
 		/// <summary>Loads a level at once (as the engine does at start-up with level 0).</summary>
-		public static void Boot(int index = 0)
+		public static void Boot(int index)
 		{
 			Level level = _levels.FirstOrDefault(l => l.index == index) ?? throw new ArgumentException("No level " + index);
 			Load(new LevelLoad { level = level });
 		}
-
-		/// <summary>Queues a key release that Input.GetKeyUp reports during the next frame.</summary>
-		public static void PressKey(KeyCode key) { _pendingKeys.Add(key); }
 
 		/// <summary>One frame: Start, Update, Invoke, coroutines, LateUpdate, due destroys, level loads.</summary>
 		public static void Step(float deltaSeconds = 1f / 60f)
@@ -70,8 +64,6 @@ namespace UnityEngine
 			Time.unscaledDeltaTime = deltaSeconds;
 			Time.deltaTime = deltaSeconds * Time.timeScale;
 			Time.time += Time.deltaTime;
-			Input._keysUp = _pendingKeys;
-			_pendingKeys = new HashSet<KeyCode>();
 
 			MonoBehaviour[] list = _behaviours.ToArray();
 			foreach (MonoBehaviour b in list)
@@ -99,12 +91,12 @@ namespace UnityEngine
 		}
 
 		/// <summary>Steps frames until done() is true (true) or maxFrames have run (false); waits for pending WWW I/O.</summary>
-		public static bool RunUntil(Func<bool> done, int maxFrames = 6000, float deltaSeconds = 1f / 60f)
+		public static bool RunUntil(Func<bool> done, int maxFrames = 6000)
 		{
 			for (int i = 0; i < maxFrames; i++) {
 				if (done()) return true;
 				if (WWW._pending > 0) Thread.Sleep(2);
-				Step(deltaSeconds);
+				Step();
 			}
 			return done();
 		}
@@ -119,7 +111,6 @@ namespace UnityEngine
 			_invokes.Clear();
 			_toDestroy.Clear();
 			_loads.Clear();
-			_pendingKeys.Clear();
 			Resources._cache.Clear();
 			PlayerPrefs._prefs = null;
 			Debug._callback = null;

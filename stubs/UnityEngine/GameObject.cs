@@ -15,7 +15,6 @@ namespace UnityEngine
 		internal int _layer;
 
 		internal GameObject(string name, bool asset) { _name = name; _asset = asset; _tf = (Transform)Attach(typeof(Transform)); }
-		public GameObject(string name) : this(name, Type.EmptyTypes) { }
 		public GameObject(string name, params Type[] components) : this(name, false)
 		{
 			_activeH = true;
@@ -60,7 +59,7 @@ namespace UnityEngine
 		{
 			if (componentType == typeof(Transform)) return _tf;
 			foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type r in rc._types) if (r != null && GetComponent(r) == null) AddComponent(r);
+				if (GetComponent(rc._type) == null) AddComponent(rc._type);
 			Component c = Attach(componentType);
 			if (_activeH) c.Activate();
 			return c;
@@ -95,8 +94,6 @@ namespace UnityEngine
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
 		public static GameObject Find(string name)
 		{
@@ -116,7 +113,6 @@ namespace UnityEngine
 		{
 			Report(Deliver(methodName, value, false), methodName, options);
 		}
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
 		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			Report(Deliver(methodName, value, true), methodName, options);
@@ -143,19 +139,17 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return _go; } }
 		public Transform transform { get { return _go?._tf; } }
-		public string tag { get { return _go.tag; } set { _go.tag = value; } }
 		public T GetComponent<T>() { return _go.GetComponent<T>(); }
 		public T[] GetComponents<T>() { return _go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return _go.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return _go.GetComponentsInChildren<T>(includeInactive); }
 		public void SendMessage(string methodName, SendMessageOptions options) { _go.SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { _go.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { _go.BroadcastMessage(methodName, null, options); }
 		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { _go.BroadcastMessage(methodName, value, options); }
 		public Renderer renderer { get { return _go.renderer; } }
 		public Collider collider { get { return _go.collider; } }
-		public Camera camera { get { return _go.camera; } }
-		public ParticleSystem particleSystem { get { return _go.particleSystem; } }
+		public Camera camera { get { return GetComponent<Camera>(); } }
+		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
 		internal virtual void Activate() { _awoken = true; }
 		internal virtual void Deactivate() { }
@@ -224,8 +218,6 @@ namespace UnityEngine
 			set { localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
 		}
 		public Vector3 lossyScale { get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); } }
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -248,11 +240,6 @@ namespace UnityEngine
 			Vector3 d = worldPosition - position;
 			if (d != Vector3.zero) rotation = Quaternion.LookRotation(d);
 		}
-		public void Rotate(Vector3 eulerAngles, Space relativeTo = Space.Self)
-		{
-			Quaternion q = Quaternion.Euler(eulerAngles);
-			if (relativeTo == Space.Self) localRotation = localRotation * q;
-			else rotation = q * rotation;
-		}
+		public void Rotate(Vector3 eulerAngles, Space relativeTo) { localRotation = localRotation * Quaternion.Euler(eulerAngles); }
 	}
 }

@@ -6,9 +6,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public class YieldInstruction { }
-
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour _owner;
 		internal IEnumerator _it;
@@ -20,16 +18,15 @@ namespace UnityEngine
 		internal List<Coroutine> _waiters;
 	}
 
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float _seconds;
 		public WaitForSeconds(float seconds) { _seconds = seconds; }
 	}
 
-	public class AsyncOperation : YieldInstruction
+	public class AsyncOperation
 	{
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0f; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -70,8 +67,6 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time) { EngineHost._invokes.Add(new EngineHost.Invocation { owner = this, name = methodName, time = Time.time + time }); }
 		public void CancelInvoke() { EngineHost._invokes.RemoveAll(i => i.owner == this); }
-		public void CancelInvoke(string methodName) { EngineHost._invokes.RemoveAll(i => i.owner == this && i.name == methodName); }
-		public bool IsInvoking() { return EngineHost._invokes.Exists(i => i.owner == this); }
 		public bool IsInvoking(string methodName) { return EngineHost._invokes.Exists(i => i.owner == this && i.name == methodName); }
 	}
 

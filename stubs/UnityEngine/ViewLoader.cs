@@ -1,16 +1,12 @@
 // Stand-in for the game engine (UnityEngine): builds prefab assets from view files (Resources/<path>.json, bundle views).
-// View format, one node: {"name":"LOBBY", "layer":"DRAVOVAN_UI" or 8, "tag":"MainCamera", "active":true,
-//   "pos":[x,y,z], "rot":[ex,ey,ez], "scale":[x,y,z],
-//   "components":{"UIPanel":{}, "UILobby":{"_lblGold":"Top/Gold", "_goSlots":3, "_iMax":5}, "UIPlayTween#2":{...}},
-//   "children":[node, ...]}
-// Values of fields (or settable properties): numbers, strings, booleans, enum names; [x,y(,z,w)] for Vector2/3/4,
-// [r,g,b(,a)] for Color, [x,y,w,h] for Rect, Euler [x,y,z] for Quaternion; JSON arrays for arrays/lists (a number N makes
-// N empty slots); objects for [Serializable] classes. References: "path/from/view/root" ("" = the root; a Component field
-// takes that object's component of its type), "@res/path" = Resources.Load(res/path), any string for art = a blank
-// placeholder; null leaves the field empty. Filling: each serialized (public or [SerializeField]) GameObject/Component
-// field of a script that the view does not mention, and each null slot of a reference array/list the view gives, gets a
-// new child object named after the field (plus the index for arrays) holding a component of the field's type (filled the
-// same way, up to 3 levels). Components of the engine, toolkit and plugin stand-ins are not filled.
+// View format, one node: {"name":"LOBBY", "layer":"DRAVOVAN_UI", "tag":"MainCamera",
+//   "components":{"UIPanel":{}, "UILobby":{"_lblGold":"Top/Gold", "_iMax":5}}, "children":[node, ...]}
+// Values of fields (or settable properties): numbers, strings, booleans, enum names; JSON arrays for arrays/lists;
+// objects for [Serializable] classes. References: "path/from/view/root" ("" = the root; a Component field takes that
+// object's component of its type), "@res/path" = Resources.Load(res/path), any string for art = a blank placeholder;
+// null leaves the field empty. Filling: each serialized (public or [SerializeField]) GameObject/Component field of a
+// script that the view does not mention gets a new child object named after the field holding a component of the
+// field's type (filled the same way, up to 3 levels). Components of the engine, toolkit and plugin stand-ins are not filled.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -43,17 +39,13 @@ namespace UnityEngine
 		{
 			var go = new GameObject(e.TryGetProperty("name", out JsonElement n) ? n.GetString() : name, true);
 			if (parent != null) { go._tf._parent = parent; parent._children.Add(go._tf); go._layer = parent._go._layer; }
-			if (e.TryGetProperty("layer", out JsonElement l)) go._layer = l.ValueKind == JsonValueKind.Number ? l.GetInt32() : LayerMask.NameToLayer(l.GetString());
+			if (e.TryGetProperty("layer", out JsonElement l)) go._layer = LayerMask.NameToLayer(l.GetString());
 			if (e.TryGetProperty("tag", out JsonElement tag)) go.tag = tag.GetString();
-			if (e.TryGetProperty("active", out JsonElement active)) go._active = active.GetBoolean();
-			if (e.TryGetProperty("pos", out JsonElement pos)) go._tf.localPosition = (Vector3)Convert(pos, typeof(Vector3), go);
-			if (e.TryGetProperty("rot", out JsonElement rot)) go._tf.localRotation = (Quaternion)Convert(rot, typeof(Quaternion), go);
-			if (e.TryGetProperty("scale", out JsonElement scale)) go._tf.localScale = (Vector3)Convert(scale, typeof(Vector3), go);
 			if (e.TryGetProperty("components", out JsonElement cs))
 				foreach (JsonProperty p in cs.EnumerateObject()) {
-					Type t = FindType(p.Name.Split('#')[0], typeof(Component));
+					Type t = FindType(p.Name, typeof(Component));
 					if (t == null) { Debug.LogError("View " + go.name + ": no component type " + p.Name); continue; }
-					Component c = !p.Name.Contains("#") ? go._comps.FirstOrDefault(x => x.GetType() == t) : null;
+					Component c = go._comps.FirstOrDefault(x => x.GetType() == t);
 					comps.Add(new KeyValuePair<Component, JsonElement>(c ?? go.AddComponent(t), p.Value));
 				}
 			if (e.TryGetProperty("children", out JsonElement children))
@@ -76,29 +68,16 @@ namespace UnityEngine
 		{
 			if (v.ValueKind == JsonValueKind.Null) return t.IsValueType ? Activator.CreateInstance(t) : null;
 			if (typeof(Object).IsAssignableFrom(t)) return Ref(v.GetString(), t, root);
-			if (t == typeof(string)) return v.ValueKind == JsonValueKind.String ? v.GetString() : v.GetRawText();
-			if (t.IsEnum) return v.ValueKind == JsonValueKind.String ? Enum.Parse(t, v.GetString(), true) : Enum.ToObject(t, v.GetInt64());
-			if (t == typeof(bool)) return v.ValueKind == JsonValueKind.Number ? v.GetDouble() != 0 : v.GetBoolean();
-			if (t.IsPrimitive) return System.Convert.ChangeType(v.ValueKind == JsonValueKind.String ? double.Parse(v.GetString(), CultureInfo.InvariantCulture) : v.GetDouble(), t, CultureInfo.InvariantCulture);
-			if (v.ValueKind == JsonValueKind.Array && t.IsValueType) {
-				float[] a = v.EnumerateArray().Select(x => x.GetSingle()).ToArray();
-				Func<int, float, float> at = (i, d) => i < a.Length ? a[i] : d;
-				if (t == typeof(Vector2)) return new Vector2(at(0, 0), at(1, 0));
-				if (t == typeof(Vector3)) return new Vector3(at(0, 0), at(1, 0), at(2, 0));
-				if (t == typeof(Vector4)) return new Vector4(at(0, 0), at(1, 0), at(2, 0), at(3, 0));
-				if (t == typeof(Color)) return new Color(at(0, 0), at(1, 0), at(2, 0), at(3, 1));
-				if (t == typeof(Rect)) return new Rect(at(0, 0), at(1, 0), at(2, 0), at(3, 0));
-				if (t == typeof(Quaternion)) return Quaternion.Euler(at(0, 0), at(1, 0), at(2, 0));
-			}
+			if (t == typeof(string)) return v.GetString();
+			if (t.IsEnum) return Enum.Parse(t, v.GetString(), true);
+			if (t == typeof(bool)) return v.GetBoolean();
+			if (t.IsPrimitive) return System.Convert.ChangeType(v.GetDouble(), t, CultureInfo.InvariantCulture);
 			Type et = t.IsArray ? t.GetElementType() : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
 			if (et != null) {
-				object[] items = v.ValueKind == JsonValueKind.Number ? new object[v.GetInt32()]
-					: v.EnumerateArray().Select(x => Convert(x, et, root)).ToArray();
+				object[] items = v.EnumerateArray().Select(x => Convert(x, et, root)).ToArray();
 				IList list = t.IsArray ? Array.CreateInstance(et, items.Length) : (IList)Activator.CreateInstance(t);
-				for (int i = 0; i < items.Length; i++) {
-					object item = items[i] ?? (et.IsValueType ? Activator.CreateInstance(et) : null);
-					if (t.IsArray) list[i] = item; else list.Add(item);
-				}
+				for (int i = 0; i < items.Length; i++)
+					if (t.IsArray) list[i] = items[i]; else list.Add(items[i]);
 				return list;
 			}
 			if (v.ValueKind == JsonValueKind.Object) {
@@ -137,15 +116,9 @@ namespace UnityEngine
 			if (depth > 3 || Object.IsStandIn(c.GetType())) return;
 			for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Component) && t != null; t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(Fields)) {
-					if (!Object.IsSerialized(f)) continue;
+					if (!Object.IsSerialized(f) || mentioned.Contains(f.Name) || !Fillable(f.FieldType)) continue;
 					object v = f.GetValue(c);
-					if (!mentioned.Contains(f.Name)) {
-						if (Fillable(f.FieldType) && (v == null || !(Object)v)) f.SetValue(c, NewChild(c, f.Name, f.FieldType, depth));
-					} else if (v is IList list && f.FieldType.IsArray | f.FieldType.IsGenericType) {
-						Type et = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
-						if (Fillable(et))
-							for (int i = 0; i < list.Count; i++) if (list[i] == null) list[i] = NewChild(c, f.Name + i, et, depth);
-					}
+					if (v == null || !(Object)v) f.SetValue(c, NewChild(c, f.Name, f.FieldType, depth));
 				}
 		}
 
