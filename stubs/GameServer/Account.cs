@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using MysticTower;
 
-class Account
+partial class Account
 {
 	// Game potion, duel potion, tower scroll: the limits and refill times the client counts with.
 	static readonly int[] MAX = { GameSetting.MAX_POTION_COUNT, GameSetting.MAX_DUELPOTION_COUNT, GameSetting.MAX_SCROLL_COUNT };

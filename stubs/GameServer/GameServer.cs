@@ -9,7 +9,7 @@ using Nettention.Proud;
 using MysticTower;
 
 // What the server reads from data/table, so that what it hands out exists in the client's tables.
-static class ServerData
+static partial class ServerData
 {
 	public static List<string[]> Init = new List<string[]>();
 	public static Dictionary<int, byte> MercJob = new Dictionary<int, byte>();
@@ -27,7 +27,7 @@ static class ServerData
 	static void Rows(string dir, string name, Action<TableRow> row) { TableBase.ReadRows(File.ReadAllText(Path.Combine(dir, name + ".txt")), row); }
 }
 
-class GameServer
+partial class GameServer
 {
 	// Result codes as NetBase reads them: 1 is success, the others pick the text Utility.GetPacketErr shows.
 	const byte OK = 1, ERR_PW = 3, ERR_FAIL = 2, ERR_HAVE_CHAR = 2, ERR_DUP_NAME = 3, ERR_BAD_NAME = 4, ERR_NAME_LEN = 5;
