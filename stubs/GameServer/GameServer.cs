@@ -22,6 +22,7 @@ static partial class ServerData
 		Rows(dir, "tb_merc", r => { int i = r.Int(); r.Byte(); MercJob[i] = r.Byte(); });
 		Rows(dir, "tb_mission", r => { r.Int(); int type = r.Int(); r.Byte(); byte step = r.Byte(); byte first; if (!MissionStep.TryGetValue(type, out first) || step < first) MissionStep[type] = step; });
 		Rows(dir, "FilteringTable", r => { r.Int(); Filter.Add(new Regex(r.Str(), RegexOptions.IgnoreCase)); });
+		Rows(dir, "ItemTable", r => Items.Add(r.Int()));
 	}
 
 	static void Rows(string dir, string name, Action<TableRow> row) { TableBase.ReadRows(File.ReadAllText(Path.Combine(dir, name + ".txt")), row); }
@@ -63,7 +64,8 @@ partial class GameServer
 	public void Start(int port)
 	{
 		_net.Start(port, GameSetting.ServerGuid[GameSetting.SelectServerIndex]);
-		new Thread(() => { while (true) { _net.FrameMove(); Thread.Sleep(5); } }) { IsBackground = true }.Start();
+		// The operator's commands (Session.cs) take the same lock.
+		new Thread(() => { while (true) { lock (_net) _net.FrameMove(); Thread.Sleep(5); } }) { IsBackground = true }.Start();
 	}
 
 	// The account logged on from this host; a request without one is refused.
@@ -80,6 +82,8 @@ partial class GameServer
 	bool RequestFirstLogon(HostID h, RmiContext c, byte type, string id, string pw, string token)
 	{
 		Account a = _accounts.Find(x => x.Type == type && x.Id == id);
+		if (a != null && a.DeleteAsked != null)
+			return DeletionPending(h, a, pw);
 		if (a == null)
 			_accounts.Add(a = new Account { Index = _accounts.Count + 1, Type = type, Id = id, Pw = pw });
 		else if (type == (byte)LoginType.eGuest && a.Pw != pw)

@@ -107,7 +107,9 @@ public class UIInput : MonoBehaviour
 public class UIProgressBar : MonoBehaviour
 {
 	[SerializeField] protected float mValue = 1f;
-	public float value { get { return mValue; } set { mValue = Mathf.Clamp01(value); } }
+	public List<EventDelegate> onChange = new List<EventDelegate>();
+	// A change of the value runs the onChange delegates.
+	public float value { get { return mValue; } set { float v = Mathf.Clamp01(value); if (v == mValue) return; mValue = v; EventDelegate.Execute(onChange); } }
 }
 
 public class UISlider : UIProgressBar { }

@@ -1,6 +1,7 @@
 // Stand-in for the Google Play Games plugin and the engine's Social API: a stand-in player signs in once the platform is active.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine.SocialPlatforms;
 
 namespace GooglePlayGames
@@ -84,8 +85,17 @@ namespace UnityEngine
 			callback(LocalUser.authenticated);
 		}
 
-		public static void ShowAchievementsUI() { Debug.Log("[Social] ShowAchievementsUI"); }
+		// What the platform's own screens were asked to show, in order.
+		public static readonly List<string> Shown = new List<string>();
 
-		public static void ShowLeaderboardUI() { Debug.Log("[Social] ShowLeaderboardUI"); }
+		public static void ShowAchievementsUI() { Show("achievements", Progress.Select(p => p.Key + " " + p.Value)); }
+
+		public static void ShowLeaderboardUI() { Show("leaderboard", Scores.Select(p => p.Key + " " + p.Value)); }
+
+		static void Show(string screen, IEnumerable<string> rows)
+		{
+			Shown.Add(screen);
+			Debug.Log("[Social] " + screen + ": " + string.Join(", ", rows));
+		}
 	}
 }

@@ -227,7 +227,20 @@ namespace Nettention.Proud
 			return _clients.TryGetValue(remote, out link) && link.WriteFrame(msg.ToArray());
 		}
 
-		public void Dispose()
+		// Closes one client's connection; its leave is handled as any other.
+		public bool CloseConnection(HostID clientHostID)
+		{
+			Link link;
+			if (!_clients.TryGetValue(clientHostID, out link))
+				return false;
+			link.Close();
+			return true;
+		}
+
+		public void Dispose() { Stop(); }
+
+		// Stops listening and closes every client's connection; Start listens again.
+		public void Stop()
 		{
 			if (_listener != null)
 				_listener.Stop();
