@@ -20,7 +20,8 @@ namespace UnityEngine
 		public static bool isEditor { get { return false; } }
 		public static int targetFrameRate { get; set; } = -1;
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
-		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
+		// Nothing is contacted: the address is logged and kept in EngineHost.OpenedUrls.
+		public static void OpenURL(string url) { EngineHost.OpenedUrls.Add(url); Debug.Log("OpenURL: " + url); }
 		public static void Quit() { EngineHost.QuitRequested = true; }
 
 		// Levels load at the end of the frame through the registry the start fills (EngineHost.RegisterLevel).

@@ -31,6 +31,8 @@ namespace UnityEngine
 		public static readonly Dictionary<string, string> UrlMap = new Dictionary<string, string>();
 		// Nominal play time of an animation clip, in game seconds.
 		internal const float ClipLength = 1f;
+		/// <summary>Addresses handed to Application.OpenURL, in order.</summary>
+		public static readonly List<string> OpenedUrls = new List<string>();
 		/// <summary>Set by Application.Quit; the host ends its run when it sees it.</summary>
 		public static bool QuitRequested { get; internal set; }
 		/// <summary>Root objects of the running scene.</summary>
@@ -112,6 +114,7 @@ namespace UnityEngine
 			_toDestroy.Clear();
 			_loads.Clear();
 			Resources._cache.Clear();
+			OpenedUrls.Clear();
 			PlayerPrefs._prefs = null;
 			Debug._callback = null;
 			Time.Reset();
