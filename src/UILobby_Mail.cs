@@ -220,6 +220,7 @@ public class UILobby_Mail : MonoBehaviour
     public void BtnClick_AllReceive()
     {
         _isAllReceive = true;
+        MonoSingleton<TempStorage>.Instance.GetPostValue = 0;
         SendAllReceive_OnePost();
     }
 
@@ -241,8 +242,10 @@ public class UILobby_Mail : MonoBehaviour
                     postType == PostType.Post_Gold ||
                     postType == PostType.Post_Cash)
                 {
-                    uiWindowMail.BtnClick_ReceiveMail();
-                    sendPacket = true;
+                    // A post whose stock is full is refused here and sends nothing, which ends the run.
+                    sendPacket = uiWindowMail.CheckGetPostBox();
+                    if (sendPacket)
+                        uiWindowMail.BtnClick_ReceiveMail();
                     break;
                 }
             }

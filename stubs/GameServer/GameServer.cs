@@ -1,5 +1,6 @@
 // Stand-in for the game's server: decodes requests with EntryC2S.Stub and answers through EntryS2C.Proxy from the accounts it keeps.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
@@ -13,14 +14,13 @@ static partial class ServerData
 {
 	public static List<string[]> Init = new List<string[]>();
 	public static Dictionary<int, byte> MercJob = new Dictionary<int, byte>();
-	public static Dictionary<int, byte> MissionStep = new Dictionary<int, byte>();	// mission type -> first step
 	public static List<Regex> Filter = new List<Regex>();
 
 	public static void Load(string dir)
 	{
 		Rows(dir, "tb_char_initialize", r => Init.Add(new[] { r.Str(), r.Str(), r.Str() }));
 		Rows(dir, "tb_merc", r => { int i = r.Int(); r.Byte(); MercJob[i] = r.Byte(); });
-		Rows(dir, "tb_mission", r => { r.Int(); int type = r.Int(); r.Byte(); byte step = r.Byte(); byte first; if (!MissionStep.TryGetValue(type, out first) || step < first) MissionStep[type] = step; });
+		LoadMail(dir);
 		Rows(dir, "FilteringTable", r => { r.Int(); Filter.Add(new Regex(r.Str(), RegexOptions.IgnoreCase)); });
 	}
 
@@ -38,6 +38,7 @@ partial class GameServer
 	readonly EntryS2C.Proxy _s2c = new EntryS2C.Proxy();
 	readonly List<Account> _accounts = new List<Account>();
 	readonly Dictionary<HostID, Account> _hosts = new Dictionary<HostID, Account>();
+	readonly ConcurrentQueue<string> _operator = new ConcurrentQueue<string>();
 
 	public int Port { get { return _net.Port; } }
 
@@ -63,7 +64,26 @@ partial class GameServer
 	public void Start(int port)
 	{
 		_net.Start(port, GameSetting.ServerGuid[GameSetting.SelectServerIndex]);
-		new Thread(() => { while (true) { _net.FrameMove(); Thread.Sleep(5); } }) { IsBackground = true }.Start();
+		new Thread(() => { while (true) { _net.FrameMove(); Tick(); Thread.Sleep(5); } }) { IsBackground = true }.Start();
+	}
+
+	// A line from the operator (the server's standard input): its first word names a method "Op_<word>(string[] words)".
+	public void Operator(string line) { _operator.Enqueue(line); }
+
+	// Between frames, on the server's thread: the operator's lines, then the clock.
+	void Tick()
+	{
+		string line;
+		while (_operator.TryDequeue(out line))
+		{
+			string[] w = line.Trim().Split(' ');
+			MethodInfo m = typeof(GameServer).GetMethod("Op_" + w[0], BindingFlags.NonPublic | BindingFlags.Instance);
+			if (m != null)
+				m.Invoke(this, new object[] { w });
+			else
+				Console.Error.WriteLine("unknown operator command: " + line);
+		}
+		Midnight(false);
 	}
 
 	// The account logged on from this host; a request without one is refused.
@@ -108,8 +128,7 @@ partial class GameServer
 		if (result == OK)
 		{
 			a.CreateChar(new SCHARINFO { sName = name, iGender = gender, iHairType = hairType, iHairColor = hairColor, iFaceType = faceType, iClass = cls, iLevel = 1, iTactics = Account.Tactics(cls), iLastDeck = 1 }, ServerData.Init);
-			foreach (KeyValuePair<int, byte> m in ServerData.MissionStep)
-				a.Missions.Add(new SMISSIONINFO { iType = m.Key, iStep = m.Value, bActive = true });
+			a.Welcome(ServerData.Init);
 		}
 		return _s2c.NotifyCreateChar(h, R, result, a.Index);
 	}
