@@ -133,7 +133,7 @@ partial class GameServer
 	}
 
 	// The day turns at 00:00 UTC, or when the operator says "midnight": every account's day quests and attendance start
-	// again, and each player online is told, with the day quests of the new day.
+	// again, and each player online is told, with the new day's attendance and day quests.
 	void Midnight(bool now)
 	{
 		if (!now && DateTime.UtcNow.Date == _day)
@@ -146,6 +146,7 @@ partial class GameServer
 				if (p.Value == a)
 				{
 					_s2c.NotifyMidnight(p.Key, R);
+					_s2c.NotifyAttendanceInfo(p.Key, R, a.Attend);
 					_s2c.MissionList_Add(p.Key, R, reset.Count, Arr(reset));
 					_s2c.MissionList_End(p.Key, R);
 				}
