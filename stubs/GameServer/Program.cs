@@ -29,8 +29,9 @@ static class Program
 		GameServer server = new GameServer(data);
 		server.Start(port);
 		Console.WriteLine("server on 127.0.0.1:{0}, patch on http://127.0.0.1:{1}/Patch/, data {2}", server.Port, patchPort, data);
-		// Lines on stdin are the operator's; when it ends, the server runs on.
-		for (string line; (line = Console.ReadLine()) != null;)
+		// Lines on a redirected stdin are the operator's (a terminal is left alone, so the server can run in the background);
+		// when it ends, the server runs on.
+		for (string line; Console.IsInputRedirected && (line = Console.ReadLine()) != null;)
 			server.Operator(line);
 		Thread.Sleep(Timeout.Infinite);
 		return 0;
