@@ -13,14 +13,13 @@ static partial class ServerData
 {
 	public static List<string[]> Init = new List<string[]>();
 	public static Dictionary<int, byte> MercJob = new Dictionary<int, byte>();
-	public static Dictionary<int, byte> MissionStep = new Dictionary<int, byte>();	// mission type -> first step
 	public static List<Regex> Filter = new List<Regex>();
 
 	public static void Load(string dir)
 	{
 		Rows(dir, "tb_char_initialize", r => Init.Add(new[] { r.Str(), r.Str(), r.Str() }));
 		Rows(dir, "tb_merc", r => { int i = r.Int(); r.Byte(); MercJob[i] = r.Byte(); });
-		Rows(dir, "tb_mission", r => { r.Int(); int type = r.Int(); r.Byte(); byte step = r.Byte(); byte first; if (!MissionStep.TryGetValue(type, out first) || step < first) MissionStep[type] = step; });
+		LoadMail(dir);
 		Rows(dir, "FilteringTable", r => { r.Int(); Filter.Add(new Regex(r.Str(), RegexOptions.IgnoreCase)); });
 		Rows(dir, "ItemTable", r => Items.Add(r.Int()));
 	}
@@ -65,7 +64,7 @@ partial class GameServer
 	{
 		_net.Start(port, GameSetting.ServerGuid[GameSetting.SelectServerIndex]);
 		// The operator's commands (Session.cs) take the same lock.
-		new Thread(() => { while (true) { lock (_net) _net.FrameMove(); Thread.Sleep(5); } }) { IsBackground = true }.Start();
+		new Thread(() => { while (true) { lock (_net) { _net.FrameMove(); Midnight(false); } Thread.Sleep(5); } }) { IsBackground = true }.Start();
 	}
 
 	// The account logged on from this host; a request without one is refused.
@@ -112,8 +111,7 @@ partial class GameServer
 		if (result == OK)
 		{
 			a.CreateChar(new SCHARINFO { sName = name, iGender = gender, iHairType = hairType, iHairColor = hairColor, iFaceType = faceType, iClass = cls, iLevel = 1, iTactics = Account.Tactics(cls), iLastDeck = 1 }, ServerData.Init);
-			foreach (KeyValuePair<int, byte> m in ServerData.MissionStep)
-				a.Missions.Add(new SMISSIONINFO { iType = m.Key, iStep = m.Value, bActive = true });
+			a.Welcome(ServerData.Init);
 		}
 		return _s2c.NotifyCreateChar(h, R, result, a.Index);
 	}

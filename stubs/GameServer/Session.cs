@@ -69,6 +69,7 @@ partial class GameServer
 	//   drop NAME                         closes the connection of the player whose character is NAME
 	//   stop / start                      stops listening and drops every player / listens again (accounts are kept)
 	//   alarm NAME merc|item INDEX GAIN   tells every player that NAME gained that mercenary or item (GAIN 1 made, 2 random, 3 chosen)
+	//   midnight                          turns the day now (Mail.cs)
 	public void Operator(string line)
 	{
 		string[] w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
@@ -108,7 +109,10 @@ partial class GameServer
 			foreach (HostID host in _hosts.Keys.ToArray())
 				_s2c.NotifyAlarmMessage(host, R, msg);
 			return string.Format("alarm sent to {0} player(s)", _hosts.Count);
+		case "midnight":
+			Midnight(true);
+			return "a new day";
 		}
-		return "commands: drop NAME | stop | start | alarm NAME merc|item INDEX GAIN";
+		return "commands: drop NAME | stop | start | alarm NAME merc|item INDEX GAIN | midnight";
 	}
 }
