@@ -866,6 +866,9 @@ public class UILobby_Character_Info_Inven : MonoBehaviour
     public void ReceiveItemEquip(byte EquipSlot, byte EquipItemPosx, byte DeleteItemPosx)
     {
         MysticTower.SITEM EquItem = MonoSingleton<UserInfo>.Instance.InventoryItems[EquipItemPosx];
+        // The item that held the slot is no longer worn.
+        if (MonoSingleton<UserInfo>.Instance.CharUseItem[EquipSlot - 1] != null)
+            MonoSingleton<UserInfo>.Instance.CharUseItem[EquipSlot - 1].iEquipPosx = 0;
         EquItem.iEquipPosx = EquipSlot; 
 
         if (DeleteItemPosx != byte.MaxValue)

@@ -55,7 +55,12 @@ partial class Account
 			case "gold": Cash.iGold += amount; break;
 			case "cash": Cash.iCash += amount; break;
 			case "heart": Cash.iHeart += (short)amount; break;
-			case "item": Items.Add(new SITEM { iItemIndex = index, iPosx = (byte)Items.Count, iAmount = (short)amount }); break;
+			case "item":
+				// Equipment of another class is not handed out.
+				int job = ItemTable.GetItemInfo(index).job;
+				if (job == 0 || job == info.iClass)
+					Items.Add(new SITEM { iItemIndex = index, iPosx = (byte)Items.Count, iAmount = (short)amount });
+				break;
 			case "merc": AddMerc(index, (short)amount); break;
 			}
 		}

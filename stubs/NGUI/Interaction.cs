@@ -1,4 +1,4 @@
-// Stand-in for the UI toolkit (NGUI): touch notification, buttons, toggles, inputs, bars and scroll views.
+// Stand-in for the UI toolkit (NGUI): touch notification, buttons, toggles (with the objects they switch), inputs, bars and scroll views.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -85,6 +85,20 @@ public class UIToggle : MonoBehaviour
 		if (group != 0 && state)
 			foreach (UIToggle t in list.ToArray()) if (t != null && t != this && t.group == group) t.Set(false);
 		mIsActive = state;
+	}
+}
+
+// Switches its lists on (activate) and off (deactivate) when a tap turns its toggle on, and the other way round.
+public class UIToggledObjects : MonoBehaviour
+{
+	public List<GameObject> activate = new List<GameObject>();
+	public List<GameObject> deactivate = new List<GameObject>();
+
+	protected void OnClick()
+	{
+		bool state = GetComponent<UIToggle>().value;
+		foreach (GameObject go in activate) NGUITools.SetActive(go, state);
+		foreach (GameObject go in deactivate) NGUITools.SetActive(go, !state);
 	}
 }
 
