@@ -22,6 +22,7 @@ static partial class ServerData
 		LoadMail(dir);
 		Rows(dir, "FilteringTable", r => { r.Int(); Filter.Add(new Regex(r.Str(), RegexOptions.IgnoreCase)); });
 		Rows(dir, "ItemTable", r => Items.Add(r.Int()));
+		LoadCharacter(dir);
 	}
 
 	static void Rows(string dir, string name, Action<TableRow> row) { TableBase.ReadRows(File.ReadAllText(Path.Combine(dir, name + ".txt")), row); }

@@ -1,4 +1,4 @@
-// Stand-in for the UI toolkit (NGUI): touch notification, buttons, toggles, inputs, bars and scroll views.
+// Stand-in for the UI toolkit (NGUI): touch notification, buttons, toggles (with the objects they switch), inputs, bars and scroll views.
 using System.Collections.Generic;
 using UnityEngine;
 

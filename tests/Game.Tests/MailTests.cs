@@ -111,6 +111,8 @@ public class MailTests : PlayerTests
 	public void TakingAPostAddsItsGoodsWhereItsKindGoes()
 	{
 		NewPlayer("Taker");
+		UserInfo user = MonoSingleton<UserInfo>.Instance;
+		int mercs = user.HaveMercenary.Count, items = user.InventoryItems.Values.Count(i => i.iItemIndex == 1101);
 		Do("tap LOBBY/Menu/Mail");
 		string[] tabs = { "300 hearts", "5 potions", "1000 gold", "30 gems", "Recv merc." };
 		for (int i = 0; i < tabs.Length; i++)
@@ -129,8 +131,8 @@ public class MailTests : PlayerTests
 		Assert.Null(Player.Find("LOBBY_MAIL/Pages/3/Grid/MailItem(Clone)"));
 		Start();
 		AssertLobby("Taker");
-		Assert.Equal(2, MonoSingleton<UserInfo>.Instance.HaveMercenary.Count);
-		Assert.Equal(2, MonoSingleton<UserInfo>.Instance.InventoryItems.Values.Count(i => i.iItemIndex == 1101));
+		Assert.Equal(mercs + 1, MonoSingleton<UserInfo>.Instance.HaveMercenary.Count);
+		Assert.Equal(items + 1, MonoSingleton<UserInfo>.Instance.InventoryItems.Values.Count(i => i.iItemIndex == 1101));
 	}
 
 	[Fact]
