@@ -187,7 +187,8 @@ public class UILobby_Mercenary_LimitOff_Result : MonoBehaviour
 	{
 		if (_bFinish)
 		{
-			MonoSingleton<UIManager>.Instance.ClosePanel(G_ID.LOBBY_MERCENARY_LIMITOFF_RESULT);
+			// Destroyed, so that OnDestroy takes the view and system panels along.
+			MonoSingleton<UIManager>.Instance.ClosePanel(G_ID.LOBBY_MERCENARY_LIMITOFF_RESULT, true);
 			MonoSingleton<UIManager>.Instance.GetPanel(G_ID.LOBBY_MERCENARY_LIMITOFF).GetComponent<UILobby_Mercenary_LimitOff>().SendMessage("BtnTouchClose", SendMessageOptions.DontRequireReceiver);
 		}
 	}

@@ -35,7 +35,7 @@ partial class Account
 	short[] _potion = Array.ConvertAll(MAX, m => (short)m);
 	DateTime[] _since = new DateTime[3];
 
-	// The character and its starting goods: tb_char_initialize rows are kind, template index, amount.
+	// The character and its starting goods: tb_char_initialize rows are kind, template index, amount (and a mercenary's enchant count).
 	public void CreateChar(SCHARINFO info, List<string[]> init)
 	{
 		Char = info;
@@ -56,17 +56,18 @@ partial class Account
 			case "cash": Cash.iCash += amount; break;
 			case "heart": Cash.iHeart += (short)amount; break;
 			case "item": Items.Add(new SITEM { iItemIndex = index, iPosx = (byte)Items.Count, iAmount = (short)amount }); break;
-			case "merc": AddMerc(index, (short)amount); break;
+			case "merc": AddMerc(index, (short)amount).iUpCount = byte.Parse(row[3]); break;
 			}
 		}
 	}
 
-	// A new mercenary takes the next free slot of deck 1, if any; the book marks it as gained.
-	public void AddMerc(int index, short level)
+	// A new mercenary takes the first free position; the character's first one takes slot 1 of deck 1 (a later one would sit in
+	// a deck the client does not know of). The book marks it as gained.
+	public SMERCENARY AddMerc(int index, short level)
 	{
-		SMERCENARY merc = new SMERCENARY { iMercIndex = index, iPosx = (byte)Mercs.Count, iMaxLevel = GameSetting.MAX_MERC_LEVEL, iLevel = level, iTactics = Tactics(ServerData.MercJob[index]) };
+		SMERCENARY merc = new SMERCENARY { iMercIndex = index, iPosx = FreeMercPosx(), iMaxLevel = GameSetting.MAX_MERC_LEVEL, iLevel = level, iTactics = Tactics(ServerData.MercJob[index]) };
 		SUSEMERC slot = Array.Find(Decks[0].sUseMerc, s => s.iUsePosx == 0);
-		if (slot != null)
+		if (slot != null && Mercs.Count == 0)
 		{
 			slot.iMercIndex = index;
 			slot.iPosx = merc.iPosx;
@@ -75,6 +76,7 @@ partial class Account
 		}
 		Book.pMercGain[index / 64] |= 1L << (index % 64);
 		Mercs.Add(merc);
+		return merc;
 	}
 
 	// Front row for warriors, middle for mages, back for archers.

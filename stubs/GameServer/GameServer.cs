@@ -18,10 +18,11 @@ static partial class ServerData
 
 	public static void Load(string dir)
 	{
-		Rows(dir, "tb_char_initialize", r => Init.Add(new[] { r.Str(), r.Str(), r.Str() }));
+		Rows(dir, "tb_char_initialize", r => Init.Add(new[] { r.Str(), r.Str(), r.Str(), r.HasMore ? r.Str() : "0" }));
 		Rows(dir, "tb_merc", r => { int i = r.Int(); r.Byte(); MercJob[i] = r.Byte(); });
 		Rows(dir, "tb_mission", r => { r.Int(); int type = r.Int(); r.Byte(); byte step = r.Byte(); byte first; if (!MissionStep.TryGetValue(type, out first) || step < first) MissionStep[type] = step; });
 		Rows(dir, "FilteringTable", r => { r.Int(); Filter.Add(new Regex(r.Str(), RegexOptions.IgnoreCase)); });
+		LoadMerc(dir);
 	}
 
 	static void Rows(string dir, string name, Action<TableRow> row) { TableBase.ReadRows(File.ReadAllText(Path.Combine(dir, name + ".txt")), row); }

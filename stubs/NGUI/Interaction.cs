@@ -85,7 +85,17 @@ public class UIToggle : MonoBehaviour
 		if (group != 0 && state)
 			foreach (UIToggle t in list.ToArray()) if (t != null && t != this && t.group == group) t.Set(false);
 		mIsActive = state;
+		UIToggledObjects objects = GetComponent<UIToggledObjects>();
+		if (objects != null) objects.Toggle(state);
 	}
+}
+
+// Shows the activate objects while the toggle on the same object is on, and hides them while it is off.
+public class UIToggledObjects : MonoBehaviour
+{
+	public List<GameObject> activate = new List<GameObject>();
+
+	public void Toggle(bool state) { foreach (GameObject go in activate) if (go != null) go.SetActive(state); }
 }
 
 public class UIInput : MonoBehaviour
