@@ -55,18 +55,20 @@ partial class GameServer
 
 	static bool SameGroup(int index1, int index2) { return tb_merc.GetMercenaryInfo(index1).groupDuplicate == tb_merc.GetMercenaryInfo(index2).groupDuplicate; }
 
+	static SMERCDECK Deck(Account a, byte deckIndex) { return a.Decks.Find(d => d.iDeckIndex == deckIndex); }
+
 	// The deck slot (1 to 4) of the deck, or null.
 	static SUSEMERC Slot(SMERCDECK deck, byte slot) { return deck != null && slot >= 1 && slot <= deck.sUseMerc.Length ? deck.sUseMerc[slot - 1] : null; }
 
 	static void SetSlot(SUSEMERC s, int index, byte posx, byte slot) { s.iMercIndex = index; s.iPosx = posx; s.iUsePosx = slot; }
 
-	// Results: 2 info, 3 slot, 4 not owned, 5 another mercenary, 6 one of its group is in the deck.
+	// Results: 3 no such slot, 4 not owned, 5 another mercenary, 6 one of its group is in the deck.
 	bool RequestMercenaryRegist(HostID h, RmiContext c, int idx, int index, byte posx, byte deckIndex, byte slot)
 	{
 		Account a = Acc(h);
 		if (a == null)
 			return true;
-		SMERCDECK deck = a.Decks.Find(d => d.iDeckIndex == deckIndex);
+		SMERCDECK deck = Deck(a, deckIndex);
 		SUSEMERC s = Slot(deck, slot);
 		SMERCENARY m = a.Merc(posx);
 		byte result = s == null ? (byte)3 : m == null ? (byte)4 : m.iMercIndex != index ? (byte)5
@@ -87,7 +89,7 @@ partial class GameServer
 		Account a = Acc(h);
 		if (a == null)
 			return true;
-		SMERCDECK deck = a.Decks.Find(d => d.iDeckIndex == deckIndex);
+		SMERCDECK deck = Deck(a, deckIndex);
 		SUSEMERC target = Slot(deck, slot);
 		SUSEMERC from = deck == null ? null : Array.Find(deck.sUseMerc, u => u.iUsePosx != 0 && u.iPosx == posx && u.iMercIndex == index);
 		if (target == null || from == null)
@@ -108,7 +110,7 @@ partial class GameServer
 		Account a = Acc(h);
 		if (a == null)
 			return true;
-		SUSEMERC s = Slot(a.Decks.Find(d => d.iDeckIndex == deckIndex), slot);
+		SUSEMERC s = Slot(Deck(a, deckIndex), slot);
 		SMERCENARY m = a.Merc(posx);
 		byte result = m == null ? (byte)4 : m.iMercIndex != index ? (byte)5 : s == null || s.iUsePosx == 0 || s.iPosx != posx ? (byte)3 : OK;
 		if (result == OK)
@@ -124,7 +126,7 @@ partial class GameServer
 		Account a = Acc(h);
 		if (a == null)
 			return true;
-		SMERCDECK deck = a.Decks.Find(d => d.iDeckIndex == deckIndex);
+		SMERCDECK deck = Deck(a, deckIndex);
 		if (deck == null || formation < 1 || formation > 4)
 			return _s2c.NotifyDeckFormationChange(h, R, ERR_FAIL, deckIndex, formation);
 		deck.iFormation = formation;
