@@ -1,23 +1,22 @@
 using UnityEngine;
 
 /// <summary>
-/// Keeps the panel that opened this one (UIManager.OpenPanel sends SetCallUI) and opens it again
-/// when the panel sends ReturnBack on closing.
+/// On a panel that goes back where it came from: UIManager.OpenPanel sends it the calling panel
+/// (SetCallUI), and the panel's close handler sends ReturnBack before it closes, which opens the
+/// caller again.
 /// </summary>
 public class UIReturnBack : MonoBehaviour
 {
-	private GameObject _goCallUI;
+	GameObject _goCall;
 
 	void SetCallUI(GameObject call)
 	{
-		_goCallUI = call;
+		_goCall = call;
 	}
 
 	void ReturnBack()
 	{
-		if (_goCallUI != null)
-		{
-			MonoSingleton<UIManager>.Instance.OpenPanel(_goCallUI.GetComponent<UIPanel>());
-		}
+		if (_goCall != null)
+			MonoSingleton<UIManager>.Instance.OpenPanel(_goCall.GetComponent<UIPanel>());
 	}
 }
