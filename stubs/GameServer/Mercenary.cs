@@ -21,7 +21,7 @@ partial class Account
 {
 	public SMERCENARY Merc(byte posx) { return Mercs.Find(m => m.iPosx == posx); }
 
-	// The lowest position no mercenary holds (255 marks none).
+	// The lowest position no mercenary holds.
 	public byte FreeMercPosx()
 	{
 		byte posx = 0;
