@@ -17,12 +17,13 @@ static partial class ServerData
 
 	public static void Load(string dir)
 	{
-		Rows(dir, "tb_char_initialize", r => Init.Add(new[] { r.Str(), r.Str(), r.Str() }));
+		Rows(dir, "tb_char_initialize", r => Init.Add(new[] { r.Str(), r.Str(), r.Str(), r.HasMore ? r.Str() : "0" }));
 		Rows(dir, "tb_merc", r => { int i = r.Int(); r.Byte(); MercJob[i] = r.Byte(); });
 		LoadMail(dir);
 		Rows(dir, "FilteringTable", r => { r.Int(); Filter.Add(new Regex(r.Str(), RegexOptions.IgnoreCase)); });
 		Rows(dir, "ItemTable", r => Items.Add(r.Int()));
 		LoadCharacter(dir);
+		LoadMerc(dir);
 	}
 
 	static void Rows(string dir, string name, Action<TableRow> row) { TableBase.ReadRows(File.ReadAllText(Path.Combine(dir, name + ".txt")), row); }
