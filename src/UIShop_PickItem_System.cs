@@ -57,7 +57,7 @@ public class UIShop_PickItem_System :  MonoBehaviour
 		}
 	}
 
-	void OnDiable()
+	void OnDisable()
 	{
 		MonoSingleton<UIManager>.Instance.ClosePanel(G_ID.LOBBY_PICK_ITEM, false);
 		MonoSingleton<UIManager>.Instance.ClosePanel(G_ID.LOBBY_PICK_ITEM_VIEW, false);

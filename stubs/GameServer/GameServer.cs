@@ -22,6 +22,7 @@ static partial class ServerData
 		Rows(dir, "tb_merc", r => { int i = r.Int(); r.Byte(); MercJob[i] = r.Byte(); });
 		Rows(dir, "tb_mission", r => { r.Int(); int type = r.Int(); r.Byte(); byte step = r.Byte(); byte first; if (!MissionStep.TryGetValue(type, out first) || step < first) MissionStep[type] = step; });
 		Rows(dir, "FilteringTable", r => { r.Int(); Filter.Add(new Regex(r.Str(), RegexOptions.IgnoreCase)); });
+		LoadShop(dir);
 	}
 
 	static void Rows(string dir, string name, Action<TableRow> row) { TableBase.ReadRows(File.ReadAllText(Path.Combine(dir, name + ".txt")), row); }

@@ -65,8 +65,10 @@ public class UIEventListener : MonoBehaviour
 public class UIToggle : MonoBehaviour
 {
 	static List<UIToggle> list = new List<UIToggle>();
+	public static UIToggle current;
 	public int group;
 	public bool startsActive;
+	public List<EventDelegate> onChange = new List<EventDelegate>();
 	bool mIsActive, mStarted;
 
 	// In a group a toggle cannot be switched off directly: one stays on.
@@ -77,14 +79,37 @@ public class UIToggle : MonoBehaviour
 
 	protected void OnEnable() { list.Add(this); }
 	protected void OnDisable() { list.Remove(this); }
-	protected void Start() { mStarted = true; Set(startsActive); }
+	// The first state is always delivered to onChange.
+	protected void Start() { mIsActive = !startsActive; mStarted = true; Set(startsActive); }
 	protected void OnClick() { if (enabled) value = !value; }
 
 	void Set(bool state)
 	{
 		if (group != 0 && state)
 			foreach (UIToggle t in list.ToArray()) if (t != null && t != this && t.group == group) t.Set(false);
+		if (mIsActive == state) return;
 		mIsActive = state;
+		UIToggle prev = current;
+		current = this;
+		EventDelegate.Execute(onChange);
+		current = prev;
+	}
+}
+
+// Shows the activate objects (and hides the deactivate ones) while the toggle on this object is on.
+public class UIToggledObjects : MonoBehaviour
+{
+	public List<GameObject> activate = new List<GameObject>();
+	public List<GameObject> deactivate = new List<GameObject>();
+
+	protected void Awake() { EventDelegate.Add(GetComponent<UIToggle>().onChange, Toggle); }
+
+	public void Toggle()
+	{
+		bool on = UIToggle.current.value;
+		if (!enabled) return;
+		foreach (GameObject go in activate) NGUITools.SetActive(go, on);
+		foreach (GameObject go in deactivate) NGUITools.SetActive(go, !on);
 	}
 }
 

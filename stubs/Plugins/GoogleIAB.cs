@@ -1,4 +1,4 @@
-// Stand-in for the Prime31 Google billing plugin: billing works but nothing is paid, so every purchase fails.
+// Stand-in for the Prime31 Google billing plugin: the store answers every purchase as not paid and holds nothing, unless a test's own call sets Paid.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -33,12 +33,18 @@ public static class GoogleIABManager
 
 public static class GoogleIAB
 {
-	const int RESULT_USER_CANCELED = 1;
+	// Purchase states in the store's purchase data.
+	const int PURCHASED = 0, CANCELED = 1;
+
+	/// <summary>Whether the store charges the purchases asked for from now on; only a test sets it.</summary>
+	public static bool Paid;
+	/// <summary>The purchases the store holds: paid and not yet consumed.</summary>
+	public static readonly List<GooglePurchase> Owned = new List<GooglePurchase>();
+	static int _orders;
 
 	public static void init(string publicKey)
 	{
-		if (GoogleIABManager.billingSupportedEvent != null)
-			GoogleIABManager.billingSupportedEvent();
+		Raise(GoogleIABManager.billingSupportedEvent);
 	}
 
 	public static void enableLogging(bool shouldEnable) { Debug.Log("[GoogleIAB] logging " + shouldEnable); }
@@ -47,20 +53,42 @@ public static class GoogleIAB
 
 	public static void queryInventory(string[] skus)
 	{
-		if (GoogleIABManager.queryInventorySucceededEvent != null)
-			GoogleIABManager.queryInventorySucceededEvent(new List<GooglePurchase>(), new List<GoogleSkuInfo>());
+		Raise(GoogleIABManager.queryInventorySucceededEvent, Owned.FindAll(p => Array.IndexOf(skus, p.productId) >= 0), new List<GoogleSkuInfo>());
 	}
 
+	// The answer is the store's purchase data: not paid (cancelled, no order) unless Paid is set.
 	public static void purchaseProduct(string sku, string developerPayload)
 	{
-		if (GoogleIABManager.purchaseFailedEvent != null)
-			GoogleIABManager.purchaseFailedEvent("stand-in billing: not paid", RESULT_USER_CANCELED);
+		GooglePurchase purchase = new GooglePurchase { productId = sku, developerPayload = developerPayload, purchaseState = CANCELED };
+		if (Paid)
+		{
+			purchase.purchaseState = PURCHASED;
+			purchase.orderId = "GPA.stand-in." + ++_orders;
+			purchase.purchaseToken = Guid.NewGuid().ToString("N");
+			Owned.Add(purchase);
+		}
+		Raise(GoogleIABManager.purchaseSucceededEvent, purchase);
 	}
 
-	// Nothing is ever bought, so there is nothing to consume.
 	public static void consumeProduct(string sku)
 	{
-		if (GoogleIABManager.consumePurchaseFailedEvent != null)
-			GoogleIABManager.consumePurchaseFailedEvent("not owned: " + sku);
+		GooglePurchase purchase = Owned.Find(p => p.productId == sku);
+		if (purchase == null)
+		{
+			Raise(GoogleIABManager.consumePurchaseFailedEvent, "not owned: " + sku);
+			return;
+		}
+		Owned.Remove(purchase);
+		Raise(GoogleIABManager.consumePurchaseSucceededEvent, purchase);
+	}
+
+	// A listener the engine has destroyed had unsubscribed in its OnDisable, so it hears nothing.
+	static void Raise(Delegate handlers, params object[] args)
+	{
+		if (handlers == null)
+			return;
+		foreach (Delegate d in handlers.GetInvocationList())
+			if (!(d.Target is UnityEngine.Object o) || o)
+				d.Method.Invoke(d.Target, args);
 	}
 }
