@@ -97,6 +97,9 @@ public class ShopTests : PlayerTests
 		Message(TextTranslation.GetText(T_ID.MSG_NOT_ENOUGH_CASH));
 		Assert.Null(Player.Find("SHOPMESSAGEBOX"));
 		Assert.Equal(gems, Gems);
+		// Closed, the shop hands back to the lobby it was opened from.
+		Do("tap LOBBY_SHOP/Close");
+		WaitFor("LOBBY/Top/Name");
 	}
 
 	[Fact]
