@@ -52,7 +52,7 @@ partial class GameServer
 
 	// Takes the price of the product row of that type and id from the account: the row, or null with the refusal. Refusals
 	// count from 2 in the order of the texts NetBase shows: a full list (mercenaries, items), an unknown product or another
-	// currency than the row's, a balance that does not cover the price.
+	// currency than the row's, a balance that does not cover the price. The client's own price (useValue) is not trusted.
 	ShopInfo Pay(Account a, ProductType type, byte productId, byte buyType, bool retry, bool? full, out byte result)
 	{
 		ShopInfo row = tb_shop.GetShopTable.Values.FirstOrDefault(s => s.byProduct_type == (byte)type && s.product_id == productId);
@@ -136,6 +136,7 @@ partial class GameServer
 		return item;
 	}
 
+	// A fresh tag for the store's purchase; the check below rests on the purchase data itself and its order id.
 	bool RequestPublishPayload(HostID h, RmiContext c, int idx)
 	{
 		Account a = Acc(h);
@@ -184,9 +185,9 @@ partial class GameServer
 	// A package good by its image type, in bands of ten from 1: gems, gold, potions (0 is an empty slot).
 	static void Grant(Account a, byte imageType, int amount)
 	{
-		int kind = (imageType - 1) / 10;
 		if (imageType == 0)
 			return;
+		int kind = (imageType - 1) / 10;
 		if (kind == 0) a.Cash.iCash += amount;
 		else if (kind == 1) a.Cash.iGold += amount;
 		else if (kind == 2) a.AddPotions(amount);

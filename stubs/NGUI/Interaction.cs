@@ -96,11 +96,10 @@ public class UIToggle : MonoBehaviour
 	}
 }
 
-// Shows the activate objects (and hides the deactivate ones) while the toggle on this object is on.
+// Shows the activate objects while the toggle on this object is on.
 public class UIToggledObjects : MonoBehaviour
 {
 	public List<GameObject> activate = new List<GameObject>();
-	public List<GameObject> deactivate = new List<GameObject>();
 
 	protected void Awake() { EventDelegate.Add(GetComponent<UIToggle>().onChange, Toggle); }
 
@@ -109,7 +108,6 @@ public class UIToggledObjects : MonoBehaviour
 		bool on = UIToggle.current.value;
 		if (!enabled) return;
 		foreach (GameObject go in activate) NGUITools.SetActive(go, on);
-		foreach (GameObject go in deactivate) NGUITools.SetActive(go, !on);
 	}
 }
 
