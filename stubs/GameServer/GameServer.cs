@@ -24,6 +24,7 @@ static partial class ServerData
 		Rows(dir, "ItemTable", r => Items.Add(r.Int()));
 		LoadCharacter(dir);
 		LoadMerc(dir);
+		LoadShop(dir);
 	}
 
 	static void Rows(string dir, string name, Action<TableRow> row) { TableBase.ReadRows(File.ReadAllText(Path.Combine(dir, name + ".txt")), row); }

@@ -107,6 +107,7 @@ public class UIToggledObjects : MonoBehaviour
 	public void Toggle()
 	{
 		bool on = UIToggle.current.value;
+		if (!enabled) return;
 		foreach (GameObject go in activate) NGUITools.SetActive(go, on);
 		foreach (GameObject go in deactivate) NGUITools.SetActive(go, !on);
 	}
