@@ -13,6 +13,7 @@ partial class Account
 	public byte Type;
 	public string Id, Pw;
 	public Guid Credential;
+	public DateTime LeftAt = DateTime.UtcNow;	// when its host last left
 	public SCHARINFO Char;
 	public SSTAGEINFO Stage = new SSTAGEINFO();
 	public long TutorialBit;

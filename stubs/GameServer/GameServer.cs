@@ -53,7 +53,7 @@ partial class GameServer
 		}
 		_net.AttachStub(_stub);
 		_net.AttachProxy(_s2c);
-		_net.ClientLeaveHandler = h => _hosts.Remove(h);
+		_net.ClientLeaveHandler = h => { Account a; if (_hosts.TryGetValue(h, out a)) a.LeftAt = DateTime.UtcNow; _hosts.Remove(h); };
 		// Each request is logged; a handler that throws is logged and the server goes on.
 		_stub.enableNotifyCallFromStub = true;
 		_net.ExceptionHandler = (h, e) => Console.Error.WriteLine("[{0}] {1}", h, e);
@@ -73,6 +73,15 @@ partial class GameServer
 		if (!_hosts.TryGetValue(h, out a))
 			_s2c.NotifyUnauthedAccess(h, R);
 		return a;
+	}
+
+	// The host the account is logged on from; HostID_None when it is offline.
+	HostID HostOf(Account a)
+	{
+		foreach (KeyValuePair<HostID, Account> p in _hosts)
+			if (p.Value == a)
+				return p.Key;
+		return HostID.HostID_None;
 	}
 
 	static FastArray<T> Arr<T>(List<T> list) { FastArray<T> a = new FastArray<T>(); a.AddRange(list); return a; }

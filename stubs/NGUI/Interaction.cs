@@ -65,8 +65,10 @@ public class UIEventListener : MonoBehaviour
 public class UIToggle : MonoBehaviour
 {
 	static List<UIToggle> list = new List<UIToggle>();
+	public static UIToggle current;
 	public int group;
 	public bool startsActive;
+	public List<EventDelegate> onChange = new List<EventDelegate>();
 	bool mIsActive, mStarted;
 
 	// In a group a toggle cannot be switched off directly: one stays on.
@@ -77,14 +79,37 @@ public class UIToggle : MonoBehaviour
 
 	protected void OnEnable() { list.Add(this); }
 	protected void OnDisable() { list.Remove(this); }
-	protected void Start() { mStarted = true; Set(startsActive); }
+	// The first state is always announced, so toggled objects start in step.
+	protected void Start() { mStarted = true; mIsActive = !startsActive; Set(startsActive); }
 	protected void OnClick() { if (enabled) value = !value; }
 
 	void Set(bool state)
 	{
 		if (group != 0 && state)
 			foreach (UIToggle t in list.ToArray()) if (t != null && t != this && t.group == group) t.Set(false);
+		if (mIsActive == state) return;
 		mIsActive = state;
+		UIToggle prev = current;
+		current = this;
+		EventDelegate.Execute(onChange);
+		current = prev;
+	}
+}
+
+// Shows the activate objects (and hides the deactivate ones) while the toggle beside it is on: a tab's page.
+public class UIToggledObjects : MonoBehaviour
+{
+	public List<GameObject> activate = new List<GameObject>();
+	public List<GameObject> deactivate = new List<GameObject>();
+
+	void Awake() { EventDelegate.Add(GetComponent<UIToggle>().onChange, Toggle); }
+
+	public void Toggle()
+	{
+		bool val = UIToggle.current.value;
+		if (!enabled) return;
+		foreach (GameObject go in activate) go.SetActive(val);
+		foreach (GameObject go in deactivate) go.SetActive(!val);
 	}
 }
 

@@ -1,4 +1,4 @@
-// Stand-in for the Facebook SDK: one stand-in user signs in (FB_STANDIN_USER_ID / FB_STANDIN_TOKEN), no network.
+// Stand-in for the Facebook SDK: one stand-in user signs in (FB_STANDIN_USER_ID / FB_STANDIN_TOKEN) with its friends (FB_STANDIN_FRIENDS "id:name,id:name"), no network.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -90,7 +90,7 @@ public static class FB
 		AccessToken = string.Empty;
 	}
 
-	// Answers "me" (the stand-in user) and "me/friends" (no friends).
+	// Answers "me" (the stand-in user) and "me/friends" (its plain friend list).
 	public static void API(string query, Facebook.HttpMethod method, Action<FBResult> callback)
 	{
 		string path = query.Split('?')[0].Trim('/');
@@ -99,7 +99,11 @@ public static class FB
 		else if (path == "me")
 			callback(new FBResult(JsonSerializer.Serialize(new Dictionary<string, string> { { "id", UserId }, { "name", "Stand-in User" } })));
 		else if (path == "me/friends")
-			callback(new FBResult("{\"data\":[]}"));
+		{
+			var friends = Setting("FB_STANDIN_FRIENDS", "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(f => f.Split(':', 2))
+				.Select(f => new Dictionary<string, string> { { "id", f[0] }, { "name", f.Length > 1 ? f[1] : f[0] } });
+			callback(new FBResult(JsonSerializer.Serialize(new Dictionary<string, object> { { "data", friends.ToList() } })));
+		}
 		else
 			callback(new FBResult(null, "unsupported query: " + query));
 	}
