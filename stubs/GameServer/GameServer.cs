@@ -75,13 +75,14 @@ partial class GameServer
 		return a;
 	}
 
-	// The host the account is logged on from; HostID_None when it is offline.
+	// The host the account logged on from last; HostID_None when it is offline.
 	HostID HostOf(Account a)
 	{
+		HostID last = HostID.HostID_None;
 		foreach (KeyValuePair<HostID, Account> p in _hosts)
-			if (p.Value == a)
-				return p.Key;
-		return HostID.HostID_None;
+			if (p.Value == a && p.Key > last)
+				last = p.Key;
+		return last;
 	}
 
 	static FastArray<T> Arr<T>(List<T> list) { FastArray<T> a = new FastArray<T>(); a.AddRange(list); return a; }

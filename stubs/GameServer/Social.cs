@@ -71,14 +71,14 @@ partial class GameServer
 		_s2c.FriendList_End(h, R);
 	}
 
-	// Players near the asker's level who are neither friends nor asked already.
+	// Players near the asker's level who are neither friends nor asked already, the ones seen last first.
 	bool RequestFriendRecommand(HostID h, RmiContext c, int idx, short level)
 	{
 		Account a = Acc(h);
 		if (a == null)
 			return true;
 		List<SFRIEND_S> list = _accounts.Where(x => x != a && x.Char != null && a.Friend(x.Index) == null && x.Friend(a.Index) == null)
-			.OrderBy(x => Math.Abs(x.Char.iLevel - level)).Take(RECOMMEND_COUNT).Select(Found).ToList();
+			.OrderBy(x => Math.Abs(x.Char.iLevel - level)).ThenByDescending(Seen).Take(RECOMMEND_COUNT).Select(Found).ToList();
 		return _s2c.NotifyFriendRecommand(h, R, OK, list.Count, Arr(list));
 	}
 
