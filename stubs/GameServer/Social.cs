@@ -15,12 +15,15 @@ partial class Account
 
 	public SFRIEND Friend(int index) { return Friends.Find(f => f.iUserIndex == index); }
 
+	// The login id others may see: the social one, none for a guest.
+	public string SocialId { get { return Type == (byte)LoginType.eGuest ? string.Empty : Id; } }
+
 	// This account, online now, as another account's friend-list entry of the given type.
 	public SFRIEND AsFriend(byte type)
 	{
-		SFRIEND f = new SFRIEND { iUserIndex = Index, sUserID = Type == (byte)LoginType.eGuest ? string.Empty : Id, iFriendType = type, iClass = Char.iClass, iGender = Char.iGender,
+		SFRIEND f = new SFRIEND { iUserIndex = Index, sUserID = SocialId, iFriendType = type, iClass = Char.iClass, iGender = Char.iGender,
 			iHairType = Char.iHairType, iHairColor = Char.iHairColor, iFaceType = Char.iFaceType, iLevel = Char.iLevel, sName = Char.sName,
-			sHelpTime = string.Empty, sHeartTime = string.Empty, sKeyTime = string.Empty, sLogoutTime = GameServer.Time(DateTime.UtcNow) };
+			sHelpTime = string.Empty, sHeartTime = string.Empty, sKeyTime = string.Empty, sLogoutTime = GameServer.ServerTime(DateTime.UtcNow) };
 		foreach (SITEM item in Items)
 			if (item.iEquipPosx > 0)
 				f.sEquip[item.iEquipPosx - 1] = item.iItemIndex;
@@ -44,21 +47,21 @@ partial class GameServer
 	const int RECOMMEND_COUNT = 10, FRIEND_DELETES_A_DAY = 5;
 	const byte SOCIAL_WAIT = 4;	// a request through the social login, as UILobby_Friend_SocialWait lists it
 	// Results of RequestFriendAdd, RequestFriendAddResult, RequestFriendDelete and RequestFriendSendHeart, in the order of the texts NetBase shows.
-	const byte ERR_MAX_FRIEND = 2, ERR_NOT_FOUND_FRIEND = 3;
-	const byte ERR_TARGET_FRIEND_IS_MAX = 2, ERR_TARGET_INFO_REFRESH = 3, ERR_INVITATION_DELETED = 4, ERR_MY_FRIEND_IS_MAX = 5;
-	const byte ERR_DELETE_LIMIT = 2, ERR_NO_FRIEND = 3;
-	const byte ERR_FRIEND_INFO = 2, ERR_TIME_NO_OVER = 3;
+	const byte ERR_ADD_MAX_FRIEND = 2, ERR_ADD_NOT_FOUND = 3;
+	const byte ERR_ANSWER_ASKER_FULL = 2, ERR_ANSWER_ASKER_GONE = 3, ERR_ANSWER_NO_REQUEST = 4, ERR_ANSWER_MY_LIST_FULL = 5;
+	const byte ERR_DELETE_LIMIT = 2, ERR_DELETE_NO_FRIEND = 3;
+	const byte ERR_HEART_NO_FRIEND = 2, ERR_HEART_TOO_SOON = 3;
 
 	// Server times as the client's TimesUtility reads them.
-	public static string Time(DateTime t) { return t.ToString("yyyy-MM-dd HH:mm:ss"); }
+	public static string ServerTime(DateTime t) { return t.ToString("yyyy-MM-dd HH:mm:ss"); }
 
-	Account Player(int index) { return _accounts.Find(x => x.Index == index && x.Char != null); }
+	Account WithChar(int index) { return _accounts.Find(x => x.Index == index && x.Char != null); }
 
-	DateTime Seen(Account a) { return HostOf(a) != HostID.HostID_None ? DateTime.UtcNow : a.LeftAt; }
+	DateTime LastSeen(Account a) { return HostOf(a) != HostID.HostID_None ? DateTime.UtcNow : a.LeftAt; }
 
-	SFRIEND_S Found(Account a)
+	SFRIEND_S AsFound(Account a)
 	{
-		return new SFRIEND_S { iUserIndex = a.Index, iClass = a.Char.iClass, iGender = a.Char.iGender, iLevel = a.Char.iLevel, sName = a.Char.sName, sLogonTime = Time(Seen(a)) };
+		return new SFRIEND_S { iUserIndex = a.Index, iClass = a.Char.iClass, iGender = a.Char.iGender, iLevel = a.Char.iLevel, sName = a.Char.sName, sLogonTime = ServerTime(LastSeen(a)) };
 	}
 
 	// Pushes one new entry to the owner's friend list, if the owner is online.
@@ -78,7 +81,7 @@ partial class GameServer
 		if (a == null)
 			return true;
 		List<SFRIEND_S> list = _accounts.Where(x => x != a && x.Char != null && a.Friend(x.Index) == null && x.Friend(a.Index) == null)
-			.OrderBy(x => Math.Abs(x.Char.iLevel - level)).ThenByDescending(Seen).Take(RECOMMEND_COUNT).Select(Found).ToList();
+			.OrderBy(x => Math.Abs(x.Char.iLevel - level)).ThenByDescending(LastSeen).Take(RECOMMEND_COUNT).Select(AsFound).ToList();
 		return _s2c.NotifyFriendRecommand(h, R, OK, list.Count, Arr(list));
 	}
 
@@ -87,7 +90,7 @@ partial class GameServer
 		Account a = Acc(h);
 		if (a == null)
 			return true;
-		List<SFRIEND_S> list = _accounts.Where(x => x != a && x.Char != null && x.Char.sName.IndexOf(name, StringComparison.OrdinalIgnoreCase) >= 0).Select(Found).ToList();
+		List<SFRIEND_S> list = _accounts.Where(x => x != a && x.Char != null && x.Char.sName.IndexOf(name, StringComparison.OrdinalIgnoreCase) >= 0).Select(AsFound).ToList();
 		return _s2c.NotifyFriendRecommand(h, R, OK, list.Count, Arr(list));
 	}
 
@@ -97,11 +100,11 @@ partial class GameServer
 		Account a = Acc(h);
 		if (a == null)
 			return true;
-		Account to = userType == (byte)LoginType.eGuest ? Player(friendIdx) : _accounts.Find(x => x.Type == userType && x.Id == friendId && x.Char != null);
+		Account to = userType == (byte)LoginType.eGuest ? WithChar(friendIdx) : _accounts.Find(x => x.Type == userType && x.Id == friendId && x.Char != null);
 		if (to == null || to == a)
-			return _s2c.NotifyFriendAdd(h, R, ERR_NOT_FOUND_FRIEND, friendIdx);
+			return _s2c.NotifyFriendAdd(h, R, ERR_ADD_NOT_FOUND, friendIdx);
 		if (a.FriendCount >= GameSetting.MAX_FRIEND_COUNT)
-			return _s2c.NotifyFriendAdd(h, R, ERR_MAX_FRIEND, to.Index);
+			return _s2c.NotifyFriendAdd(h, R, ERR_ADD_MAX_FRIEND, to.Index);
 		if (userType != (byte)LoginType.eGuest && !a.FriendRequests.Contains(friendId))
 			a.FriendRequests.Add(friendId);
 		// Asking again, or asking a friend, changes nothing.
@@ -122,19 +125,19 @@ partial class GameServer
 			return true;
 		SFRIEND f = a.Friend(friendIdx);
 		if (f == null || (f.iFriendType != (byte)FriendType.WAIT && f.iFriendType != SOCIAL_WAIT))
-			return _s2c.NotifyFriendAddResult(h, R, ERR_INVITATION_DELETED, accept, friendIdx);
-		Account from = Player(friendIdx);
+			return _s2c.NotifyFriendAddResult(h, R, ERR_ANSWER_NO_REQUEST, accept, friendIdx);
+		Account from = WithChar(friendIdx);
 		if (!accept || from == null)
 		{
 			a.Friends.Remove(f);
-			return _s2c.NotifyFriendAddResult(h, R, accept ? ERR_TARGET_INFO_REFRESH : OK, accept, friendIdx);
+			return _s2c.NotifyFriendAddResult(h, R, accept ? ERR_ANSWER_ASKER_GONE : OK, accept, friendIdx);
 		}
 		if (a.FriendCount >= GameSetting.MAX_FRIEND_COUNT)
-			return _s2c.NotifyFriendAddResult(h, R, ERR_MY_FRIEND_IS_MAX, accept, friendIdx);
+			return _s2c.NotifyFriendAddResult(h, R, ERR_ANSWER_MY_LIST_FULL, accept, friendIdx);
 		if (from.FriendCount >= GameSetting.MAX_FRIEND_COUNT)
 		{
 			a.Friends.Remove(f);
-			return _s2c.NotifyFriendAddResult(h, R, ERR_TARGET_FRIEND_IS_MAX, accept, friendIdx);
+			return _s2c.NotifyFriendAddResult(h, R, ERR_ANSWER_ASKER_FULL, accept, friendIdx);
 		}
 		byte type = (byte)(f.iFriendType == (byte)FriendType.WAIT ? FriendType.FRIEND : FriendType.SOCIAL);
 		f.iFriendType = type;
@@ -157,7 +160,7 @@ partial class GameServer
 			return true;
 		SFRIEND f = a.Friend(friendIdx);
 		if (f == null || (f.iFriendType != (byte)FriendType.FRIEND && f.iFriendType != (byte)FriendType.SOCIAL))
-			return _s2c.NotifyFriendDelete(h, R, ERR_NO_FRIEND, friendIdx);
+			return _s2c.NotifyFriendDelete(h, R, ERR_DELETE_NO_FRIEND, friendIdx);
 		if (a.FriendDeleteDay != DateTime.UtcNow.Date)
 		{
 			a.FriendDeleteDay = DateTime.UtcNow.Date;
@@ -167,7 +170,7 @@ partial class GameServer
 			return _s2c.NotifyFriendDelete(h, R, ERR_DELETE_LIMIT, friendIdx);
 		a.FriendDeletes++;
 		a.Friends.Remove(f);
-		Account other = Player(friendIdx);
+		Account other = WithChar(friendIdx);
 		if (other != null)
 			other.Friends.RemoveAll(x => x.iUserIndex == a.Index);
 		return _s2c.NotifyFriendDelete(h, R, OK, friendIdx);
@@ -180,15 +183,15 @@ partial class GameServer
 		if (a == null)
 			return true;
 		SFRIEND f = a.Friend(friendIdx);
-		Account to = Player(friendIdx);
+		Account to = WithChar(friendIdx);
 		if (f == null || to == null || (f.iFriendType != (byte)FriendType.FRIEND && f.iFriendType != (byte)FriendType.SOCIAL))
-			return _s2c.NotifyFriendSendHeart(h, R, ERR_FRIEND_INFO, friendIdx, a.Cash.iHeart);
+			return _s2c.NotifyFriendSendHeart(h, R, ERR_HEART_NO_FRIEND, friendIdx, a.Cash.iHeart);
 		if (!string.IsNullOrEmpty(f.sHeartTime) && DateTime.UtcNow - DateTime.Parse(f.sHeartTime) < TimeSpan.FromDays(1))
-			return _s2c.NotifyFriendSendHeart(h, R, ERR_TIME_NO_OVER, friendIdx, a.Cash.iHeart);
-		f.sHeartTime = Time(DateTime.UtcNow);
+			return _s2c.NotifyFriendSendHeart(h, R, ERR_HEART_TOO_SOON, friendIdx, a.Cash.iHeart);
+		f.sHeartTime = ServerTime(DateTime.UtcNow);
 		a.Cash.iHeart = (short)Math.Min(a.Cash.iHeart + 1, GameSetting.MAX_HEART);
 		to.Posts.Add(new SPOST { iPostIndex = to.Posts.Count == 0 ? 1 : to.Posts.Max(p => p.iPostIndex) + 1, iPostType = (byte)PostType.Post_Heart, iAmount = 1,
-			iSendUserIndex = a.Index, sSendUserID = a.Id, sCharName = a.Char.sName, sDeleteTime = Time(DateTime.UtcNow.AddDays(7)) });
+			iSendUserIndex = a.Index, sSendUserID = a.SocialId, sCharName = a.Char.sName, sDeleteTime = ServerTime(DateTime.UtcNow.AddDays(7)) });
 		HostID toHost = HostOf(to);
 		if (toHost != HostID.HostID_None)
 			RequestPostBoxList(toHost, c, to.Index);
@@ -213,7 +216,7 @@ partial class GameServer
 		Account a = Acc(h);
 		if (a == null)
 			return true;
-		Account o = Player(other);
+		Account o = WithChar(other);
 		if (o == null)
 			return _s2c.NotifyOtherUserInfo(h, R, ERR_FAIL, other, new SOTHERUSERINFO());
 		_s2c.NotifyOtherUserInfo(h, R, OK, other, new SOTHERUSERINFO { iUserIndex = o.Index, iUserType = o.Type, szName = o.Char.sName, iGender = o.Char.iGender,
