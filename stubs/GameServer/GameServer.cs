@@ -21,7 +21,6 @@ static partial class ServerData
 		Rows(dir, "tb_merc", r => { int i = r.Int(); r.Byte(); MercJob[i] = r.Byte(); });
 		LoadMail(dir);
 		Rows(dir, "FilteringTable", r => { r.Int(); Filter.Add(new Regex(r.Str(), RegexOptions.IgnoreCase)); });
-		Rows(dir, "ItemTable", r => Items.Add(r.Int()));
 		LoadCharacter(dir);
 		LoadMerc(dir);
 		LoadShop(dir);
@@ -56,7 +55,7 @@ partial class GameServer
 		}
 		_net.AttachStub(_stub);
 		_net.AttachProxy(_s2c);
-		_net.ClientLeaveHandler = h => _hosts.Remove(h);
+		_net.ClientLeaveHandler = h => { Account a; if (_hosts.TryGetValue(h, out a)) a.LeftAt = DateTime.UtcNow; _hosts.Remove(h); };
 		// Each request is logged; a handler that throws is logged and the server goes on.
 		_stub.enableNotifyCallFromStub = true;
 		_net.ExceptionHandler = (h, e) => Console.Error.WriteLine("[{0}] {1}", h, e);
@@ -77,6 +76,16 @@ partial class GameServer
 		if (!_hosts.TryGetValue(h, out a))
 			_s2c.NotifyUnauthedAccess(h, R);
 		return a;
+	}
+
+	// The host the account logged on from last; HostID_None when it is offline.
+	HostID HostOf(Account a)
+	{
+		HostID last = HostID.HostID_None;
+		foreach (KeyValuePair<HostID, Account> p in _hosts)
+			if (p.Value == a && p.Key > last)
+				last = p.Key;
+		return last;
 	}
 
 	static FastArray<T> Arr<T>(List<T> list) { FastArray<T> a = new FastArray<T>(); a.AddRange(list); return a; }

@@ -5,11 +5,6 @@ using System.Linq;
 using Nettention.Proud;
 using MysticTower;
 
-static partial class ServerData
-{
-	public static HashSet<int> Items = new HashSet<int>();
-}
-
 partial class Account
 {
 	// Set while the account waits for deletion; every logon is then answered with the cancel-deletion result.
@@ -103,7 +98,7 @@ partial class GameServer
 			bool merc = w.Length > 2 && w[2] == "merc";
 			if (a == null || w.Length != 5 || !(merc || w[2] == "item") || !int.TryParse(w[3], out index) || !byte.TryParse(w[4], out gain))
 				return "alarm NAME merc|item INDEX GAIN (NAME a player's character)";
-			if (merc ? !ServerData.MercJob.ContainsKey(index) : !ServerData.Items.Contains(index))
+			if (merc ? !ServerData.MercJob.ContainsKey(index) : !ServerData.Items.Exists(i => i[0] == index))
 				return "no " + w[2] + " " + index + " in the tables";
 			SALARMMESSAGE msg = new SALARMMESSAGE { Type = (byte)(merc ? 2 : 1), Index = index, GainType = gain, UserIndex = a.Index, szName = a.Char.sName };
 			foreach (HostID host in _hosts.Keys.ToArray())
