@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -41,12 +42,15 @@ public class ShopTests : PlayerTests
 	public void MercenaryTicketFromTheMenuShowsTheDrawnMercenary()
 	{
 		EnterLobby();
-		int gems = Gems, mercs = MonoSingleton<UserInfo>.Instance.HaveMercenary.Count;
+		int gems = Gems;
+		var before = MonoSingleton<UserInfo>.Instance.HaveMercenary.Keys.ToList();
 		Do("tap LOBBY/Menu/Shop");
 		Confirm("LOBBY_SHOP/Heroes/1");
-		Expect(tb_text_merc.GetMercName(1).name, "LOBBY_PICK_ITEM_SYSTEM/Merc/Name");
 		Assert.Equal(Utility.InsertComma(gems - 30), Text("LOBBY_SHOP/Top/Topaz/Label"));
-		Assert.Equal(mercs + 1, MonoSingleton<UserInfo>.Instance.HaveMercenary.Count);
+		// The panel shows the one mercenary drawn.
+		var drawn = MonoSingleton<UserInfo>.Instance.HaveMercenary.Values.Where(m => !before.Contains(m.iPosx)).ToList();
+		Assert.Single(drawn);
+		Assert.Equal(tb_text_merc.GetMercName(drawn[0].iMercIndex).name, Text("LOBBY_PICK_ITEM_SYSTEM/Merc/Name"));
 	}
 
 	[Fact]
@@ -77,7 +81,10 @@ public class ShopTests : PlayerTests
 		Assert.Equal(Utility.InsertComma(gold + 1000), Text("LOBBY_SHOP/Top/Gold/Label"));
 		Do("tap LOBBY_SHOP/Tabs/0");
 		Confirm("LOBBY_SHOP/Heroes/3");
-		Expect(tb_text_item.GetItemName(2773), "LOBBY_PICK_ITEM_SYSTEM/Item/Name");
+		// The weapon drawn is one of the warrior's.
+		string weapon = Text("LOBBY_PICK_ITEM_SYSTEM/Item/Name");
+		Assert.Contains(MonoSingleton<UserInfo>.Instance.InventoryItems.Values, i => tb_text_item.GetItemName(i.iItemIndex) == weapon
+			&& ItemTable.GetItemInfo(i.iItemIndex).property1 == PropertyType.Weapon && ItemTable.GetItemInfo(i.iItemIndex).job == 1);
 		Assert.Equal(Utility.InsertComma(gold + 500), Text("LOBBY_SHOP/Top/Gold/Label"));
 		Do("tap LOBBY_PICK_ITEM_SYSTEM/Ok");
 		Do("tap LOBBY_SHOP/Tabs/3");

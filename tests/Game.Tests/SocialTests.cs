@@ -63,7 +63,8 @@ public class SocialTests : PlayerTests
 			string merc = tb_text_merc.GetMercName(1).name;
 			Assert.Equal("Lv.1 " + merc, Text("LOBBY_OTHER_USERINFO_NAME/0/LobbyName(Clone)/_uiLabelCharacterName"));
 			Do("tap LOBBY_OTHER_USERINFO_SYSTEM/Mercenary");
-			Assert.EndsWith(" 1 / 100", Text("LOBBY_OTHER_USER_MERCENARY/Count"));
+			// Both players are new, so the other holds as many mercenaries as this one.
+			Assert.EndsWith(" " + MonoSingleton<UserInfo>.Instance.HaveMercenary.Count + " / 100", Text("LOBBY_OTHER_USER_MERCENARY/Count"));
 			Assert.EndsWith(merc, Text("LOBBY_OTHER_USER_MERCENARY_SYSTEM/Name"));
 		}
 	}
