@@ -11,7 +11,8 @@ namespace MysticTower
 	public class SCASHINFO { public int iGold, iCash; public short iHeart; public int iPayments; public SPOTIONINFO sPotion; }
 	public class SPOTIONINFO { public short iGamePotion, iDuelPotion, iTowerPotion; public int iNextGamePotion, iNextDuelPotion, iNextTowerPotion; }
 	public class SATTENDANCE { public byte iType, iCount; public bool bCheck; public byte bPremium; }
-	public class SBUFFINFO { public short iIndex, iValue; }
+	// A value: the battle room keeps a bought random buff in one, iIndex 0 while none is bought.
+	public struct SBUFFINFO { public short iIndex, iValue; }
 	public class SFRIEND
 	{
 		public int iUserIndex; public byte iDBIndex; public string sUserID; public byte iFriendType, iClass, iGender, iHairType, iHairColor, iFaceType; public short iLevel; public string sName;

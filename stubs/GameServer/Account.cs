@@ -57,16 +57,17 @@ partial class Account
 			case "heart": Cash.iHeart += (short)amount; break;
 			case "item": Items.Add(new SITEM { iItemIndex = index, iPosx = (byte)Items.Count, iAmount = (short)amount }); break;
 			case "merc": AddMerc(index, (short)amount); break;
+			case "helper": HelpMerc = index; break;
 			}
 		}
 	}
 
-	// A new mercenary takes the next free slot of deck 1, if any; the book marks it as gained.
-	public void AddMerc(int index, short level)
+	// A new mercenary takes the next free slot of deck 1, if any (unless toDeck is false); the book marks it as gained.
+	public SMERCENARY AddMerc(int index, short level, bool toDeck = true)
 	{
 		SMERCENARY merc = new SMERCENARY { iMercIndex = index, iPosx = (byte)Mercs.Count, iMaxLevel = GameSetting.MAX_MERC_LEVEL, iLevel = level, iTactics = Tactics(ServerData.MercJob[index]) };
 		SUSEMERC slot = Array.Find(Decks[0].sUseMerc, s => s.iUsePosx == 0);
-		if (slot != null)
+		if (slot != null && toDeck)
 		{
 			slot.iMercIndex = index;
 			slot.iPosx = merc.iPosx;
@@ -75,6 +76,7 @@ partial class Account
 		}
 		Book.pMercGain[index / 64] |= 1L << (index % 64);
 		Mercs.Add(merc);
+		return merc;
 	}
 
 	// Front row for warriors, middle for mages, back for archers.

@@ -22,6 +22,7 @@ static partial class ServerData
 		Rows(dir, "tb_merc", r => { int i = r.Int(); r.Byte(); MercJob[i] = r.Byte(); });
 		Rows(dir, "tb_mission", r => { r.Int(); int type = r.Int(); r.Byte(); byte step = r.Byte(); byte first; if (!MissionStep.TryGetValue(type, out first) || step < first) MissionStep[type] = step; });
 		Rows(dir, "FilteringTable", r => { r.Int(); Filter.Add(new Regex(r.Str(), RegexOptions.IgnoreCase)); });
+		LoadAdventure(dir);
 	}
 
 	static void Rows(string dir, string name, Action<TableRow> row) { TableBase.ReadRows(File.ReadAllText(Path.Combine(dir, name + ".txt")), row); }
@@ -149,7 +150,7 @@ partial class GameServer
 		_s2c.FriendDuelRank_End(h, R);
 		_s2c.NotifyAttendanceInfo(h, R, a.Attend);
 		_s2c.NotifyBuffEventList(h, R, 0, new FastArray<SEVENT_BUFF>());
-		_s2c.NotifyMercHelpInfo(h, R, false, 0);
+		_s2c.NotifyMercHelpInfo(h, R, a.HelpMerc > 0, a.HelpMerc);
 		_s2c.MissionList_Add(h, R, a.Missions.Count, Arr(a.Missions));
 		return _s2c.MissionList_End(h, R);
 	}

@@ -66,6 +66,30 @@ class PatchServer
 				AddModel(list, "face", Utility.GetHairModelName(n, sex), part, n);
 				AddModel(list, "face", Utility.GetFaceModelName(sex), part, n);
 			}
+		AddBattleArt(dataDir, list);
+	}
+
+	// Each tb_mob row's model with its texture, and the rooms (scene bundles) of the stages in tb_stage: rooms 1-4 of a
+	// normal or hard stage's theme, the secret room, and the duel room.
+	void AddBattleArt(string dataDir, StringBuilder list)
+	{
+		const string mob = "{\"components\":{\"Animator\":{},\"EffectDummy\":{}},\"children\":[{\"name\":\"Shadow\"},{\"name\":\"Body\",\"components\":{\"SkinnedMeshRenderer\":{}}}]}";
+		foreach (string[] row in Rows(dataDir, "tb_mob"))
+		{
+			Add(list, "monster/prefab", row[1] + ".assetbundle", "#asset GameObject\n" + mob);
+			Add(list, "monster/texture", string.Format("{0}_{1:00}.assetbundle", row[1], int.Parse(row[2])), "#asset Texture2D\n");
+		}
+		List<string> rooms = new List<string> { "map_challenge_01" };
+		foreach (string[] row in Rows(dataDir, "tb_stage"))
+			for (int room = 1; room <= 4; room++)
+				rooms.Add(row[2] == "3" ? "map_secret_01" : Utility.GetRoomName(short.Parse(row[3]), byte.Parse(row[4]), room, int.Parse(row[2])));
+		foreach (string room in rooms)
+			Add(list, "scene", room + ".assetbundle", "#scene\n{\"children\":[{\"name\":\"" + room + "\",\"components\":{\"RoomBase\":{}},\"children\":[{\"name\":\"Hide object\"}]}]}");
+	}
+
+	static IEnumerable<string[]> Rows(string dataDir, string table)
+	{
+		return File.ReadAllText(Path.Combine(dataDir, table + ".txt")).Split('\n').Skip(2).Where(l => l.Trim().Length > 0).Select(l => l.TrimEnd('\r').Split('\t'));
 	}
 
 	// The model with every texture number up to texNum; art never changes, so it is all version 1.

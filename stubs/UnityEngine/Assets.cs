@@ -75,8 +75,12 @@ namespace UnityEngine
 
 	// A bundle is a plain file holding its main asset. An optional first line "#asset <Type>" names the asset's type
 	// (GameObject: the rest is a view, see ViewLoader; Texture2D, Font, ...: a blank placeholder); otherwise a TextAsset.
+	// A first line "#scene" makes it a streamed scene bundle: the rest is the view of a level named as the bundle file,
+	// whose root holds the level's root objects; while the bundle is loaded, Application.LoadLevel* can load that level.
 	public class AssetBundle : Object
 	{
+		internal static readonly List<AssetBundle> _scenes = new List<AssetBundle>();
+		internal string _level;
 		Object _main;
 		public Object mainAsset { get { return _main; } }
 		internal static AssetBundle FromBytes(byte[] data, string name)
@@ -84,6 +88,11 @@ namespace UnityEngine
 			Object main;
 			int nl = Array.IndexOf(data, (byte)'\n');
 			string head = nl > 0 ? Encoding.UTF8.GetString(data, 0, nl).Trim() : "";
+			if (head == "#scene") {
+				var scene = new AssetBundle { _name = name, _level = Encoding.UTF8.GetString(data, nl + 1, data.Length - nl - 1) };
+				_scenes.Add(scene);
+				return scene;
+			}
 			if (head.StartsWith("#asset ")) {
 				Type t = ViewLoader.FindType(head.Substring(7).Trim(), typeof(Object));
 				string body = Encoding.UTF8.GetString(data, nl + 1, data.Length - nl - 1);
@@ -96,10 +105,11 @@ namespace UnityEngine
 			return new AssetBundle { _main = main, _name = name };
 		}
 		public Object Load(string name) { return _main; }
-		public Object[] LoadAll() { return new[] { _main }; }
+		public Object[] LoadAll() { return _main == null ? new Object[0] : new[] { _main }; }
 		public void Unload(bool unloadAllLoadedObjects)
 		{
 			if (unloadAllLoadedObjects) DestroyImmediate(_main);
+			_scenes.Remove(this);
 			_destroyed = true;
 		}
 	}

@@ -111,6 +111,7 @@ namespace UnityEngine
 			_invokes.Clear();
 			_toDestroy.Clear();
 			_loads.Clear();
+			AssetBundle._scenes.Clear();
 			Resources._cache.Clear();
 			PlayerPrefs._prefs = null;
 			Debug._callback = null;
@@ -131,6 +132,9 @@ namespace UnityEngine
 		internal static AsyncOperation QueueLevel(object key, bool additive)
 		{
 			Level level = _levels.FirstOrDefault(l => key is int i ? l.index == i : l.name == (string)key);
+			AssetBundle scene = AssetBundle._scenes.LastOrDefault(b => b._name == key as string);
+			if (level == null && scene != null)
+				level = new Level { name = scene._name, index = -1, build = () => BuildLevel(ViewLoader.Build(scene._level, scene._name)) };
 			var op = new AsyncOperation();
 			if (level == null) {
 				Debug.LogError("Level '" + key + "' couldn't be loaded because it has not been added to the build settings.");
@@ -139,6 +143,14 @@ namespace UnityEngine
 				_loads.Add(new LevelLoad { level = level, additive = additive, op = op });
 			}
 			return op;
+		}
+
+		/// <summary>Builds a level from its view: the view's root holds the scene's root objects.</summary>
+		public static void BuildLevel(Object view)
+		{
+			var root = (GameObject)Object.Instantiate(view);
+			foreach (Transform t in root.transform) t.parent = null;
+			Object.Destroy(root);
 		}
 
 		static void Load(LevelLoad load)

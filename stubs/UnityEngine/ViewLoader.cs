@@ -1,5 +1,5 @@
 // Stand-in for the game engine (UnityEngine): builds prefab assets from view files (Resources/<path>.json, bundle views).
-// View format, one node: {"name":"LOBBY", "layer":"DRAVOVAN_UI", "tag":"MainCamera",
+// View format, one node: {"name":"LOBBY", "layer":"DRAVOVAN_UI", "tag":"MainCamera", "active":false (saved inactive; default true),
 //   "components":{"UIPanel":{}, "UILobby":{"_lblGold":"Top/Gold", "_iMax":5}}, "children":[node, ...]}
 // Values of fields (or settable properties): numbers, strings, booleans, enum names; JSON arrays for arrays/lists;
 // objects for [Serializable] classes. References: "path/from/view/root" ("" = the root; a Component field takes that
@@ -41,6 +41,7 @@ namespace UnityEngine
 			if (parent != null) { go._tf._parent = parent; parent._children.Add(go._tf); go._layer = parent._go._layer; }
 			if (e.TryGetProperty("layer", out JsonElement l)) go._layer = LayerMask.NameToLayer(l.GetString());
 			if (e.TryGetProperty("tag", out JsonElement tag)) go.tag = tag.GetString();
+			if (e.TryGetProperty("active", out JsonElement active)) go._active = active.GetBoolean();
 			if (e.TryGetProperty("components", out JsonElement cs))
 				foreach (JsonProperty p in cs.EnumerateObject()) {
 					Type t = FindType(p.Name, typeof(Component));
