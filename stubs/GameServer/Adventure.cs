@@ -53,11 +53,11 @@ static partial class ServerData
 	public static StageRow Stage(int num, byte mode) { return Stages.Find(s => s.Num == num && s.Mode == mode); }
 
 	// The level the total experience reaches, up to max.
-	public static short Level(List<long> table, long exp, int max) { return (short)Math.Min(max, Math.Max(1, table.Count(t => t <= exp))); }
+	public static short ExpLevel(List<long> table, long exp, int max) { return (short)Math.Min(max, Math.Max(1, table.Count(t => t <= exp))); }
 }
 
 // The stage being played: what the start handed out and what the phases have earned so far.
-class Battle
+class StageBattle
 {
 	public StageRow Row;
 	public int Phase, Gold, Friend;
@@ -66,7 +66,7 @@ class Battle
 
 partial class Account
 {
-	public Battle Battle;
+	public StageBattle InStage;
 	public short SecretStage;	// the secret stage the last clear opened, 0 when none
 	public int HelpMerc;		// the helper mercenary on offer, 0 when none
 
@@ -76,8 +76,6 @@ partial class Account
 		Potions();
 		if (_potion[0] <= 0)
 			return false;
-		if (_potion[0] >= MAX[0])
-			_since[0] = DateTime.UtcNow;
 		_potion[0]--;
 		Potions();
 		return true;
@@ -94,12 +92,15 @@ partial class Account
 
 partial class GameServer
 {
-	// Results as the client's reply handlers list their texts (2 is ERR_FAIL: no battle, short of gold, wrong buff type);
-	// a result past a list shows the general error.
-	const byte ERR_STAGE = 3, ERR_MERC = 3, ERR_FRIEND_SUMMON = 3, ERR_BUFF_GOLD = 3, ERR_POTION = 4, ERR_BUFF_INFO = 4, ERR_FRIEND = 5, ERR_HELP_TIME = 6, ERR_OTHER = 100;
+	// Results as the client's adventure reply handlers list their texts (2 is ERR_FAIL: no battle, short of gold, wrong
+	// buff type); a result past a list shows the general error.
+	static class StageErr
+	{
+		public const byte Shut = 3, Merc = 3, Summon = 3, BuffGold = 3, Potion = 4, BuffInfo = 4, Friend = 5, HelpTime = 6, Other = 100;
+	}
 	// Gold a wave gives for each level of its monsters.
 	const int GOLD_PER_MOB_LEVEL = 10;
-	static readonly Random _rnd = new Random();
+	static readonly Random _buffRandom = new Random();
 
 	bool RequestBattleStageStart(HostID h, RmiContext c, int idx, int stage, byte mode, byte deck, bool mercHelp, int friend)
 	{
@@ -111,16 +112,16 @@ partial class GameServer
 		bool open = row != null && (mode == (byte)eStageType.eNormal ? stage <= a.Stage.iClearStage + 1 : a.Stage.iClearStage >= 20 && stage <= a.Stage.iHardClearStage + 1);
 		SFRIEND f = a.Friends.Find(x => x.iUserIndex == friend && (x.iFriendType == 1 || x.iFriendType == 2));
 		TimeSpan wait;
-		byte result = !open ? ERR_STAGE : friend > 0 && f == null ? ERR_FRIEND : f != null && TimesUtility.TryGetTimeCheck(f.sHelpTime, 1, out wait) ? ERR_HELP_TIME
-			: !a.SpendPotion() ? ERR_POTION : OK;
+		byte result = !open ? StageErr.Shut : friend > 0 && f == null ? StageErr.Friend : f != null && TimesUtility.TryGetTimeCheck(f.sHelpTime, 1, out wait) ? StageErr.HelpTime
+			: !a.SpendPotion() ? StageErr.Potion : OK;
 		if (result != OK)
 			return _s2c.NotifyBattleStageStart(h, R, result, stage, 0, new FastArray<int>(), false, 0);
 		if (mode == (byte)eStageType.eNormal)
 			a.Stage.iLastStage = (short)stage;
 		else
 			a.Stage.iHardLastStage = (short)stage;
-		a.Battle = new Battle { Row = row, MercHelp = mercHelp && a.HelpMerc > 0, Friend = f != null ? friend : 0 };
-		return _s2c.NotifyBattleStageStart(h, R, OK, stage, (byte)row.Waves.Count, Arr(row.Waves), a.Battle.MercHelp, a.Battle.Friend);
+		a.InStage = new StageBattle { Row = row, MercHelp = mercHelp && a.HelpMerc > 0, Friend = f != null ? friend : 0 };
+		return _s2c.NotifyBattleStageStart(h, R, OK, stage, (byte)row.Waves.Count, Arr(row.Waves), a.InStage.MercHelp, a.InStage.Friend);
 	}
 
 	bool RequestSecretStageStart(HostID h, RmiContext c, int idx, int stage, byte mode, byte deck)
@@ -129,17 +130,17 @@ partial class GameServer
 		if (a == null)
 			return true;
 		StageRow row = ServerData.Stage(stage, (byte)eStageType.eSecret);
-		byte result = row == null || a.SecretStage != stage ? ERR_STAGE : !a.SpendPotion() ? ERR_POTION : OK;
+		byte result = row == null || a.SecretStage != stage ? StageErr.Shut : !a.SpendPotion() ? StageErr.Potion : OK;
 		if (result != OK)
 			return _s2c.NotifySecretStageStart(h, R, result, stage, 0, new FastArray<int>());
-		a.Battle = new Battle { Row = row };
+		a.InStage = new StageBattle { Row = row };
 		return _s2c.NotifySecretStageStart(h, R, OK, stage, (byte)row.Waves.Count, Arr(row.Waves));
 	}
 
 	// The battle the request names, or null.
-	static Battle Playing(Account a, int stage, byte mode)
+	static StageBattle PlayingStage(Account a, int stage, byte mode)
 	{
-		return a.Battle != null && a.Battle.Row.Num == stage && a.Battle.Row.Mode == mode ? a.Battle : null;
+		return a.InStage != null && a.InStage.Row.Num == stage && a.InStage.Row.Mode == mode ? a.InStage : null;
 	}
 
 	bool RequestBattlePhaseStart(HostID h, RmiContext c, int idx, int stage, byte mode, byte phase)
@@ -147,10 +148,10 @@ partial class GameServer
 		Account a = Acc(h);
 		if (a == null)
 			return true;
-		Battle b = Playing(a, stage, mode);
+		StageBattle b = PlayingStage(a, stage, mode);
 		if (b == null || phase != b.Phase)
 			return _s2c.NotifyBattlePhaseStart(h, R, ERR_FAIL, 0);
-		return _s2c.NotifyBattlePhaseStart(h, R, OK, RewardType(b.Row.RewardKind));
+		return _s2c.NotifyBattlePhaseStart(h, R, OK, StageRewardType(b.Row.RewardKind));
 	}
 
 	// A wave's gold and the stage's experience for each survivor; a side that died out earns nothing.
@@ -159,12 +160,12 @@ partial class GameServer
 		Account a = Acc(h);
 		if (a == null)
 			return true;
-		Battle b = Playing(a, stage, mode);
+		StageBattle b = PlayingStage(a, stage, mode);
 		if (b == null || phase != b.Phase || phase >= b.Row.Waves.Count)
 			return _s2c.NotifyBattlePhaseEnd(h, R, ERR_FAIL, 0, 0);
 		List<SMERCENARY> survivors = mercs.Select(p => a.Mercs.Find(m => m.iPosx == p)).ToList();
 		if (survivors.Contains(null))
-			return _s2c.NotifyBattlePhaseEnd(h, R, ERR_MERC, 0, 0);
+			return _s2c.NotifyBattlePhaseEnd(h, R, StageErr.Merc, 0, 0);
 		b.Phase++;
 		if (!alive && survivors.Count == 0)
 			return _s2c.NotifyBattlePhaseEnd(h, R, OK, 0, 0);
@@ -173,12 +174,12 @@ partial class GameServer
 		if (alive && a.Char.iLevel < GameSetting.MAX_CHARACTER_LEVEL)
 		{
 			a.Char.iExp += b.Row.Exp;
-			a.Char.iLevel = ServerData.Level(ServerData.PcExp, a.Char.iExp, GameSetting.MAX_CHARACTER_LEVEL);
+			a.Char.iLevel = ServerData.ExpLevel(ServerData.PcExp, a.Char.iExp, GameSetting.MAX_CHARACTER_LEVEL);
 		}
 		foreach (SMERCENARY m in survivors.Where(m => m.iLevel < m.iMaxLevel))
 		{
 			m.iExp += b.Row.Exp;
-			m.iLevel = ServerData.Level(ServerData.MercExp, m.iExp, m.iMaxLevel);
+			m.iLevel = ServerData.ExpLevel(ServerData.MercExp, m.iExp, m.iMaxLevel);
 		}
 		return _s2c.NotifyBattlePhaseEnd(h, R, OK, gold, b.Row.Exp);
 	}
@@ -211,8 +212,8 @@ partial class GameServer
 	StageEnd EndStage(Account a, int stage, byte mode, bool clear)
 	{
 		StageEnd e = new StageEnd();
-		Battle b = Playing(a, stage, mode);
-		a.Battle = null;
+		StageBattle b = PlayingStage(a, stage, mode);
+		a.InStage = null;
 		a.SecretStage = 0;
 		if (b == null || (clear && b.Phase < b.Row.Waves.Count))
 			e.Result = ERR_FAIL;
@@ -223,7 +224,7 @@ partial class GameServer
 		else if (mode == (byte)eStageType.eHard && stage > a.Stage.iHardClearStage)
 			a.Stage.iHardClearStage = (short)stage;
 		a.Cash.iGold += b.Gold;
-		e.Reward = RewardType(b.Row.RewardKind);
+		e.Reward = StageRewardType(b.Row.RewardKind);
 		switch (b.Row.RewardKind)
 		{
 		case "item":
@@ -246,7 +247,7 @@ partial class GameServer
 	}
 
 	// BattleManager.RewardType: 0 gold, 1 mercenary, 2 item.
-	static int RewardType(string kind) { return kind == "merc" ? 1 : kind == "item" ? 2 : 0; }
+	static int StageRewardType(string kind) { return kind == "merc" ? 1 : kind == "item" ? 2 : 0; }
 
 	// The helper mercenary (0) or the friend the stage started with joins once.
 	bool RequestFriendSummon(HostID h, RmiContext c, int idx, int friend)
@@ -254,9 +255,9 @@ partial class GameServer
 		Account a = Acc(h);
 		if (a == null)
 			return true;
-		Battle b = a.Battle;
+		StageBattle b = a.InStage;
 		SFRIEND f = b == null || friend == 0 || friend != b.Friend ? null : a.Friends.Find(x => x.iUserIndex == friend);
-		byte result = b == null ? ERR_FAIL : b.Summoned || (friend == 0 ? !b.MercHelp : f == null) ? ERR_FRIEND_SUMMON : OK;
+		byte result = b == null ? ERR_FAIL : b.Summoned || (friend == 0 ? !b.MercHelp : f == null) ? StageErr.Summon : OK;
 		if (result == OK)
 		{
 			b.Summoned = true;
@@ -273,7 +274,7 @@ partial class GameServer
 			return true;
 		FastArray<SBUFFINFO> buffs = new FastArray<SBUFFINFO>();
 		if (options.Any(o => o == 0 || !ServerData.Buffs.ContainsKey(o)))
-			return _s2c.NotifyBuyNomalBuff(h, R, ERR_OTHER, buffs, a.Cash.iGold);
+			return _s2c.NotifyBuyNomalBuff(h, R, StageErr.Other, buffs, a.Cash.iGold);
 		int price = options.Distinct().Sum(o => ServerData.Buffs[o][1]);
 		if (a.Cash.iGold < price)
 			return _s2c.NotifyBuyNomalBuff(h, R, ERR_FAIL, buffs, a.Cash.iGold);
@@ -291,11 +292,11 @@ partial class GameServer
 			return true;
 		short[] box;
 		ServerData.Buffs.TryGetValue(0, out box);
-		byte result = option != 0 ? ERR_FAIL : box == null ? ERR_BUFF_INFO : a.Cash.iGold < box[1] ? ERR_BUFF_GOLD : OK;
+		byte result = option != 0 ? ERR_FAIL : box == null ? StageErr.BuffInfo : a.Cash.iGold < box[1] ? StageErr.BuffGold : OK;
 		if (result != OK)
 			return _s2c.NotifyBuyRandomBuff(h, R, result, new SBUFFINFO(), a.Cash.iGold);
 		a.Cash.iGold -= box[1];
-		KeyValuePair<short, short[]> buff = ServerData.Buffs.Where(x => x.Key != 0).ElementAt(_rnd.Next(ServerData.Buffs.Count - 1));
+		KeyValuePair<short, short[]> buff = ServerData.Buffs.Where(x => x.Key != 0).ElementAt(_buffRandom.Next(ServerData.Buffs.Count - 1));
 		return _s2c.NotifyBuyRandomBuff(h, R, OK, new SBUFFINFO { iIndex = buff.Key, iValue = (short)(buff.Value[0] * 2) }, a.Cash.iGold);
 	}
 }

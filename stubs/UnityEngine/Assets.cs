@@ -105,7 +105,7 @@ namespace UnityEngine
 			return new AssetBundle { _main = main, _name = name };
 		}
 		public Object Load(string name) { return _main; }
-		public Object[] LoadAll() { return _main == null ? new Object[0] : new[] { _main }; }
+		public Object[] LoadAll() { return new[] { _main }; }
 		public void Unload(bool unloadAllLoadedObjects)
 		{
 			if (unloadAllLoadedObjects) DestroyImmediate(_main);
