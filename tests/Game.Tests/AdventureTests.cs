@@ -24,6 +24,11 @@ public class AdventureTests : PlayerTests
 	static void StartStage(bool firstBattle)
 	{
 		Do("tap LOBBY_BATTLEROOM_INFO/Start/Normal");
+		EnterBattle(firstBattle);
+	}
+
+	static void EnterBattle(bool firstBattle)
+	{
 		Do("tap LOBBY_BATTLEROOM_FRIEND/Start");
 		WaitFor("BATTLE_MAIN");
 		for (int i = 0; firstBattle && i < 5; i++)
@@ -120,6 +125,8 @@ public class AdventureTests : PlayerTests
 		Assert.Equal(20, User.CharInfo.iExp);
 		Assert.Equal(1, User.CharStageInfo.iClearStage);
 		Assert.Equal(6, User.CashInfo.sPotion.iGamePotion);
+		// The spent potion's refill counts down.
+		Assert.Matches(@"^\d+:\d\d$", Text("LOBBY/Top/Life/LabelTime"));
 		Do("tap LOBBY/Menu/Adventure");
 		Assert.Equal("1-2", Text("LOBBY_MAP/Normal/Stages/2/icon_2"));
 	}
@@ -131,10 +138,15 @@ public class AdventureTests : PlayerTests
 		OpenRoom(1);
 		Do("tap LOBBY_BATTLEROOM_INFO/Start/Normal");
 		Assert.Equal("Torvald", Text("LOBBY_BATTLEROOM_FRIEND/Helpers/2/_uiLabelName"));
-		Do("tap LOBBY_BATTLEROOM_FRIEND/Start");
-		WaitFor("BATTLE_MAIN");
-		for (int i = 0; i < 5; i++)
-			Do("tap TUTORIAL_FORCE/BlackBG");
+		EnterBattle(true);
+
+		// Paused, the battle stands still; a skill tapped meanwhile waits for its unit's next turn.
+		Do("tap BATTLE_MAIN/Anchor - TopRight/Stop");
+		Assert.Equal(0f, Time.timeScale);
+		Do("tap BATTLE_MAIN/Skills/Merc/1/SkillIcon(Clone)");
+		Assert.Equal("Reserved", Text("BATTLE_MAIN/Skills/Merc/1/SkillIcon(Clone)/Reserved"));
+		Assert.NotNull(MonoSingleton<BattleManager>.Instance.ReserveUnitSkill);
+		Do("tap BATTLE_STOP/Play");
 
 		Do("tap BATTLE_MAIN/Summon");
 		WaitFor("BATTLE_MAIN/Skills/Friend/SkillIcon(Clone)");
