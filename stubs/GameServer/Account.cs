@@ -63,6 +63,7 @@ partial class Account
 					Items.Add(new SITEM { iItemIndex = index, iPosx = (byte)Items.Count, iAmount = (short)amount });
 				break;
 			case "merc": AddMerc(index, (short)amount).iUpCount = byte.Parse(row[3]); break;
+			case "helper": HelpMerc = index; break;
 			}
 		}
 	}

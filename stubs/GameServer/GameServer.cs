@@ -24,6 +24,7 @@ static partial class ServerData
 		LoadCharacter(dir);
 		LoadMerc(dir);
 		LoadShop(dir);
+		LoadAdventure(dir);
 	}
 
 	static void Rows(string dir, string name, Action<TableRow> row) { TableBase.ReadRows(File.ReadAllText(Path.Combine(dir, name + ".txt")), row); }
@@ -163,7 +164,7 @@ partial class GameServer
 		_s2c.FriendDuelRank_End(h, R);
 		_s2c.NotifyAttendanceInfo(h, R, a.Attend);
 		_s2c.NotifyBuffEventList(h, R, 0, new FastArray<SEVENT_BUFF>());
-		_s2c.NotifyMercHelpInfo(h, R, false, 0);
+		_s2c.NotifyMercHelpInfo(h, R, a.HelpMerc > 0, a.HelpMerc);
 		_s2c.MissionList_Add(h, R, a.Missions.Count, Arr(a.Missions));
 		return _s2c.MissionList_End(h, R);
 	}

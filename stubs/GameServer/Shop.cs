@@ -66,14 +66,6 @@ partial class GameServer
 		return row;
 	}
 
-	static byte FreePos(IEnumerable<byte> used)
-	{
-		byte pos = 0;
-		while (used.Contains(pos))
-			pos++;
-		return pos;
-	}
-
 	bool RequestBuyGameGold(HostID h, RmiContext c, int idx, byte productId, byte buyType, int useValue)
 	{
 		Account a = Acc(h);
@@ -116,11 +108,7 @@ partial class GameServer
 	{
 		MercTicketInfo ticket = tb_ticket_merc.GetMercTicketInfo(row.nMerc_template_id);
 		List<MercenaryInfo> draw = tb_merc.GetDictionary.Values.Where(m => ticket.provideType == 1 ? m.index == ticket.templateID : m.grade_current >= ticket.minLev && m.grade_current <= ticket.maxLev).ToList();
-		MercenaryInfo info = draw[_rand.Next(draw.Count)];
-		SMERCENARY merc = new SMERCENARY { iMercIndex = info.index, iPosx = FreePos(a.Mercs.Select(m => m.iPosx)), iMaxLevel = GameSetting.MAX_MERC_LEVEL, iLevel = 1, iTactics = Account.Tactics(info.job) };
-		a.Mercs.Add(merc);
-		a.Book.pMercGain[info.index / 64] |= 1L << (info.index % 64);
-		return merc;
+		return a.AddMerc(draw[_rand.Next(draw.Count)].index, 1);
 	}
 
 	// An item drawn from the ticket of the player's job (the row's item1..item3): one of the ticket's own, or any weapon
@@ -131,7 +119,7 @@ partial class GameServer
 		PropertyType kind = ticket.textType == 1 ? PropertyType.Armor : PropertyType.Weapon;
 		List<int> draw = ticket.provideType == 1 ? ticket.templateID.Where(t => t != 0).Select(t => (int)t).ToList()
 			: ServerData.Items.Where(i => i[1] == (int)kind && (i[2] == 0 || i[2] == a.Char.iClass) && i[3] >= ticket.minLev && i[3] <= ticket.maxLev).Select(i => i[0]).ToList();
-		SITEM item = new SITEM { iItemIndex = draw[_rand.Next(draw.Count)], iPosx = FreePos(a.Items.Select(i => i.iPosx)), iAmount = 1 };
+		SITEM item = new SITEM { iItemIndex = draw[_rand.Next(draw.Count)], iPosx = a.FreeItemPos(), iAmount = 1 };
 		a.Items.Add(item);
 		return item;
 	}

@@ -169,7 +169,9 @@ public class MercenaryTests : PlayerTests
 		Do("tap " + Detail + "/Compose");
 		PickAndStart("LOBBY_MERCENARY_COMPOSE", 7);
 		Confirm("LOBBY_MERCENARY_COMPOSE", "0");
-		Assert.Contains(Text("LOBBY_MERCENARY_COMPOSE_RESULT_SYSTEM/Success/Name"), new[] { "Eldric", "Fenn" });
+		// One of the normal mercenaries of the next grade.
+		Assert.Contains(tb_merc.GetDictionary.Values, m => m.type == (byte)MERC_TYPE.NORMAL_COMPOSITION && m.grade_current == 2
+			&& tb_text_merc.GetMercName(m.index).name == Text("LOBBY_MERCENARY_COMPOSE_RESULT_SYSTEM/Success/Name"));
 		Exit("LOBBY_MERCENARY_COMPOSE_RESULT");
 		Assert.Equal("Lv.1", Text(Portrait(Info + "/List/Grid", 6) + "/_uiLabelLevel"));
 		Assert.EndsWith("(no mercenary at 7)", Portrait(Info + "/List/Grid", 7));
