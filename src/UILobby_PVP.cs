@@ -143,7 +143,7 @@ public class UILobby_PVP : MonoBehaviour
         });
 
 
-        int iLastPoint = 0;
+        int iLastPoint = -1;
         int iLastRanking = 0;
 
 

@@ -26,10 +26,10 @@ public class UIRankingListItem : MonoBehaviour
 
     /// <summary>
     /// Only one of these records is filled for each row; OnEnable and the profile button tell them
-    /// apart by a nonzero iUserIndex.
+    /// apart by a nonzero iUserIndex, so both start as empty records.
     /// </summary>
-    SDUELRANKINFO DuelRank;
-    SFRIENDDUEL FriendDuelRank;
+    SDUELRANKINFO DuelRank = new SDUELRANKINFO();
+    SFRIENDDUEL FriendDuelRank = new SFRIENDDUEL();
 
     void OnEnable()
     {

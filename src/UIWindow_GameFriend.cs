@@ -2,7 +2,7 @@ using System;
 using MysticTower;
 using UnityEngine;
 
-// A friend row of the game and social friend lists: send a heart, delete the friend.
+// A friend row of the game and social friend lists: send a heart, spar against the friend's team, delete the friend.
 public class UIWindow_GameFriend : MonoBehaviour
 {
 	[SerializeField] UITexture _uiTexIcon;
@@ -59,6 +59,14 @@ public class UIWindow_GameFriend : MonoBehaviour
 	void SendHeart_OK(GameObject go)
 	{
 		NetBase_Request.Send(R_ID.RequestFriendSendHeart, Friend.iUserIndex, true);
+	}
+
+	// A spar against this friend's team: the battle room for a friend battle, which goes back to the friend list.
+	public void BtnTouch_FriendBattle()
+	{
+		MonoSingleton<TempStorage>.Instance.BattleFriendIndex = Friend.iUserIndex;
+		MonoSingleton<UIManager>.Instance.OpenPanel(G_ID.LOBBY_BATTLEROOM_INFO, G_ID.LOBBY_FRIEND).SendMessage("SetFriendBattleInfo", SendMessageOptions.DontRequireReceiver);
+		MonoSingleton<UIManager>.Instance.ClosePanel(G_ID.LOBBY_FRIEND, false);
 	}
 
 	// The confirm window holds its own text and OK / cancel buttons.

@@ -25,7 +25,6 @@ partial class Account
 	public List<SMERCDECK> Decks = new List<SMERCDECK>();
 	public List<SFRIEND> Friends = new List<SFRIEND>();
 	public List<string> FriendRequests = new List<string>();
-	public List<SFRIENDDUEL> FriendDuels = new List<SFRIENDDUEL>();
 	public List<SPOST> Posts = new List<SPOST>();
 	public List<SMISSIONINFO> Missions = new List<SMISSIONINFO>();
 	public List<SAREAOPEN> Areas = new List<SAREAOPEN>();

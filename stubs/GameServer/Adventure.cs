@@ -70,13 +70,13 @@ partial class Account
 	public short SecretStage;	// the secret stage the last clear opened, 0 when none
 	public int HelpMerc;		// the helper mercenary on offer, 0 when none
 
-	// One game potion for a stage; the refill clock starts when the count drops below the limit.
-	public bool SpendPotion()
+	// One game potion for a stage (kind 1: a duel potion, 2: a tower scroll); the refill clock starts when the count drops below the limit.
+	public bool SpendPotion(int kind = 0)
 	{
 		Potions();
-		if (_potion[0] <= 0)
+		if (_potion[kind] <= 0)
 			return false;
-		_potion[0]--;
+		_potion[kind]--;
 		Potions();
 		return true;
 	}
@@ -161,7 +161,8 @@ partial class GameServer
 		b.Phase++;
 		if (!alive && survivors.Count == 0)
 			return _s2c.NotifyBattlePhaseEnd(h, R, OK, 0, 0);
-		int gold = ServerData.Waves[b.Row.Waves[phase]].Sum(m => ServerData.MobLevel[m]) * GOLD_PER_MOB_LEVEL;
+		// A tower floor pays its own reward only (Duel.cs).
+		int gold = b.Row.Mode == (byte)eStageType.eInfiniteTower ? 0 : ServerData.Waves[b.Row.Waves[phase]].Sum(m => ServerData.MobLevel[m]) * GOLD_PER_MOB_LEVEL;
 		b.Gold += gold;
 		if (alive && a.Char.iLevel < GameSetting.MAX_CHARACTER_LEVEL)
 		{

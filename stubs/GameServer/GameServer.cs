@@ -25,6 +25,7 @@ static partial class ServerData
 		LoadMerc(dir);
 		LoadShop(dir);
 		LoadAdventure(dir);
+		LoadDuel(dir);
 	}
 
 	static void Rows(string dir, string name, Action<TableRow> row) { TableBase.ReadRows(File.ReadAllText(Path.Combine(dir, name + ".txt")), row); }
@@ -156,11 +157,9 @@ partial class GameServer
 		_s2c.AreaOpenList_Add(h, R, a.Areas.Count, Arr(a.Areas));
 		_s2c.AreaOpenList_End(h, R);
 		_s2c.NotifyTeamSkillInfo(h, R, a.TeamSkills.Count, Arr(a.TeamSkills));
-		// The duel season ends each Monday 00:00 UTC.
-		DateTime now = DateTime.UtcNow;
-		a.Duel.iCloseMinute = (short)(now.Date.AddDays(((int)DayOfWeek.Monday - (int)now.DayOfWeek + 6) % 7 + 1) - now).TotalMinutes;
-		_s2c.NotifyCharDuelInfo(h, R, a.Duel);
-		_s2c.FriendDuelRank_Add(h, R, a.FriendDuels.Count, Arr(a.FriendDuels));
+		_s2c.NotifyCharDuelInfo(h, R, DuelInfo(a));
+		List<SFRIENDDUEL> duels = FriendDuels(a);
+		_s2c.FriendDuelRank_Add(h, R, duels.Count, Arr(duels));
 		_s2c.FriendDuelRank_End(h, R);
 		_s2c.NotifyAttendanceInfo(h, R, a.Attend);
 		_s2c.NotifyBuffEventList(h, R, 0, new FastArray<SEVENT_BUFF>());

@@ -70,7 +70,7 @@ class PatchServer
 	}
 
 	// Each tb_mob row's model with its texture, and the rooms (scene bundles) of the stages in tb_stage: rooms 1-4 of a
-	// normal or hard stage's theme, the secret room, and the duel room.
+	// normal or hard stage's theme, the secret room, and the duel room; and rooms 1-4 of each tower floor's theme.
 	void AddBattleArt(string dataDir, StringBuilder list)
 	{
 		const string mob = "{\"components\":{\"Animator\":{},\"EffectDummy\":{}},\"children\":[{\"name\":\"Shadow\"},{\"name\":\"Body\",\"components\":{\"SkinnedMeshRenderer\":{}}}]}";
@@ -83,6 +83,9 @@ class PatchServer
 		foreach (string[] row in Rows(dataDir, "tb_stage"))
 			for (int room = 1; room <= 4; room++)
 				rooms.Add(row[2] == "3" ? "map_secret_01" : Utility.GetRoomName(short.Parse(row[3]), byte.Parse(row[4]), room, int.Parse(row[2])));
+		foreach (string[] row in Rows(dataDir, "tb_stage_tower"))
+			for (int room = 1; room <= 4; room++)
+				rooms.Add(Utility.GetTowerName(short.Parse(row[9]), room));
 		foreach (string room in rooms)
 			Add(list, "scene", room + ".assetbundle", "#scene\n{\"children\":[{\"name\":\"" + room + "\",\"components\":{\"RoomBase\":{}},\"children\":[{\"name\":\"Hide object\"}]}]}");
 	}

@@ -65,6 +65,8 @@ partial class GameServer
 	//   stop / start                      stops listening and drops every player / listens again (accounts are kept)
 	//   alarm NAME merc|item INDEX GAIN   tells every player that NAME gained that mercenary or item (GAIN 1 made, 2 random, 3 chosen)
 	//   midnight                          turns the day now (Mail.cs)
+	//   season                            closes the duel season now (Duel.cs)
+	//   level NAME N                      makes the player whose character is NAME level N (the experience that level starts at)
 	public void Operator(string line)
 	{
 		string[] w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
@@ -107,7 +109,17 @@ partial class GameServer
 		case "midnight":
 			Midnight(true);
 			return "a new day";
+		case "season":
+			DuelSeason(true);
+			return "a new duel season";
+		case "level":
+			short level;
+			if (a == null || w.Length != 3 || !short.TryParse(w[2], out level) || level < 1 || level > GameSetting.MAX_CHARACTER_LEVEL)
+				return "level NAME N (NAME a player's character, N 1 to " + GameSetting.MAX_CHARACTER_LEVEL + ")";
+			a.Char.iLevel = level;
+			a.Char.iExp = (int)ServerData.PcExp[level - 1];
+			return string.Format("{0} is level {1}", w[1], level);
 		}
-		return "commands: drop NAME | stop | start | alarm NAME merc|item INDEX GAIN | midnight";
+		return "commands: drop NAME | stop | start | alarm NAME merc|item INDEX GAIN | midnight | season | level NAME N";
 	}
 }

@@ -119,7 +119,8 @@ namespace UnityEngine
 		}
 		bool Deliver(string methodName, object value, bool children)
 		{
-			if (!_activeH || _destroyed) return false;
+			// As the engine: an object being activated takes messages before its own Awake (a parent's Awake may send to its children).
+			if (!activeInHierarchy || _destroyed) return false;
 			bool found = false;
 			foreach (Component c in _comps.ToArray())
 				if (c is MonoBehaviour && !c._destroyed) found |= Msg.Call(c, methodName, value);
