@@ -163,6 +163,8 @@ partial class GameServer
 			return _s2c.NotifyBattlePhaseEnd(h, R, OK, 0, 0);
 		int gold = ServerData.Waves[b.Row.Waves[phase]].Sum(m => ServerData.MobLevel[m]) * GOLD_PER_MOB_LEVEL;
 		b.Gold += gold;
+		CountMission(h, a, eMissionType.MISSION_TYPE_GOLD_GET, gold);
+		CountMission(h, a, eMissionType.MISSION_DAILY_GOLD_GET, gold);
 		if (alive && a.Char.iLevel < GameSetting.MAX_CHARACTER_LEVEL)
 		{
 			a.Char.iExp += b.Row.Exp;
@@ -180,7 +182,34 @@ partial class GameServer
 	{
 		Account a = Acc(h);
 		StageEnd e = a == null ? null : EndStage(a, stage, mode, clear);
+		if (e != null && e.Result == OK && clear)
+			CountStageMissions(h, a, mode, e);
 		return e == null || _s2c.NotifyBattleStageEnd(h, R, e.Result, clear, e.Reward, e.Gold, e.Item, e.Merc, a.SecretStage);
+	}
+
+	// What the missions count of a cleared stage, as the client counts it (OnNotifyBattleStageEnd).
+	void CountStageMissions(HostID h, Account a, byte mode, StageEnd e)
+	{
+		if (mode == (byte)eStageType.eNormal)
+			CountMission(h, a, eMissionType.MISSION_TYPE_STAGE_N, a.Stage.iClearStage, true);
+		else
+			CountMission(h, a, eMissionType.MISSION_TYPE_STAGE_H, a.Stage.iHardClearStage, true);
+		CountMission(h, a, eMissionType.MISSION_DAILY_STAGE, 1);
+		if (e.Reward == 1)
+		{
+			CountMission(h, a, eMissionType.MISSION_DAILY_MERC_GET, 1);
+			CountMission(h, a, eMissionType.MISSION_TYPE_MERC_GET, 1);
+		}
+		else if (e.Reward == 2)
+		{
+			CountMission(h, a, eMissionType.MISSION_TYPE_ITEM_GET, 1);
+			CountMission(h, a, eMissionType.MISSION_DAILY_ITEM_GET, 1);
+		}
+		else
+		{
+			CountMission(h, a, eMissionType.MISSION_TYPE_GOLD_GET, e.Gold);
+			CountMission(h, a, eMissionType.MISSION_DAILY_GOLD_GET, e.Gold);
+		}
 	}
 
 	bool RequestSecretStageEnd(HostID h, RmiContext c, int idx, int stage, byte mode, bool clear)

@@ -227,6 +227,7 @@ partial class GameServer
 			if (skill.iSkillLevel == 0)
 				a.TeamSkills.Add(skill);
 			skill.iSkillLevel = level;
+			CountMission(h, a, eMissionType.MISSION_TYPE_TEAMSKILL1 + index - 1, 1);
 		}
 		return _s2c.NotifyTeamSkillLearn(h, R, result, skill, cost, a.Cash.iCash, new STEAMSKILL());
 	}

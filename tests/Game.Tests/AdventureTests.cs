@@ -125,6 +125,9 @@ public class AdventureTests : PlayerTests
 		Assert.Equal(20, User.CharInfo.iExp);
 		Assert.Equal(1, User.CharStageInfo.iClearStage);
 		Assert.Equal(6, User.CashInfo.sPotion.iGamePotion);
+		// The server counted the clear for the day's stage quest and completed the first-stage achievement.
+		Assert.Equal(1, MonoSingleton<MissionManager>.Instance.GetCategory(1)[(int)eMissionType.MISSION_DAILY_STAGE].iCount);
+		Assert.True(MonoSingleton<MissionManager>.Instance.GetCategory(4)[(int)eMissionType.MISSION_TYPE_STAGE_N].bComplete);
 		// The spent potion's refill counts down.
 		Assert.Matches(@"^\d+:\d\d$", Text("LOBBY/Top/Life/LabelTime"));
 		Do("tap LOBBY/Menu/Adventure");

@@ -89,6 +89,9 @@ public abstract class PlayerTests : IClassFixture<GameServerProcess>, IDisposabl
 		_data = data ?? _data;
 		EngineHost.Reset();
 		DataPathCache.SetValue(null, string.Empty);
+		// A start is a new process: the game's own static state begins as it does there.
+		DestroyManager.Reset();
+		GameSetting.ReLogin = GameSetting.GS_PROLOG = false;
 		Player.Start(_data, "127.0.0.1", Server.GamePort, Server.PatchPort, Path.Combine(GameServerProcess.Repo(), "Resources"));
 	}
 
