@@ -121,18 +121,20 @@ public class MailTests : PlayerTests
 			Assert.EndsWith(tabs[i], Text("LOBBY_MAIL/Pages/" + i + "/Grid/MailItem(Clone)/Text"));
 		}
 		Assert.Null(Player.Find("LOBBY_MAIL/AllReceive"));
-		// The mercenary and the item open LOBBY_PICK_ITEM, the shop's view; what they gave shows after the next login.
+		// The mercenary and the item are shown on the pick panel and join the roster and the inventory.
 		Do("tap LOBBY_MAIL/Pages/4/Grid/MailItem(Clone)/Receive");
+		Assert.Equal(tb_text_merc.GetMercName(1).name, Text("LOBBY_PICK_ITEM_SYSTEM/Merc/Name"));
+		Do("tap LOBBY_PICK_ITEM_SYSTEM/Ok");
 		Do("tap LOBBY_MAIL/Pages/4/Grid/MailItem(Clone)/Receive");
+		Assert.Equal(tb_text_item.GetItemName(1101), Text("LOBBY_PICK_ITEM_SYSTEM/Item/Name"));
+		Do("tap LOBBY_PICK_ITEM_SYSTEM/Ok");
+		Assert.Equal(mercs + 1, user.HaveMercenary.Count);
+		Assert.Equal(items + 1, user.InventoryItems.Values.Count(i => i.iItemIndex == 1101));
 		Do("tap LOBBY_MAIL/Tabs/3");
 		Do("tap LOBBY_MAIL/Pages/3/Grid/MailItem(Clone)/Receive");
 		Assert.Equal("You got 30 gems.", Text(Note));
 		Assert.Equal("80", Text("LOBBY_MAIL/Top/Topaz/Label"));
 		Assert.Null(Player.Find("LOBBY_MAIL/Pages/3/Grid/MailItem(Clone)"));
-		Start();
-		AssertLobby("Taker");
-		Assert.Equal(mercs + 1, MonoSingleton<UserInfo>.Instance.HaveMercenary.Count);
-		Assert.Equal(items + 1, MonoSingleton<UserInfo>.Instance.InventoryItems.Values.Count(i => i.iItemIndex == 1101));
 	}
 
 	[Fact]

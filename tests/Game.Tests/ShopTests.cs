@@ -51,6 +51,11 @@ public class ShopTests : PlayerTests
 		var drawn = MonoSingleton<UserInfo>.Instance.HaveMercenary.Values.Where(m => !before.Contains(m.iPosx)).ToList();
 		Assert.Single(drawn);
 		Assert.Equal(tb_text_merc.GetMercName(drawn[0].iMercIndex).name, Text("LOBBY_PICK_ITEM_SYSTEM/Merc/Name"));
+		// It joins the mercenary list.
+		Do("tap LOBBY_PICK_ITEM_SYSTEM/Ok");
+		Do("tap LOBBY_SHOP/Close");
+		Do("tap LOBBY/Menu/Mercenary");
+		Assert.EndsWith(" " + (before.Count + 1) + " / 100", Text("LOBBY_MERCENARY_INFO/List/Count"));
 	}
 
 	[Fact]
