@@ -170,7 +170,7 @@ public class SessionTests : PlayerTests
 	}
 
 	[Fact]
-	public void ServerAlarmAboutAnotherPlayerShowsInNotify()
+	public void ServerAlarmAboutAnotherPlayerShowsInNotifyAndTheChat()
 	{
 		EnterLobby();
 		NewPlayer("Watcher");
@@ -179,5 +179,8 @@ public class SessionTests : PlayerTests
 		Assert.Equal("Aldric", Text("NOTIFY/Get/Thing"));
 		Assert.Equal("x1", Text("NOTIFY/Get/Grade"));
 		Assert.Equal(TextTranslation.GetText(T_ID.WORD_MISSION_GET_RANDOM), Text("NOTIFY/Get/Gain"));
+		// The chat keeps the alarm among its lines.
+		Do("tap LOBBY/Menu/Chat");
+		Assert.Equal("Aldric", Text("CHATTING/Scroll/Grid/0/Thing"));
 	}
 }
