@@ -118,19 +118,26 @@ partial class GameServer
 		bool success = false;
 		if (result == OK)
 		{
-			int rate = up.rate[main.iUpCount] + tb_strengthen_bonus.GetUpgradeBonus(1, (byte)subInfo.rarity, sub.iUpCount) + main.iBonusRate * 1000;
-			success = _random.Next(100000) < rate;
 			a.Cash.iGold -= up.rqGold[main.iUpCount];
 			a.Items.Remove(sub);
-			if (success)
-			{
-				main.iUpCount++;
-				main.iBonusRate = 0;
-			}
-			else
-				main.iBonusRate += up.failBunus;
+			success = Enchant(up.rate[main.iUpCount] + tb_strengthen_bonus.GetUpgradeBonus(1, (byte)subInfo.rarity, sub.iUpCount), ref main.iUpCount, ref main.iBonusRate, up.failBunus);
 		}
 		return _s2c.NotifyItemEnchant(h, R, result, success, main ?? new SITEM(), subPosx, a.Cash.iGold);
+	}
+
+	// An enchant's roll: the rate in thousandths of a percent plus the bonus rate in percent. Success raises the enchant
+	// count and clears the bonus rate; failure adds the fail bonus to it.
+	static bool Enchant(int rate, ref byte upCount, ref byte bonusRate, byte failBonus)
+	{
+		bool success = _random.Next(100000) < rate + bonusRate * 1000;
+		if (success)
+		{
+			upCount++;
+			bonusRate = 0;
+		}
+		else
+			bonusRate += failBonus;
+		return success;
 	}
 
 	// A skill of the character's class is learned one level at a time: for gold from its learn level on, before

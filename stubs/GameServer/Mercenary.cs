@@ -44,8 +44,6 @@ partial class Account
 
 partial class GameServer
 {
-	readonly Random _mercRandom = new Random();
-
 	// The mercenary at posx when it is the one the client names, else null.
 	static SMERCENARY Named(Account a, int index, byte posx)
 	{
@@ -177,17 +175,9 @@ partial class GameServer
 			: sub.iDeckBit != 0 ? (byte)6 : up == null ? ERR_FAIL : a.Cash.iGold < up.rqGold[main.iUpCount] ? (byte)7 : OK;
 		if (result != OK)
 			return _s2c.NotifyMercenaryEnchant(h, R, result, false, new SMERCENARY(), 255, a.Cash.iGold);
-		int rate = up.successRate + tb_strengthen_bonus.GetUpgradeBonus(2, (byte)tb_merc.GetMercenaryInfo(subIndex).rarity, sub.iUpCount) + main.iBonusRate * 1000;
-		bool success = _mercRandom.Next(100000) < rate;
 		a.Cash.iGold -= up.rqGold[main.iUpCount];
 		a.Mercs.Remove(sub);
-		if (success)
-		{
-			main.iUpCount++;
-			main.iBonusRate = 0;
-		}
-		else
-			main.iBonusRate += up.failBonus;
+		bool success = Enchant(up.successRate + tb_strengthen_bonus.GetUpgradeBonus(2, (byte)tb_merc.GetMercenaryInfo(subIndex).rarity, sub.iUpCount), ref main.iUpCount, ref main.iBonusRate, up.failBonus);
 		return _s2c.NotifyMercenaryEnchant(h, R, OK, success, main, subPosx, a.Cash.iGold);
 	}
 
@@ -205,7 +195,7 @@ partial class GameServer
 			: main.iDeckBit != 0 || sub.iDeckBit != 0 ? (byte)6 : tb_merc.GetMercenaryInfo(subIndex).grade_current != grade ? (byte)7 : next.Count == 0 ? (byte)9 : OK;
 		if (result != OK)
 			return _s2c.NotifyMercenaryCombine(h, R, result, new SMERCENARY(), 255, 255);
-		SMERCENARY merc = a.Replace(main, sub, next[_mercRandom.Next(next.Count)].index);
+		SMERCENARY merc = a.Replace(main, sub, next[_random.Next(next.Count)].index);
 		return _s2c.NotifyMercenaryCombine(h, R, OK, merc, mainPosx, subPosx);
 	}
 
@@ -271,7 +261,7 @@ partial class GameServer
 			return _s2c.NotifyMercenaryLevelUP(h, R, result, new SMERCENARY(), a.Cash.iCash);
 		short before = m.iLevel;
 		a.Cash.iCash -= GameSetting.RANDOM_LEVELUP_COST;
-		m.iLevel = (short)Math.Min(m.iLevel + _mercRandom.Next(1, 6), m.iMaxLevel);
+		m.iLevel = (short)Math.Min(m.iLevel + _random.Next(1, 6), m.iMaxLevel);
 		m.iExp = (int)tb_merc_level.GetExpInfo(m.iLevel).totalExp;
 		_s2c.NotifyMercenaryLevelUP(h, R, OK, m, a.Cash.iCash);
 		if (before < GameSetting.MAX_MERC_LEVEL && m.iLevel >= GameSetting.MAX_MERC_LEVEL)
