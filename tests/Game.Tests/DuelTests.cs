@@ -134,6 +134,10 @@ public class DuelTests : PlayerTests
 			Fight(true);
 			Assert.Equal("+20", Text(Result + "/Point/Change"));
 			Do("tap " + Result + "/OK");
+			// The lobby's own popups come before the duel panel: missions completed, the level reached.
+			foreach (string popup in new[] { "LOBBY_ACHIEVEMENT_COMPLETE_SYSTEM", "LOBBY_MERCENARY_LVUP" })
+				if (Player.Find(popup + "/Close") != null)
+					Do("tap " + popup + "/Close");
 			Assert.Equal("1", Text(PVP + "/My/Wins"));
 			Assert.Equal("100%", Text(PVP + "/My/WinPercent"));
 			Assert.Equal("20 pts", Text(PVP + "/My/Score"));
