@@ -100,8 +100,9 @@ partial class GameServer
 		if (a == null)
 			return true;
 		StageRow row = mode == (byte)eStageType.eNormal || mode == (byte)eStageType.eHard ? ServerData.Stage(stage, mode) : null;
-		// A hard stage opens once the first normal area is cleared and the hard stage before it.
-		bool open = row != null && (mode == (byte)eStageType.eNormal ? stage <= a.Stage.iClearStage + 1 : a.Stage.iClearStage >= 20 && stage <= a.Stage.iHardClearStage + 1);
+		// A normal stage opens after the one before it, in an open area; a hard stage once the first normal area is cleared
+		// and the hard stage before it.
+		bool open = row != null && (mode == (byte)eStageType.eNormal ? stage <= a.Stage.iClearStage + 1 && a.StageAreaOpen(stage) : a.Stage.iClearStage >= 20 && stage <= a.Stage.iHardClearStage + 1);
 		SFRIEND f = a.Friends.Find(x => x.iUserIndex == friend && (x.iFriendType == 1 || x.iFriendType == 2));
 		TimeSpan wait;
 		byte result = !open ? StageErr.Shut : friend > 0 && f == null ? StageErr.Friend : f != null && TimesUtility.TryGetTimeCheck(f.sHelpTime, 1, out wait) ? StageErr.HelpTime

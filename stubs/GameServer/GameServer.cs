@@ -25,6 +25,7 @@ static partial class ServerData
 		LoadMerc(dir);
 		LoadShop(dir);
 		LoadAdventure(dir);
+		LoadArea(dir);
 	}
 
 	static void Rows(string dir, string name, Action<TableRow> row) { TableBase.ReadRows(File.ReadAllText(Path.Combine(dir, name + ".txt")), row); }
@@ -153,6 +154,8 @@ partial class GameServer
 		_s2c.FriendRequestList_Add(h, R, a.FriendRequests.Count, Arr(a.FriendRequests));
 		_s2c.FriendRequestList_End(h, R);
 		_s2c.NotifyMercenaryBookInfo(h, R, a.Book, 0, 0, 0);
+		// The area being opened is marked while a friend's key waits in the mail (the client then shows LOBBY_KEY_NEWS).
+		a.Areas[a.Areas.Count - 1].bUpdate = a.Posts.Exists(p => p.iPostType == (byte)PostType.Post_KeySend);
 		_s2c.AreaOpenList_Add(h, R, a.Areas.Count, Arr(a.Areas));
 		_s2c.AreaOpenList_End(h, R);
 		_s2c.NotifyTeamSkillInfo(h, R, a.TeamSkills.Count, Arr(a.TeamSkills));
@@ -163,7 +166,7 @@ partial class GameServer
 		_s2c.FriendDuelRank_Add(h, R, a.FriendDuels.Count, Arr(a.FriendDuels));
 		_s2c.FriendDuelRank_End(h, R);
 		_s2c.NotifyAttendanceInfo(h, R, a.Attend);
-		_s2c.NotifyBuffEventList(h, R, 0, new FastArray<SEVENT_BUFF>());
+		_s2c.NotifyBuffEventList(h, R, ServerData.BuffEvents.Count, Arr(ServerData.BuffEvents));
 		_s2c.NotifyMercHelpInfo(h, R, a.HelpMerc > 0, a.HelpMerc);
 		_s2c.MissionList_Add(h, R, a.Missions.Count, Arr(a.Missions));
 		return _s2c.MissionList_End(h, R);

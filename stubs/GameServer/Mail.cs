@@ -198,7 +198,7 @@ partial class GameServer
 			if (p == null)
 				return _s2c.NotifyPostBoxGetPost(h, R, ERR_POST_KIND, type, postIndex, 0, 0);
 			a.Posts.Remove(p);
-			// As the client shows it: a friend's name fills the first free helper slot of the last area opened.
+			// As the client shows it: a friend's name fills the first free helper slot of the area being opened (the last listed).
 			string[] help = a.Areas[a.Areas.Count - 1].sHelpUser;
 			int slot = Array.FindIndex(help, string.IsNullOrEmpty);
 			if (slot >= 0 && a.Friends.Exists(f => f.iUserIndex == p.iSendUserIndex))

@@ -65,6 +65,7 @@ partial class GameServer
 	//   stop / start                      stops listening and drops every player / listens again (accounts are kept)
 	//   alarm NAME merc|item INDEX GAIN   tells every player that NAME gained that mercenary or item (GAIN 1 made, 2 random, 3 chosen)
 	//   midnight                          turns the day now (Mail.cs)
+	//   clear NAME STAGE                  sets NAME's highest normal stage cleared (an account edit; the player sees it at the next login)
 	public void Operator(string line)
 	{
 		string[] w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
@@ -107,7 +108,13 @@ partial class GameServer
 		case "midnight":
 			Midnight(true);
 			return "a new day";
+		case "clear":
+			short stage;
+			if (a == null || w.Length != 3 || !short.TryParse(w[2], out stage) || stage < 0 || stage > 0 && ServerData.Stage(stage, (byte)eStageType.eNormal) == null)
+				return "clear NAME STAGE (NAME a player's character, STAGE 0 or a normal stage in tb_stage)";
+			a.Stage.iClearStage = stage;
+			return string.Format("{0} has cleared normal stages up to {1}", w[1], stage);
 		}
-		return "commands: drop NAME | stop | start | alarm NAME merc|item INDEX GAIN | midnight";
+		return "commands: drop NAME | stop | start | alarm NAME merc|item INDEX GAIN | midnight | clear NAME STAGE";
 	}
 }

@@ -190,11 +190,8 @@ partial class GameServer
 			return _s2c.NotifyFriendSendHeart(h, R, ERR_HEART_TOO_SOON, friendIdx, a.Cash.iHeart);
 		f.sHeartTime = ServerTime(DateTime.UtcNow);
 		a.Cash.iHeart = (short)Math.Min(a.Cash.iHeart + 1, GameSetting.MAX_HEART);
-		to.Posts.Add(new SPOST { iPostIndex = to.Posts.Count == 0 ? 1 : to.Posts.Max(p => p.iPostIndex) + 1, iPostType = (byte)PostType.Post_Heart, iAmount = 1,
-			iSendUserIndex = a.Index, sSendUserID = a.SocialId, sCharName = a.Char.sName, sDeleteTime = ServerTime(DateTime.UtcNow.AddDays(7)) });
-		HostID toHost = HostOf(to);
-		if (toHost != HostID.HostID_None)
-			RequestPostBoxList(toHost, c, to.Index);
+		to.PostFrom(a, PostType.Post_Heart, 1);
+		PushPosts(to);
 		return _s2c.NotifyFriendSendHeart(h, R, OK, friendIdx, a.Cash.iHeart);
 	}
 
