@@ -190,6 +190,8 @@ partial class GameServer
 			return _s2c.NotifyFriendSendHeart(h, R, ERR_HEART_TOO_SOON, friendIdx, a.Cash.iHeart);
 		f.sHeartTime = ServerTime(DateTime.UtcNow);
 		a.Cash.iHeart = (short)Math.Min(a.Cash.iHeart + 1, GameSetting.MAX_HEART);
+		CountMission(h, a, eMissionType.MISSION_DAILY_FRIEND_HEART, 1);
+		CountMission(h, a, eMissionType.MISSION_TYPE_FRIEND_HEART, 1);
 		to.PostFrom(a, PostType.Post_Heart, 1);
 		PushPosts(to);
 		return _s2c.NotifyFriendSendHeart(h, R, OK, friendIdx, a.Cash.iHeart);
