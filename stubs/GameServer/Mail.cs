@@ -110,9 +110,9 @@ partial class GameServer
 {
 	// Refusals as the client's handlers read them. NotifyPostBoxGetPost: no such post of that kind, potions full, hearts full;
 	// NotifyPostBoxGetItem/Mercenary: no free slot, post already taken; NotifyMissionReward: not complete, no such mission
-	// step, a reward this server does not hand out.
+	// step, a reward this server does not hand out, mercenaries full, items full.
 	const byte ERR_POST_KIND = 2, ERR_POTION_MAX = 5, ERR_HEART_MAX = 11, ERR_SLOT = 3, ERR_POST_GONE = 5;
-	const byte ERR_NOT_COMPLETE = 2, ERR_MISSION = 3, ERR_REWARD = 4;
+	const byte ERR_NOT_COMPLETE = 2, ERR_MISSION = 3, ERR_REWARD = 4, ERR_MERC_FULL = 6, ERR_ITEM_FULL = 8;
 
 	DateTime _day = DateTime.UtcNow.Date;
 
@@ -232,9 +232,16 @@ partial class GameServer
 		SMISSIONINFO m = a.Missions.Find(x => x.iType == type && x.iStep == step);
 		MissionInfo info = tb_mission.GetMissionInfo_MissionType(type, step);
 		byte result = m == null || info == null ? ERR_MISSION : !m.bComplete ? ERR_NOT_COMPLETE : OK;
-		int total = result == OK ? a.Add((eRewardType)info.byRewardType, info.nReward_Amount) : 0;
+		// A mercenary or an item is drawn from the ticket that the reward names, into a free place.
+		eRewardType kind = info == null ? 0 : (eRewardType)info.byRewardType;
+		bool drawn = kind == eRewardType.eMerc || kind == eRewardType.eItem;
+		int total = result == OK && !drawn ? a.Add(kind, info.nReward_Amount) : 0;
 		if (total < 0)
 			result = ERR_REWARD;
+		else if (result == OK && kind == eRewardType.eMerc && a.Mercs.Count >= GameSetting.MAX_MERC_COUNT)
+			result = ERR_MERC_FULL;
+		else if (result == OK && kind == eRewardType.eItem && a.FreeItemPos() == 255)
+			result = ERR_ITEM_FULL;
 		if (result != OK)
 			return _s2c.NotifyMissionReward(h, R, result, type, step, 0, 0, 0, m ?? new SMISSIONINFO { iType = type, iStep = step });
 		m.bComplete = false;
@@ -245,7 +252,12 @@ partial class GameServer
 		}
 		else
 			m.bActive = false;
-		_s2c.NotifyMissionReward(h, R, OK, type, step, info.byRewardType, info.nReward_Amount, total, m);
+		if (kind == eRewardType.eMerc)
+			_s2c.NotifyMissionRewardMercenary(h, R, OK, type, step, info.byRewardType, DrawMerc(a, (short)info.nReward_Amount), m);
+		else if (kind == eRewardType.eItem)
+			_s2c.NotifyMissionRewardItem(h, R, OK, type, step, info.byRewardType, DrawItem(a, (short)info.nReward_Amount), m);
+		else
+			_s2c.NotifyMissionReward(h, R, OK, type, step, info.byRewardType, info.nReward_Amount, total, m);
 		if (info.byTab == (int)MISSION_CATEGORY.DAY)
 			CountMission(h, a, eMissionType.MISSION_WEEKLY_COMPLETE_DAILY, 1);
 		else if (info.byTab == (int)MISSION_CATEGORY.WEEK)

@@ -92,7 +92,7 @@ partial class GameServer
 		Account a = Acc(h);
 		byte result = 0;
 		ShopInfo row = a == null ? null : Pay(a, ProductType.Merc, productId, buyType, retry, a.Mercs.Count >= GameSetting.MAX_MERC_COUNT, out result);
-		return a == null || _s2c.NotifyBuyMercenary(h, R, result, buyType, row == null ? new SMERCENARY() : DrawMerc(a, row), Math.Max(a.Balance(buyType), 0));
+		return a == null || _s2c.NotifyBuyMercenary(h, R, result, buyType, row == null ? new SMERCENARY() : DrawMerc(a, row.nMerc_template_id), Math.Max(a.Balance(buyType), 0));
 	}
 
 	bool RequestBuyItem(HostID h, RmiContext c, int idx, byte productId, byte buyType, int useValue, bool retry)
@@ -100,22 +100,22 @@ partial class GameServer
 		Account a = Acc(h);
 		byte result = 0;
 		ShopInfo row = a == null ? null : Pay(a, ProductType.Item, productId, buyType, retry, a.Items.Count >= GameSetting.MAX_ITEM_COUNT, out result);
-		return a == null || _s2c.NotifyBuyItem(h, R, result, buyType, row == null ? new SITEM() : DrawItem(a, row), Math.Max(a.Balance(buyType), 0));
+		return a == null || _s2c.NotifyBuyItem(h, R, result, buyType, row == null ? new SITEM() : DrawItem(a, new[] { row.nItem_template_id_01, row.nItem_template_id_02, row.nItem_template_id_03 }[a.Char.iClass - 1]), Math.Max(a.Balance(buyType), 0));
 	}
 
-	// A mercenary drawn from the row's ticket: the ticket's own one, or any of its grade range.
-	SMERCENARY DrawMerc(Account a, ShopInfo row)
+	// A mercenary drawn from a ticket: the ticket's own one, or any of its grade range.
+	SMERCENARY DrawMerc(Account a, short ticketId)
 	{
-		MercTicketInfo ticket = tb_ticket_merc.GetMercTicketInfo(row.nMerc_template_id);
+		MercTicketInfo ticket = tb_ticket_merc.GetMercTicketInfo(ticketId);
 		List<MercenaryInfo> draw = tb_merc.GetDictionary.Values.Where(m => ticket.provideType == 1 ? m.index == ticket.templateID : m.grade_current >= ticket.minLev && m.grade_current <= ticket.maxLev).ToList();
 		return a.AddMerc(draw[_rand.Next(draw.Count)].index, 1);
 	}
 
-	// An item drawn from the ticket of the player's job (the row's item1..item3): one of the ticket's own, or any weapon
-	// (text type 0) or armor (1) of its grade range that the job can wear.
-	SITEM DrawItem(Account a, ShopInfo row)
+	// An item drawn from a ticket (a shop row's is that of the player's job, its item1..item3): one of the ticket's own, or
+	// any weapon (text type 0) or armor (1) of its grade range that the job can wear.
+	SITEM DrawItem(Account a, short ticketId)
 	{
-		ItemTicketInfo ticket = tb_ticket_item.GetItemTicketInfo(new[] { row.nItem_template_id_01, row.nItem_template_id_02, row.nItem_template_id_03 }[a.Char.iClass - 1]);
+		ItemTicketInfo ticket = tb_ticket_item.GetItemTicketInfo(ticketId);
 		PropertyType kind = ticket.textType == 1 ? PropertyType.Armor : PropertyType.Weapon;
 		List<int> draw = ticket.provideType == 1 ? ticket.templateID.Where(t => t != 0).Select(t => (int)t).ToList()
 			: ServerData.Items.Where(i => i[1] == (int)kind && (i[2] == 0 || i[2] == a.Char.iClass) && i[3] >= ticket.minLev && i[3] <= ticket.maxLev).Select(i => i[0]).ToList();
