@@ -111,13 +111,14 @@ partial class GameServer
 		return a.AddMerc(draw[_rand.Next(draw.Count)].index, 1);
 	}
 
-	// An item drawn from a ticket (a shop row's is that of the player's job, its item1..item3): one of the ticket's own, or
-	// any weapon (text type 0) or armor (1) of its grade range that the job can wear.
+	// An item drawn from a ticket (a shop row's is that of the player's job, its item1..item3): the ticket's own of the
+	// player's job (t1..t3, as the item tutorial's material), or any weapon (text type 0) or armor (1) of its grade range
+	// that the job can wear.
 	SITEM DrawItem(Account a, short ticketId)
 	{
 		ItemTicketInfo ticket = tb_ticket_item.GetItemTicketInfo(ticketId);
 		PropertyType kind = ticket.textType == 1 ? PropertyType.Armor : PropertyType.Weapon;
-		List<int> draw = ticket.provideType == 1 ? ticket.templateID.Where(t => t != 0).Select(t => (int)t).ToList()
+		List<int> draw = ticket.provideType == 1 ? new List<int> { ticket.templateID[a.Char.iClass - 1] }
 			: ServerData.Items.Where(i => i[1] == (int)kind && (i[2] == 0 || i[2] == a.Char.iClass) && i[3] >= ticket.minLev && i[3] <= ticket.maxLev).Select(i => i[0]).ToList();
 		SITEM item = new SITEM { iItemIndex = draw[_rand.Next(draw.Count)], iPosx = a.FreeItemPos(), iAmount = 1 };
 		a.Items.Add(item);
