@@ -41,7 +41,8 @@ public class TutorialTests : PlayerTests
 	}
 
 	// From character creation: items and skills, mercenaries, the shop, the first stage, the mission it completes, the
-	// enchant of a mercenary that the mission's reward leads to, and friends; none of them opens at the next start.
+	// enchant of a mercenary that the mission's reward leads to, friends and the secret room; none of them opens at the
+	// next start.
 	[Fact]
 	public void NewPlayersLobbyTutorialsRunToTheirEndsAndAreNotShownAgain()
 	{
@@ -68,8 +69,12 @@ public class TutorialTests : PlayerTests
 		// Back in the lobby: friends, where a player recommended (if any) is asked.
 		Steps("Friend", "*/Add", "Close");
 		AssertLobby("Pupil");
+		// The first stage opened the secret room: the map shows it, and its tutorial ends on entering.
+		Do("tap LOBBY/Menu/Adventure");
+		Steps(null, "SecretRoom", null, "Normal");
+		WaitFor("BATTLE_MAIN");
 		Assert.All(new[] { TUTORIAL_ID.ITEM_SKILL, TUTORIAL_ID.MERCENARY, TUTORIAL_ID.SHOP, TUTORIAL_ID.ADVENTURE, TUTORIAL_ID.MISSION,
-			TUTORIAL_ID.MERC_UP, TUTORIAL_ID.ADD_FRIEND }, id => Assert.True(Utility.CheckBit((int)id, ref User.TutorialBit), id.ToString()));
+			TUTORIAL_ID.MERC_UP, TUTORIAL_ID.ADD_FRIEND, TUTORIAL_ID.SECRET_ROOM }, id => Assert.True(Utility.CheckBit((int)id, ref User.TutorialBit), id.ToString()));
 
 		Start();
 		AssertLobby("Pupil");
