@@ -66,6 +66,8 @@ partial class GameServer
 	//   alarm NAME merc|item INDEX GAIN   tells every player that NAME gained that mercenary or item (GAIN 1 made, 2 random, 3 chosen)
 	//   midnight                          turns the day now (Mail.cs)
 	//   clear NAME STAGE                  sets NAME's highest normal stage cleared (an account edit; the player sees it at the next login)
+	//   season                            closes the duel season now (Duel.cs)
+	//   level NAME N                      makes the player whose character is NAME level N (the experience that level starts at)
 	public void Operator(string line)
 	{
 		string[] w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
@@ -108,6 +110,16 @@ partial class GameServer
 		case "midnight":
 			Midnight(true);
 			return "a new day";
+		case "season":
+			DuelSeason(true);
+			return "a new duel season";
+		case "level":
+			short level;
+			if (a == null || w.Length != 3 || !short.TryParse(w[2], out level) || level < 1 || level > GameSetting.MAX_CHARACTER_LEVEL)
+				return "level NAME N (NAME a player's character, N 1 to " + GameSetting.MAX_CHARACTER_LEVEL + ")";
+			a.Char.iLevel = level;
+			a.Char.iExp = (int)ServerData.PcExp[level - 1];
+			return string.Format("{0} is level {1}", w[1], level);
 		case "clear":
 			short stage;
 			if (a == null || w.Length != 3 || !short.TryParse(w[2], out stage) || stage < 0 || stage > 0 && ServerData.Stage(stage, (byte)eStageType.eNormal) == null)
@@ -115,6 +127,6 @@ partial class GameServer
 			a.Stage.iClearStage = stage;
 			return string.Format("{0} has cleared normal stages up to {1}", w[1], stage);
 		}
-		return "commands: drop NAME | stop | start | alarm NAME merc|item INDEX GAIN | midnight | clear NAME STAGE";
+		return "commands: drop NAME | stop | start | alarm NAME merc|item INDEX GAIN | midnight | clear NAME STAGE | season | level NAME N";
 	}
 }
