@@ -92,7 +92,6 @@ partial class GameServer
 	}
 	// Gold a wave gives for each level of its monsters.
 	const int GOLD_PER_MOB_LEVEL = 10;
-	static readonly Random _buffRandom = new Random();
 
 	bool RequestBattleStageStart(HostID h, RmiContext c, int idx, int stage, byte mode, byte deck, bool mercHelp, int friend)
 	{
@@ -319,7 +318,7 @@ partial class GameServer
 		if (result != OK)
 			return _s2c.NotifyBuyRandomBuff(h, R, result, new SBUFFINFO(), a.Cash.iGold);
 		a.Cash.iGold -= box[1];
-		KeyValuePair<short, short[]> buff = ServerData.Buffs.Where(x => x.Key != 0).ElementAt(_buffRandom.Next(ServerData.Buffs.Count - 1));
+		KeyValuePair<short, short[]> buff = ServerData.Buffs.Where(x => x.Key != 0).ElementAt(_random.Next(ServerData.Buffs.Count - 1));
 		return _s2c.NotifyBuyRandomBuff(h, R, OK, new SBUFFINFO { iIndex = buff.Key, iValue = (short)(buff.Value[0] * 2) }, a.Cash.iGold);
 	}
 }

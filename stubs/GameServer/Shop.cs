@@ -47,7 +47,6 @@ partial class GameServer
 {
 	// Billing results as OnNotifyVerifyMarketInApp reads them.
 	const byte BILL_CANCEL = 3, BILL_USED = 4, BILL_NOT_APPLY = 5, BILL_EXCESS = 6;
-	readonly Random _rand = new Random();
 	readonly HashSet<string> _orders = new HashSet<string>();
 
 	// Takes the price of the product row of that type and id from the account: the row, or null with the refusal. Refusals
@@ -108,7 +107,7 @@ partial class GameServer
 	{
 		MercTicketInfo ticket = tb_ticket_merc.GetMercTicketInfo(ticketId);
 		List<MercenaryInfo> draw = tb_merc.GetDictionary.Values.Where(m => ticket.provideType == 1 ? m.index == ticket.templateID : m.grade_current >= ticket.minLev && m.grade_current <= ticket.maxLev).ToList();
-		return a.AddMerc(draw[_rand.Next(draw.Count)].index, 1);
+		return a.AddMerc(draw[_random.Next(draw.Count)].index, 1);
 	}
 
 	// An item drawn from a ticket (a shop row's is that of the player's job, its item1..item3): the ticket's own of the
@@ -120,7 +119,7 @@ partial class GameServer
 		PropertyType kind = ticket.textType == 1 ? PropertyType.Armor : PropertyType.Weapon;
 		List<int> draw = ticket.provideType == 1 ? new List<int> { ticket.templateID[a.Char.iClass - 1] }
 			: ServerData.Items.Where(i => i[1] == (int)kind && (i[2] == 0 || i[2] == a.Char.iClass) && i[3] >= ticket.minLev && i[3] <= ticket.maxLev).Select(i => i[0]).ToList();
-		SITEM item = new SITEM { iItemIndex = draw[_rand.Next(draw.Count)], iPosx = a.FreeItemPos(), iAmount = 1 };
+		SITEM item = new SITEM { iItemIndex = draw[_random.Next(draw.Count)], iPosx = a.FreeItemPos(), iAmount = 1 };
 		a.Items.Add(item);
 		return item;
 	}
