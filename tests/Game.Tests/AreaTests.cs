@@ -76,8 +76,9 @@ public class AreaTests : PlayerTests
 	public void ClearingTheFirstAreaShowsTheNextLockedUntilGemsOpenIt()
 	{
 		PlayerWithClears("Opener", 19);
-		// After stage 20 the mode tutorial (another area's) would take over: marked as played.
-		Utility.SetBit((int)TUTORIAL_ID.MODE, ref User.TutorialBit, true);
+		// After stage 20 the mode tutorial and those of the levels it brings (other areas') would take over: marked as played.
+		foreach (TUTORIAL_ID id in new[] { TUTORIAL_ID.MODE, TUTORIAL_ID.TOWER, TUTORIAL_ID.BATTLE, TUTORIAL_ID.DECK })
+			Utility.SetBit((int)id, ref User.TutorialBit, true);
 		Do("tap LOBBY/Menu/Adventure");
 		Do("tap LOBBY_MAP/Normal/Stages/20/icon_20");
 		Do("tap LOBBY_BATTLEROOM_MONSTER_INFO/Enter");
