@@ -221,9 +221,9 @@ partial class GameServer
 		return true;
 	}
 
-	// The reward of a complete mission step. An achievement moves on to its next step (counting from 0) or ends after its
-	// last; a day, week or month quest ends until its next run. A day quest done counts for the weekly mission of day quests,
-	// a weekly one for the monthly mission of weekly quests, as the client counts them.
+	// The reward of a complete mission step. An achievement moves on to its next step (counting from 0, a stage mission from
+	// the stage reached) or ends after its last; a day, week or month quest ends until its next run. A day quest done counts
+	// for the weekly mission of day quests, a weekly one for the monthly mission of weekly quests, as the client counts them.
 	bool RequestMissionReward(HostID h, RmiContext c, int idx, int type, byte step, int select)
 	{
 		Account a = Acc(h);
@@ -249,6 +249,10 @@ partial class GameServer
 		{
 			m.iStep++;
 			m.iCount = 0;
+			if (type == (int)eMissionType.MISSION_TYPE_STAGE_N)
+				CountMission(h, a, eMissionType.MISSION_TYPE_STAGE_N, a.Stage.iClearStage, true);
+			else if (type == (int)eMissionType.MISSION_TYPE_STAGE_H)
+				CountMission(h, a, eMissionType.MISSION_TYPE_STAGE_H, a.Stage.iHardClearStage, true);
 		}
 		else
 			m.bActive = false;

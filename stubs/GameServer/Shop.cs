@@ -74,7 +74,9 @@ partial class GameServer
 		ShopInfo row = Pay(a, ProductType.Gold, productId, buyType, false, null, out result);
 		int gold = row == null ? 0 : row.nProvide_amount + row.nBonus_amount;
 		a.Cash.iGold += gold;
-		return _s2c.NotifyBuyGameGold(h, R, result, buyType, gold, a.Cash.iGold, a.Cash.iCash);
+		_s2c.NotifyBuyGameGold(h, R, result, buyType, gold, a.Cash.iGold, a.Cash.iCash);
+		CountMissions(h, a, gold, eMissionType.MISSION_TYPE_GOLD_GET, eMissionType.MISSION_DAILY_GOLD_GET);
+		return true;
 	}
 
 	bool RequestBuyGamePotion(HostID h, RmiContext c, int idx, byte productId, byte buyType, int useValue)
@@ -91,7 +93,10 @@ partial class GameServer
 		Account a = Acc(h);
 		byte result = 0;
 		ShopInfo row = a == null ? null : Pay(a, ProductType.Merc, productId, buyType, retry, a.Mercs.Count >= GameSetting.MAX_MERC_COUNT, out result);
-		return a == null || _s2c.NotifyBuyMercenary(h, R, result, buyType, row == null ? new SMERCENARY() : DrawMerc(a, row.nMerc_template_id), Math.Max(a.Balance(buyType), 0));
+		bool sent = a == null || _s2c.NotifyBuyMercenary(h, R, result, buyType, row == null ? new SMERCENARY() : DrawMerc(a, row.nMerc_template_id), Math.Max(a.Balance(buyType), 0));
+		if (row != null)
+			CountMissions(h, a, 1, eMissionType.MISSION_DAILY_MERC_GET, eMissionType.MISSION_TYPE_MERC_GET);
+		return sent;
 	}
 
 	bool RequestBuyItem(HostID h, RmiContext c, int idx, byte productId, byte buyType, int useValue, bool retry)
@@ -99,7 +104,10 @@ partial class GameServer
 		Account a = Acc(h);
 		byte result = 0;
 		ShopInfo row = a == null ? null : Pay(a, ProductType.Item, productId, buyType, retry, a.Items.Count >= GameSetting.MAX_ITEM_COUNT, out result);
-		return a == null || _s2c.NotifyBuyItem(h, R, result, buyType, row == null ? new SITEM() : DrawItem(a, new[] { row.nItem_template_id_01, row.nItem_template_id_02, row.nItem_template_id_03 }[a.Char.iClass - 1]), Math.Max(a.Balance(buyType), 0));
+		bool sent = a == null || _s2c.NotifyBuyItem(h, R, result, buyType, row == null ? new SITEM() : DrawItem(a, new[] { row.nItem_template_id_01, row.nItem_template_id_02, row.nItem_template_id_03 }[a.Char.iClass - 1]), Math.Max(a.Balance(buyType), 0));
+		if (row != null)
+			CountMissions(h, a, 1, eMissionType.MISSION_TYPE_ITEM_GET, eMissionType.MISSION_DAILY_ITEM_GET);
+		return sent;
 	}
 
 	// A mercenary drawn from a ticket: the ticket's own one, or any of its grade range.

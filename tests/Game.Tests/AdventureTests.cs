@@ -128,6 +128,12 @@ public class AdventureTests : PlayerTests
 		// The server counted the clear for the day's stage quest and completed the first-stage achievement.
 		Assert.Equal(1, MonoSingleton<MissionManager>.Instance.GetCategory(1)[(int)eMissionType.MISSION_DAILY_STAGE].iCount);
 		Assert.True(MonoSingleton<MissionManager>.Instance.GetCategory(4)[(int)eMissionType.MISSION_TYPE_STAGE_N].bComplete);
+		// Its reward taken, the achievement's next step starts from the stage reached.
+		Do("tap LOBBY/Menu/Mission");
+		Do("tap LOBBY_ACHIEVEMENT/Pages/0/Grid/405/Complete");
+		Assert.Equal("1 / 5", Text("LOBBY_ACHIEVEMENT/Pages/0/Grid/405/Progress/Label"));
+		Do("tap LOBBY_PICK_ITEM_SYSTEM/Ok");
+		Do("tap LOBBY_ACHIEVEMENT/Close");
 		// The spent potion's refill counts down.
 		Assert.Matches(@"^\d+:\d\d$", Text("LOBBY/Top/Life/LabelTime"));
 		Do("tap LOBBY/Menu/Adventure");

@@ -70,6 +70,25 @@ public class MailTests : PlayerTests
 	}
 
 	[Fact]
+	public void GoldBoughtInTheShopCompletesTheGoldMissionAndDayQuest()
+	{
+		EnterLobby();
+		Do("tap LOBBY/Top/Gold/Btn");
+		Do("tap LOBBY_SHOP/Gold/21");
+		Do("tap SHOPMESSAGEBOX/Window/Ok");
+		Assert.Equal("1,000 gold", Text(Note));
+		Do("tap SYSTEMMESSAGEBOX/Enter");
+		Do("tap LOBBY_SHOP/Close");
+		Do("tap LOBBY/Menu/DayQuest");
+		WaitFor("LOBBY_DAYQUEST/Pages/0/Grid/112/Complete");
+		Do("tap LOBBY_DAYQUEST/Close");
+		Do("tap LOBBY/Menu/Mission");
+		Do("tap LOBBY_ACHIEVEMENT/Tabs/3");
+		Do("tap LOBBY_ACHIEVEMENT/Pages/3/Grid/704/Complete");
+		Assert.Equal("You got 10 gems.", Text(Note));
+	}
+
+	[Fact]
 	public void ClaimingADayQuestCountsForTheWeeklyQuestAndMidnightStartsItAgain()
 	{
 		NewPlayer("Daily");
