@@ -102,6 +102,8 @@ public class UIManager : MonoSingleton<UIManager>
 		UILoading component7 = MonoSingleton<UIManager>.Instance.GetPanel(G_ID.LOADING).GetComponent<UILoading>();
 		MonoSingleton<UIManager>.Instance.uiLabel = component7.uiLabelLoadingText;
 		MonoSingleton<UIManager>.Instance.uiLabel2 = component7.uiLabelLoadingText2;
+		// The tooltip panel is made here and kept, because UITooltip's Show methods need its instance.
+		GetPanel(G_ID.TOOLTIP);
 	}
 
 	private void GetManualHeight()

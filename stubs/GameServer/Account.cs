@@ -67,11 +67,11 @@ partial class Account
 		}
 	}
 
-	// A new mercenary takes the first free position; the character's first one takes slot 1 of deck 1 (a later one would sit in
-	// a deck the client does not know of). The book marks it as gained.
+	// A new mercenary takes the first free position, with the total experience of its level (tb_merc_level); the character's first
+	// one takes slot 1 of deck 1 (a later one would sit in a deck the client does not know of). The book marks it as gained.
 	public SMERCENARY AddMerc(int index, short level)
 	{
-		SMERCENARY merc = new SMERCENARY { iMercIndex = index, iPosx = FreeMercPosx(), iMaxLevel = GameSetting.MAX_MERC_LEVEL, iLevel = level, iTactics = Tactics(ServerData.MercJob[index]) };
+		SMERCENARY merc = new SMERCENARY { iMercIndex = index, iPosx = FreeMercPosx(), iMaxLevel = GameSetting.MAX_MERC_LEVEL, iLevel = level, iExp = (int)ServerData.MercExp[level - 1], iTactics = Tactics(ServerData.MercJob[index]) };
 		SUSEMERC slot = Array.Find(Decks[0].sUseMerc, s => s.iUsePosx == 0);
 		if (slot != null && Mercs.Count == 0)
 		{

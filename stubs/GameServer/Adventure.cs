@@ -173,8 +173,11 @@ partial class GameServer
 		}
 		foreach (SMERCENARY m in survivors.Where(m => m.iLevel < m.iMaxLevel))
 		{
+			short before = m.iLevel;
 			m.iExp += b.Row.Exp;
 			m.iLevel = ServerData.ExpLevel(ServerData.MercExp, m.iExp, m.iMaxLevel);
+			if (before < GameSetting.MAX_MERC_LEVEL && m.iLevel >= GameSetting.MAX_MERC_LEVEL)
+				MercReachedMaxLevel(h, a, m);
 		}
 		return _s2c.NotifyBattlePhaseEnd(h, R, OK, gold, b.Row.Exp);
 	}

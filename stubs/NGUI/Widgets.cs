@@ -59,6 +59,8 @@ public class UIPanel : UIRect
 	public int depth;
 	[SerializeField] float mAlpha = 1f;
 	public override float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); } }
+	// A panel carries a Rigidbody, as the toolkit adds one to it; UITooltip places a tip by the nearest one above its widget.
+	protected void Awake() { if (GetComponent<Rigidbody>() == null) gameObject.AddComponent<Rigidbody>(); }
 }
 
 public class UIRoot : MonoBehaviour

@@ -134,6 +134,28 @@ public class AdventureTests : PlayerTests
 		Assert.Equal("1-2", Text("LOBBY_MAP/Normal/Stages/2/icon_2"));
 	}
 
+	// The starting Lv.29 Aldric (position 4) put in the deck keeps its level through the first stage and reaches level 30
+	// there, which completes its book entry; the next start shows what the server kept.
+	[Fact]
+	public void MercenaryKeepsItsLevelAndReachesThirtyInBattle()
+	{
+		NewPlayer("Veteran");
+		Do("tap LOBBY/Menu/Mercenary");
+		foreach (Transform t in WaitFor("LOBBY_MERCENARY_INFO/List/Grid").transform)
+			if (t.GetComponent<UIPortrait_MercenaryInfo>().MercPosX == 4)
+				Do("tap LOBBY_MERCENARY_INFO/List/Grid/" + t.name);
+		Do("tap LOBBY_MERCENARY_DETAIL_INFO/TeamIn");
+		Do("tap LOBBY_MERCENARY_INFO/Select/1");
+		Do("tap LOBBY_MERCENARY_INFO/Back");
+		ClearFirstStage();
+		Start();
+		AssertLobby("Veteran");
+		Assert.Equal("Lv.30 Aldric", Text("LOBBY_CHARACTER_NAME/0/LobbyName(Clone)/_uiLabelCharacterName"));
+		Do("tap LOBBY/Menu/Book");
+		Do("tap LOBBY_MERCENARY_BOOK/List0/1");
+		WaitFor("LOBBY_MERCENARY_BOOK_DETAIL_SYSTEM/Medal");
+	}
+
 	[Fact]
 	public void SummonedHelperJoinsTheBattle()
 	{

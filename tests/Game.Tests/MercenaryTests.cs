@@ -226,6 +226,17 @@ public class MercenaryTests : PlayerTests
 		WaitFor("LOBBY_MERCENARY_BOOK_DETAIL_SYSTEM/Medal");
 	}
 
+	// A tap on a skill icon shows the skill's tooltip (tb_skill 111 at level 1); a tap that closes the detail hides it.
+	[Fact]
+	public void SkillIconShowsItsTooltip()
+	{
+		OpenDetail(0);
+		Do("tap " + Detail + "/Skills/0");
+		Assert.Equal("Deals 15000% damage to one enemy.", Text("TOOLTIP/Note"));
+		Do("tap " + Detail + "/Close");
+		Assert.DoesNotContain("TOOLTIP/Note", Player.Screen());
+	}
+
 	[Fact]
 	public void BookShowsTheMercenariesAndOnesDetail()
 	{
