@@ -217,7 +217,8 @@ public static class Utility
 		if (tip == null || skill == null || level < 1)
 			return string.Empty;
 
-		return string.Format(tip.strNote, skill.nValue[Mathf.Min(level, skill.nValue.Length) - 1]);
+		// Values are in hundredths of a percent (15000 is 150%).
+		return string.Format(tip.strNote, skill.nValue[Mathf.Min(level, skill.nValue.Length) - 1] / 100);
 	}
 
 	// Melee moves three tiles, ranged two, the ballista one; none (monsters that stay) never moves.

@@ -106,11 +106,11 @@ namespace UnityEngine
 		public const int NeverSleep = -1, SystemSetting = -2;
 	}
 
-	// No touch screen or keys: the mouse is up, no touches.
+	// No keys, the mouse is up; touchCount is the touch stand-in's finger (down for the frame before a tap lands).
 	public static class Input
 	{
 		public static Vector3 mousePosition { get; }
-		public static int touchCount { get { return 0; } }
+		public static int touchCount { get; set; }
 		public static bool GetMouseButton(int button) { return false; }
 		public static bool GetKeyUp(KeyCode key) { return false; }
 	}

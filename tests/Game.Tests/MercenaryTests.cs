@@ -226,14 +226,14 @@ public class MercenaryTests : PlayerTests
 		WaitFor("LOBBY_MERCENARY_BOOK_DETAIL_SYSTEM/Medal");
 	}
 
-	// A tap on a skill icon shows the skill's tooltip (tb_skill 111 at level 1); a tap that closes the detail hides it.
+	// A tap on a skill icon shows the skill's tooltip (tb_skill 111 at level 1); the next tap elsewhere hides it.
 	[Fact]
 	public void SkillIconShowsItsTooltip()
 	{
 		OpenDetail(0);
 		Do("tap " + Detail + "/Skills/0");
-		Assert.Equal("Deals 15000% damage to one enemy.", Text("TOOLTIP/Note"));
-		Do("tap " + Detail + "/Close");
+		Assert.Equal("Deals 150% damage to one enemy.", Text("TOOLTIP/Note"));
+		Do("tap " + Detail + "/Level");
 		Assert.DoesNotContain("TOOLTIP/Note", Player.Screen());
 	}
 
