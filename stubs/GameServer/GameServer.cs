@@ -150,6 +150,7 @@ partial class GameServer
 		_s2c.MercenaryList_End(h, R);
 		_s2c.MercDeckList_Add(h, R, a.Decks.Count, Arr(a.Decks));
 		_s2c.MercDeckList_End(h, R);
+		a.Friends.ForEach(Refresh);
 		_s2c.FriendList_Add(h, R, a.Friends.Count, Arr(a.Friends));
 		_s2c.FriendList_End(h, R);
 		_s2c.FriendRequestList_Add(h, R, a.FriendRequests.Count, Arr(a.FriendRequests));

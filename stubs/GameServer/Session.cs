@@ -66,6 +66,7 @@ partial class GameServer
 	//   alarm NAME merc|item INDEX GAIN   tells every player that NAME gained that mercenary or item (GAIN 1 made, 2 random, 3 chosen)
 	//   midnight                          turns the day now (Mail.cs)
 	//   clear NAME STAGE                  sets NAME's highest normal stage cleared (an account edit; the player sees it at the next login)
+	//   tower NAME FLOOR                  sets NAME's highest tower floor cleared (seen at the next login)
 	//   season                            closes the duel season now (Duel.cs)
 	//   level NAME N                      makes the player whose character is NAME level N (the experience that level starts at)
 	public void Operator(string line)
@@ -126,7 +127,13 @@ partial class GameServer
 				return "clear NAME STAGE (NAME a player's character, STAGE 0 or a normal stage in tb_stage)";
 			a.Stage.iClearStage = stage;
 			return string.Format("{0} has cleared normal stages up to {1}", w[1], stage);
+		case "tower":
+			short floor;
+			if (a == null || w.Length != 3 || !short.TryParse(w[2], out floor) || floor < 0 || floor > 0 && !tb_stage_tower.GetDictionary.ContainsKey(floor))
+				return "tower NAME FLOOR (NAME a player's character, FLOOR 0 or a floor in tb_stage_tower)";
+			a.Stage.iTowerClearStage = floor;
+			return string.Format("{0} has cleared tower floors up to {1}", w[1], floor);
 		}
-		return "commands: drop NAME | stop | start | alarm NAME merc|item INDEX GAIN | midnight | clear NAME STAGE | season | level NAME N";
+		return "commands: drop NAME | stop | start | alarm NAME merc|item INDEX GAIN | midnight | clear NAME STAGE | tower NAME FLOOR | season | level NAME N";
 	}
 }

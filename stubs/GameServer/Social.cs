@@ -64,6 +64,17 @@ partial class GameServer
 		return new SFRIEND_S { iUserIndex = a.Index, iClass = a.Char.iClass, iGender = a.Char.iGender, iLevel = a.Char.iLevel, sName = a.Char.sName, sLogonTime = ServerTime(LastSeen(a)) };
 	}
 
+	// A friend-list entry brought up to the friend's account as it is now: the level, the name and the last logout (now while online).
+	void Refresh(SFRIEND f)
+	{
+		Account o = WithChar(f.iUserIndex);
+		if (o == null)
+			return;
+		f.iLevel = o.Char.iLevel;
+		f.sName = o.Char.sName;
+		f.sLogoutTime = ServerTime(LastSeen(o));
+	}
+
 	// Pushes one new entry to the owner's friend list, if the owner is online.
 	void PushFriend(Account owner, SFRIEND f)
 	{

@@ -243,6 +243,24 @@ public class DuelTests : PlayerTests
 		Assert.Equal(1500, User.CashInfo.iGold);
 	}
 
+	// With floor 5 cleared (the operator's edit, seen at the next login) the tower opens on floor 6 with its reward, and it is entered.
+	[Fact]
+	public void TowerFloorSixIsEnteredAfterFloorFive()
+	{
+		NewPlayer("Higher");
+		Server.Operator("tower Higher 5");
+		Start();
+		AssertLobby("Higher");
+		Do("tap LOBBY/Menu/Battle");
+		Do("tap LOBBY_BATTLE_ENTER/Tower");
+		Assert.Equal(string.Format(TextTranslation.GetText(299), 6), Text(Tower + "/Floor"));
+		Assert.Equal("x600", Text(Tower + "/Reward/Amount"));
+		Do("tap " + Tower + "/Enter");
+		Do("tap " + Room + "/Start/Tower");
+		Assert.Equal(TextTranslation.GetText(451) + "-6", Text("BATTLE_MAIN/Anchor - Top/Stage"));
+		Assert.Equal(GameSetting.MAX_SCROLL_COUNT - 1, User.CashInfo.sPotion.iTowerPotion);
+	}
+
 	// The client holds back a floor whose reward would pass the hearts' limit and a climb without a scroll; the server refuses
 	// a floor above the next one.
 	[Fact]

@@ -94,7 +94,8 @@ public class SocialTests : PlayerTests
 	}
 
 	// G5, G7, G6: an accepted request makes both friends; hearts go both ways once a day, the
-	// friend's as mail; a deleted friend is gone, also after the next login.
+	// friend's as mail; the next login shows the friend's level as the friend's account has it now;
+	// a deleted friend is gone, also after the next login.
 	[Fact]
 	public void FriendsSendHeartsOnceADayAndDelete()
 	{
@@ -119,10 +120,12 @@ public class SocialTests : PlayerTests
 			Assert.Contains(MonoSingleton<UserInfo>.Instance.MailList.Values, p => p.iPostType == (byte)PostType.Post_Heart && p.sCharName == "Hearty" && p.iAmount == 1);
 			Assert.Equal(hearts + 1, MonoSingleton<UserInfo>.Instance.CashInfo.iHeart);
 
+			Server.Operator("level Hearty 6");
 			Start();
 			Do("tap LOBBY/Menu/Friend");
 			Do("tap LOBBY_FRIEND/Tabs/Game");
 			row = FriendRow("Hearty");
+			Assert.Equal(string.Format(TextTranslation.GetText(T_ID.WORD_LEVEL_ENG), 6), Text(row + "/Level"));
 			Assert.Equal("23:59", Text(row + "/Heart/Time"));
 			Assert.Contains("cannot touch", Player.Command("tap " + row + "/Heart"));
 
