@@ -146,7 +146,7 @@ partial class GameServer
 		return _s2c.NotifyBattlePhaseStart(h, R, OK, StageRewardType(b.Row.RewardKind));
 	}
 
-	// A wave's gold and the stage's experience for each survivor; a side that died out earns nothing.
+	// A wave's gold (raised in happy time) and the stage's experience for each survivor; a side that died out earns nothing.
 	bool RequestBattlePhaseEnd(HostID h, RmiContext c, int idx, int stage, byte mode, byte phase, bool alive, FastArray<byte> mercs)
 	{
 		Account a = Acc(h);
@@ -162,7 +162,7 @@ partial class GameServer
 		if (!alive && survivors.Count == 0)
 			return _s2c.NotifyBattlePhaseEnd(h, R, OK, 0, 0);
 		// A tower floor pays its own reward only (Duel.cs).
-		int gold = b.Row.Mode == (byte)eStageType.eInfiniteTower ? 0 : ServerData.Waves[b.Row.Waves[phase]].Sum(m => ServerData.MobLevel[m]) * GOLD_PER_MOB_LEVEL;
+		int gold = b.Row.Mode == (byte)eStageType.eInfiniteTower ? 0 : ServerData.HappyTime(ServerData.EVENT_GOLD, ServerData.Waves[b.Row.Waves[phase]].Sum(m => ServerData.MobLevel[m]) * GOLD_PER_MOB_LEVEL);
 		b.Gold += gold;
 		CountMission(h, a, eMissionType.MISSION_TYPE_GOLD_GET, gold);
 		CountMission(h, a, eMissionType.MISSION_DAILY_GOLD_GET, gold);

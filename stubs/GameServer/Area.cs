@@ -15,6 +15,18 @@ static partial class ServerData
 		Rows(dir, "tb_area", r => { short area = r.Short(); Areas[area] = new[] { r.Int(), r.Int() }; });
 		Rows(dir, "tb_event_buff", r => BuffEvents.Add(new SEVENT_BUFF { iIndex = r.Int(), iDayOfWeek = r.Byte(), iStartHour = r.Byte(), iEndHour = r.Byte(), iEvnetType = r.Byte(), iEvnetRate = r.Byte() }));
 	}
+
+	// Happy-time event type 1 raises the gold of the waves.
+	public const byte EVENT_GOLD = 1;
+
+	// The amount raised by the rate of each event of the type running now: its day (7 every day) and hours in UTC, as the
+	// client's map compares them.
+	public static int HappyTime(byte type, int amount)
+	{
+		DateTime now = DateTime.UtcNow;
+		return amount + BuffEvents.Where(e => e.iEvnetType == type && (e.iDayOfWeek == (byte)now.DayOfWeek || e.iDayOfWeek == 7)
+			&& now.Hour >= e.iStartHour && now.Hour < e.iEndHour).Sum(e => amount * e.iEvnetRate / 100);
+	}
 }
 
 partial class Account

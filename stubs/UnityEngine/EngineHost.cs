@@ -21,7 +21,7 @@ namespace UnityEngine
 		internal static readonly List<KeyValuePair<Object, float>> _toDestroy = new List<KeyValuePair<Object, float>>();
 		static readonly List<Level> _levels = new List<Level>();
 		static readonly List<LevelLoad> _loads = new List<LevelLoad>();
-		static bool _quitSent;
+		static bool _quitSent, _focusSent;
 
 		/// <summary>Folder behind Application.dataPath/persistentDataPath and the PlayerPrefs file.</summary>
 		public static string DataPath = Path.Combine(Path.GetTempPath(), "engine-data");
@@ -59,7 +59,7 @@ namespace UnityEngine
 			Load(new LevelLoad { level = level });
 		}
 
-		/// <summary>One frame: Start, Update, Invoke, coroutines, LateUpdate, due destroys, level loads.</summary>
+		/// <summary>One frame: Start (at the first, then the application's focus and pause), Update, Invoke, coroutines, LateUpdate, due destroys, level loads.</summary>
 		public static void Step(float deltaSeconds = 1f / 60f)
 		{
 			Time.frameCount++;
@@ -70,6 +70,11 @@ namespace UnityEngine
 			MonoBehaviour[] list = _behaviours.ToArray();
 			foreach (MonoBehaviour b in list)
 				if (Live(b) && !b._started) { b._started = true; Msg.Call(b, "Start", null); }
+			// The application has focus from its start: told once, after the first Start, to the scripts live then.
+			if (!_focusSent) {
+				_focusSent = true;
+				foreach (MonoBehaviour b in list) if (Live(b)) { Msg.Call(b, "OnApplicationFocus", true); Msg.Call(b, "OnApplicationPause", false); }
+			}
 			foreach (string message in new[] { "FixedUpdate", "Update" })
 				foreach (MonoBehaviour b in list) if (Live(b) && b._started) Msg.Call(b, message, null);
 			foreach (Invocation i in _invokes.Where(i => i.time <= Time.time).ToArray()) {
@@ -119,7 +124,7 @@ namespace UnityEngine
 			PlayerPrefs._prefs = null;
 			Debug._callback = null;
 			Time.Reset();
-			QuitRequested = _quitSent = false;
+			QuitRequested = _quitSent = _focusSent = false;
 		}
 
 		internal static void Register(GameObject go)

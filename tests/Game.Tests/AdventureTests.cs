@@ -110,18 +110,19 @@ public class AdventureTests : PlayerTests
 	{
 		NewPlayer("Victor");
 		ClearFirstStage();
-		// Two waves (one slime, then two, of level 1: 10 gold a level) at 10 experience a phase.
+		// Two waves (one slime, then two, of level 1: 10 gold a level, +20% in the happy time running all day) at 10
+		// experience a phase.
 		Assert.Equal("20", Text("BATTLE_RESULT/Info/Exp"));
-		Assert.Equal("30", Text("BATTLE_RESULT/Info/Gold"));
+		Assert.Equal("36", Text("BATTLE_RESULT/Info/Gold"));
 		Do("tap BATTLE_RESULT/Info/Next");
 		Assert.Equal("50", Text("BATTLE_RESULT/BATTLE_RESULT_SYSTEM/Etc/Value"));
 		Do("tap BATTLE_RESULT/BATTLE_RESULT_SYSTEM/Normal/Home");
-		Assert.Equal("1,080", Text("LOBBY/Top/Gold/Label"));
+		Assert.Equal("1,086", Text("LOBBY/Top/Gold/Label"));
 
 		// What the server recorded: the clear, the experience, the gold and the potion spent.
 		Start();
 		AssertLobby("Victor");
-		Assert.Equal("1,080", Text("LOBBY/Top/Gold/Label"));
+		Assert.Equal("1,086", Text("LOBBY/Top/Gold/Label"));
 		Assert.Equal(20, User.CharInfo.iExp);
 		Assert.Equal(1, User.CharStageInfo.iClearStage);
 		Assert.Equal(6, User.CashInfo.sPotion.iGamePotion);
@@ -132,6 +133,24 @@ public class AdventureTests : PlayerTests
 		Assert.Matches(@"^\d+:\d\d$", Text("LOBBY/Top/Life/LabelTime"));
 		Do("tap LOBBY/Menu/Adventure");
 		Assert.Equal("1-2", Text("LOBBY_MAP/Normal/Stages/2/icon_2"));
+	}
+
+	// L8: the lobby's potion clock runs from the game's start; at zero a potion comes back without a restart.
+	[Fact]
+	public void LobbyPotionClockCountsDownAndAPotionComesBack()
+	{
+		EnterLobby();
+		// One potion short, its refill two seconds away.
+		User.CashInfo.sPotion.iGamePotion = 6;
+		User.CashInfo.sPotion.iNextGamePotion = 2;
+		var seen = new System.Collections.Generic.HashSet<string>();
+		for (int i = 0; i < 20 && User.CashInfo.sPotion.iGamePotion < 7; i++)
+		{
+			seen.Add(Text("LOBBY/Top/Life/LabelTime"));
+			Do("wait 0.25");
+		}
+		Assert.Contains("0:01", seen);
+		Assert.Equal(7, User.CashInfo.sPotion.iGamePotion);
 	}
 
 	[Fact]
