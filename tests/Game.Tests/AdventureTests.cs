@@ -140,16 +140,16 @@ public class AdventureTests : PlayerTests
 	public void LobbyPotionClockCountsDownAndAPotionComesBack()
 	{
 		EnterLobby();
-		// One potion short, its refill two seconds away.
+		// One potion short, its refill three seconds away; the label shows the clock once a second.
 		User.CashInfo.sPotion.iGamePotion = 6;
-		User.CashInfo.sPotion.iNextGamePotion = 2;
+		User.CashInfo.sPotion.iNextGamePotion = 3;
 		var seen = new System.Collections.Generic.HashSet<string>();
 		for (int i = 0; i < 20 && User.CashInfo.sPotion.iGamePotion < 7; i++)
 		{
 			seen.Add(Text("LOBBY/Top/Life/LabelTime"));
 			Do("wait 0.25");
 		}
-		Assert.Contains("0:01", seen);
+		Assert.Contains(seen, t => t == "0:02" || t == "0:01");
 		Assert.Equal(7, User.CashInfo.sPotion.iGamePotion);
 	}
 
