@@ -110,18 +110,19 @@ public class AdventureTests : PlayerTests
 	{
 		NewPlayer("Victor");
 		ClearFirstStage();
-		// Two waves (one slime, then two, of level 1: 10 gold a level) at 10 experience a phase.
+		// Two waves (one slime, then two, of level 1: 10 gold a level, +20% in the happy time running all day) at 10
+		// experience a phase.
 		Assert.Equal("20", Text("BATTLE_RESULT/Info/Exp"));
-		Assert.Equal("30", Text("BATTLE_RESULT/Info/Gold"));
+		Assert.Equal("36", Text("BATTLE_RESULT/Info/Gold"));
 		Do("tap BATTLE_RESULT/Info/Next");
 		Assert.Equal("50", Text("BATTLE_RESULT/BATTLE_RESULT_SYSTEM/Etc/Value"));
 		Do("tap BATTLE_RESULT/BATTLE_RESULT_SYSTEM/Normal/Home");
-		Assert.Equal("1,080", Text("LOBBY/Top/Gold/Label"));
+		Assert.Equal("1,086", Text("LOBBY/Top/Gold/Label"));
 
 		// What the server recorded: the clear, the experience, the gold and the potion spent.
 		Start();
 		AssertLobby("Victor");
-		Assert.Equal("1,080", Text("LOBBY/Top/Gold/Label"));
+		Assert.Equal("1,086", Text("LOBBY/Top/Gold/Label"));
 		Assert.Equal(20, User.CharInfo.iExp);
 		Assert.Equal(1, User.CharStageInfo.iClearStage);
 		Assert.Equal(6, User.CashInfo.sPotion.iGamePotion);
@@ -160,6 +161,24 @@ public class AdventureTests : PlayerTests
 		Do("tap LOBBY/Menu/Book");
 		Do("tap LOBBY_MERCENARY_BOOK/List0/1");
 		WaitFor("LOBBY_MERCENARY_BOOK_DETAIL_SYSTEM/Medal");
+	}
+
+	// L8: the lobby's potion clock runs from the game's start; at zero a potion comes back without a restart.
+	[Fact]
+	public void LobbyPotionClockCountsDownAndAPotionComesBack()
+	{
+		EnterLobby();
+		// One potion short, its refill three seconds away; the label shows the clock once a second.
+		User.CashInfo.sPotion.iGamePotion = 6;
+		User.CashInfo.sPotion.iNextGamePotion = 3;
+		var seen = new System.Collections.Generic.HashSet<string>();
+		for (int i = 0; i < 20 && User.CashInfo.sPotion.iGamePotion < 7; i++)
+		{
+			seen.Add(Text("LOBBY/Top/Life/LabelTime"));
+			Do("wait 0.25");
+		}
+		Assert.Contains(seen, t => t == "0:02" || t == "0:01");
+		Assert.Equal(7, User.CashInfo.sPotion.iGamePotion);
 	}
 
 	[Fact]
