@@ -42,6 +42,8 @@ public class UICharacter_Preview_System : MonoBehaviour
 
 		StringBuilder sb = new StringBuilder();
 
+        // A player shown before hid the star.
+        _uiSpriteStar.gameObject.SetActive(true);
         _uiSpriteStar.spriteName = string.Format("img_star_{0:00}", mercInfo.grade_current);
         _uiSpriteStar.MakePixelPerfect();
 
@@ -69,6 +71,10 @@ public class UICharacter_Preview_System : MonoBehaviour
     public void SetCharacter()
     {
         SOTHERUSERINFO sInfo = MonoSingleton<GameManager>.Instance.OtherUserInfo;
+        // A mercenary shown before is cleared, so skills and tooltips read the player, and the equip
+        // row it hid is shown again.
+        _mercInfo = null;
+        _goEquipParent.SetActive(true);
         // Players show no grade star; the class icon comes from the weapon in slot 5 and stays
         // unchanged when no weapon is found.
         _uiSpriteStar.gameObject.SetActive(false);

@@ -183,4 +183,21 @@ public class SessionTests : PlayerTests
 		Do("tap LOBBY/Menu/Chat");
 		Assert.Equal("Aldric", Text("CHATTING/Scroll/Grid/0/Thing"));
 	}
+
+	// The alarm's mercenary (tb_merc 53) in the chat opens its preview: name, stats, skill tooltip; Close goes back to the chat.
+	[Fact]
+	public void AlarmMercenaryInTheChatOpensItsPreview()
+	{
+		EnterLobby();
+		Server.Operator("alarm " + Name + " merc 53 2");
+		Do("tap LOBBY/Menu/Chat");
+		Do("tap CHATTING/Scroll/Grid/0/Thing");
+		Assert.EndsWith("Eldric", Text("CHARACTER_PREVIEW/Name"));
+		Assert.Equal(new[] { "21", "10", "210", "100", "5%", "150%" }, Text("CHARACTER_PREVIEW_SYSTEM/Param").Split('\n'));
+		Do("tap CHARACTER_PREVIEW_SYSTEM/Skills/0");
+		Assert.StartsWith("Power Strike Lv.1", Text("TOOLTIP/Title"));
+		Do("tap CHARACTER_PREVIEW/Close");
+		Assert.Null(Player.Find("CHARACTER_PREVIEW"));
+		WaitFor("CHATTING/Scroll/Grid/0/Thing");
+	}
 }
