@@ -1,5 +1,6 @@
 // Stand-in for the game engine (UnityEngine): built-in components holding plain values (camera, renderers, colliders, animation), Physics, Java bridge.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -94,11 +95,12 @@ namespace UnityEngine
 		public bool IsName(string name) { return _name == name; }
 	}
 
-	// Records the state and parameters; a state plays for EngineHost.ClipLength game seconds from its last change.
+	// Records the state and the integer parameters (each set is logged); a state plays for EngineHost.ClipLength game seconds from its last change.
 	public class Animator : Behaviour
 	{
 		string _state = "";
 		float _since;
+		readonly Dictionary<string, int> _ints = new Dictionary<string, int>();
 		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 		public float speed { get; set; } = 1f;
 		public void Play(string stateName, int layer = -1, float normalizedTime = 0f)
@@ -106,7 +108,8 @@ namespace UnityEngine
 			_state = stateName;
 			_since = Time.time - normalizedTime * EngineHost.ClipLength;
 		}
-		public void SetInteger(string name, int value) { _since = Time.time; }
+		public void SetInteger(string name, int value) { _ints[name] = value; _since = Time.time; Debug.Log("Animator " + gameObject.name + ": " + name + " = " + value); }
+		public int GetInteger(string name) { return _ints.TryGetValue(name, out int v) ? v : 0; }
 		public void SetBool(string name, bool value) { _since = Time.time; }
 		public void StartPlayback() { }
 		public void StopPlayback() { }

@@ -198,6 +198,16 @@ public class CharacterTests : PlayerTests
 		Assert.True(WaitFor(INFO + "Position/3").GetComponent<UIToggle>().value);
 	}
 
+	// A tap on the lobby's character sets an emote (1 to 5 or 7) on its Animator; a tap on an empty slot does nothing.
+	[Fact]
+	public void TappingTheLobbyCharacterPlaysAnEmote()
+	{
+		EnterReadyLobby();
+		Do("tap LOBBY_CHARACTER_VIEW/Character Root/4");
+		Assert.Contains(MonoSingleton<UnitManager>.Instance.Player.GetComponent<Animator>().GetInteger("CurrEmotionNum"), new[] { 1, 2, 3, 4, 5, 7 });
+		Do("tap LOBBY_CHARACTER_VIEW/Character Root/3");
+	}
+
 	[Fact]
 	public void TeamSkillIsLearnedForGems()
 	{
