@@ -93,7 +93,7 @@ public class AndroidManager : MonoBehaviour {
 		}
 		// Sends the registrationID last stored by rsRegIDCall, or its initial value if the host
 		// has not answered yet.
-		curActivity.Call("setGCMinfo", SERVER_URL, NOTIFICATION_ID, this.vibrate, this.sound, registrationID);
+		curActivity.Call("setGCMinfo", SERVER_URL, NOTIFICATION_ID, vibrate, sound, registrationID);
 		Debug.Log("setGCMinfo : "+registrationID);
 	}
 
