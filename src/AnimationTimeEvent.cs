@@ -53,6 +53,7 @@ public class AnimationTimeEvent : MonoBehaviour
 		// call. A base of 1 with a factor of 0.3 gives 0.3.
 		_fSaveTimeScale = Time.timeScale;
 		
+		_nTimeEventCount = 0;
 		ep = gameObject.GetComponent<EffectProperty>();
 		if(ep != null)
 		{
