@@ -510,10 +510,10 @@ public class AttackProcess
             return;
 
         // 지속시간이 0인 경우는 즉발성 버프이다(지속 없음)
+        bool applyBuff = duration <= 0;
         if (duration > 0)
         {
             HaveSubActiveData data = null;
-            bool applyBuff = false;
             if (target.SubActiveList.TryGetValue(type, out data))
             {
                 // 패시브인 경우에는 저장하지 않는다
@@ -535,8 +535,10 @@ public class AttackProcess
                     //버프를 해제후 새로운 버프 적용
                     applyBuff = true;
                     // A non-passive buff of the same type is always replaced, even by a weaker
-                    // one. It is undone first, so its stat change is not applied twice.
-                    ActiveSubSkill(target, type, SkillType.None, data.nAtk, data.nValue, false);
+                    // one. It is undone first, so its stat change is not applied twice. An
+                    // instant-kill entry is not undone, because its undo ends the unit.
+                    if (type != EffectType.InstantKill_Turn)
+                        ActiveSubSkill(target, type, SkillType.None, data.nAtk, data.nValue, false);
                     target.SubActiveList.Remove(type);
                 }
             }
@@ -609,10 +611,11 @@ public class AttackProcess
             }
         }
 
-        // This runs even when a passive was not replaced, so ActiveSubSkill is called on every
-        // application.
+        // This runs for instant sub-skills and for timed ones that were recorded, so a kept
+        // passive is not stacked.
         SkillInfo skillInfo = tb_skill.GetSkillInfo(skillIndex);
-        ActiveSubSkill(target, type, skillInfo.tSkillType, caster.TotalStatus.iAtk, value, true, false, false);
+        if (applyBuff)
+            ActiveSubSkill(target, type, skillInfo.tSkillType, caster.TotalStatus.iAtk, value, true, false, false);
 
         // 먼저 실행되어야 한다...
         if (type != EffectType.Heal_Percent && type != EffectType.Heal_Value && type != EffectType.Vampire)
@@ -870,9 +873,9 @@ public class AttackProcess
                 // 다음 버프를 넣어줌
                 unit.SubActiveList.Add(nextData.tType, nextData);
                 unit.SaveSubActiveList.Remove(nextData);
-                // bOverlap true means stat buffs are not applied again here, even though the
-                // removal above undid the old one. Only DoT and instant-kill effects re-trigger.
-                ActiveSubSkill(unit, nextData.tType, nextData.tSkillType, nextData.nAtk, nextData.nValue, true, true, true);
+                // bOverlap false means stat buffs are applied here, because the waiting entry was
+                // not active. DoT and instant-kill effects also trigger.
+                ActiveSubSkill(unit, nextData.tType, nextData.tSkillType, nextData.nAtk, nextData.nValue, true, true, false);
             }
             else
             {
@@ -1256,6 +1259,9 @@ public class AttackProcess
             if ((buff && data.tBuffType == BuffType.Buff) || (buff == false && data.tBuffType == BuffType.Debuff))
             {
                 removeList.Add(data.tType);
+                // The instant-kill undo ends the unit, so it is not run on dispel.
+                if (data.tType != EffectType.InstantKill_Turn)
+                    ActiveSubSkill(target, data.tType, data.tSkillType, data.nAtk, data.nValue, false);
 
                 nCount++;
                 // nValue is the most effects removed in one dispel.
