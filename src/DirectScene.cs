@@ -57,10 +57,13 @@ public class DirectScene : MonoSingleton<DirectScene>
 				else
 				{
 					// The int Range excludes the upper bound, so the last scene and scene 0 are
-					// never picked at random; index 3 is moved to 2, so 3 is never used either.
+					// never picked at random unless only one scene exists; index 3 is moved to 2,
+					// so 3 is never used either.
 					this._i32DirectIndex = UnityEngine.Random.Range(1, this._directs.Count - 1);
 					if (this._i32DirectIndex == 3)
 						this._i32DirectIndex--;
+					if (this._i32DirectIndex >= this._directs.Count)
+						this._i32DirectIndex = 0;
 				}
 			}
 			IEvent iEvent = _directs[_i32DirectIndex] as IEvent;
