@@ -223,7 +223,7 @@ public class EquipManager : MonoSingleton<EquipManager>
                     {
                         smr.material.mainTexture = texture;
                         // create a skinned mesh renderer and assign info from it.
-                        scEquip.PartsObjects[index] = ProcessBonedObject(parent, smr, texture.name);
+                        scEquip.PartsObjects[index] = ProcessBonedObject(parent, smr, strTextureName);
                     }
 
                     // The source model is no longer needed once its mesh has been copied.
@@ -359,7 +359,7 @@ public class EquipManager : MonoSingleton<EquipManager>
     IEnumerator CreateShield_Coroutine(EquipSetting scEquip, int weaponIndex)
     {
         ItemInfo itemInfo = ItemTable.GetItemInfo(weaponIndex);
-        if (itemInfo != null && (WeaponType)itemInfo.property2 == WeaponType.ohs)
+        if (scEquip.ShieldObject == null && itemInfo != null && (WeaponType)itemInfo.property2 == WeaponType.ohs)
         {
             ItemInfo shieldInfo = ItemTable.GetItemInfo(itemInfo.property3);
             if (shieldInfo != null && (EquipType)shieldInfo.property2 == EquipType.shield)
