@@ -2668,7 +2668,7 @@ public class NetBase : MonoSingleton<NetBase>
 				{
 					MonoSingleton<GameManager>.Instance.Achievement_Unlock(GameSetting.AC_GREEDY_GOBLIN);
 				}
-				else if ( iAchiveMentPoint >= 500 )
+				else if ( iAchiveMentPoint >= 200 )
 				{
 					MonoSingleton<GameManager>.Instance.Achievement_Unlock(GameSetting.AC_COLLECTOR_OF_TIME);
 				}
