@@ -141,7 +141,7 @@ public class PatchProcess : MonoSingleton<PatchProcess>
         // On a LAN or Wi-Fi connection the mobile data warning is treated as already accepted.
         if (Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork)
         {
-            _isWifiMsgBox = false;
+            _isWifiMsgBox = true;
         }
 
         if (_isNewPatchVersion && !_isWifiMsgBox)
@@ -649,7 +649,7 @@ public class PatchProcess : MonoSingleton<PatchProcess>
 		{
             pPath = string.Format("{0}/{1}", GameSetting.DefaultDataPath, PATCHFILE_NAME);
 
-			if( _bytesPatchList.Length > 0 )
+			if( _bytesPatchList != null && _bytesPatchList.Length > 0 )
 			{
                 SaveFiles(_bytesPatchList, pPath);
 			}

@@ -150,7 +150,7 @@ public sealed class PlayerProcess : IDisposable
 
 	public static string[] NewPlayerCommands(string name, int job)
 	{
-		return new[] { "tap SYSTEMMESSAGEBOX/Ok", "tap INTRO_LOGIN/LoginPage/BtnGuest", "tap INTRO_MOVIE/Skip",
+		return new[] { "tap INTRO_LOGIN/LoginPage/BtnGuest", "tap INTRO_MOVIE/Skip",
 			"tap TUTORIAL_FORCE/BlackBG", "tap TUTORIAL_FORCE/BlackBG", "tap TUTORIAL_FORCE/BlackBG",
 			"tap TUTORIAL_FORCE/BlackBG", "tap TUTORIAL_FORCE/BlackBG", "tap TUTORIAL_FORCE/BlackBG",
 			"type INTRO_CHARACTER_EDIT/Name/Input " + name, "tap INTRO_CHARACTER_EDIT/Job/" + job, "tap INTRO_CHARACTER_EDIT/Create" };

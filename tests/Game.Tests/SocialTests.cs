@@ -148,7 +148,7 @@ public class SocialTests : PlayerTests
 		{
 			Start(Path.Combine(Path.GetTempPath(), "social-fb-" + Guid.NewGuid().ToString("N")));
 			string[] commands = PlayerProcess.NewPlayerCommands("F" + Server.GamePort, 1);
-			commands[1] = "tap INTRO_LOGIN/LoginPage/BtnFacebook";
+			commands[0] = "tap INTRO_LOGIN/LoginPage/BtnFacebook";
 			foreach (string command in commands)
 				Do(command);
 			AssertLobby("F" + Server.GamePort);
