@@ -482,10 +482,15 @@ public class ResourceManager : MonoSingleton<ResourceManager>
 				StartCoroutine(Load_AssetBundle_GameObject("monster/prefab/", monsterInfo.model, LoadGameObjectCallBack));
 				StartCoroutine(Load_AssetBundle_Texture("monster/texture/", string.Format("{0}_{1:00}", monsterInfo.model, monsterInfo.texture), LoadTextureCallBack));
 			}
+			else
+			{
+				_nGameObjectLoadCount ++;
+				_nTextureLoadCount ++;
+			}
 		}
 		
-		// Ids with no MonsterInfo start no loads, so their callbacks never fire and this loop
-		// never exits.
+		// Ids with no MonsterInfo start no loads, so they are counted directly and this loop
+		// still exits.
 		while(_nGameObjectLoadCount != list.Count || _nTextureLoadCount != list.Count)
 		{
 			yield return null;
@@ -642,11 +647,12 @@ public class ResourceManager : MonoSingleton<ResourceManager>
 		}
 		else
 		{
-			// Unlike the GameObject getter there is no try/catch, so a missing effect throws from
-			// Instantiate.
+			// Unlike the GameObject getter there is no try/catch, so a missing effect is cached as
+			// null and returns null without calling Instantiate.
 			GameObject tempObj = Resources.Load(path + name) as GameObject;
 			ResourceCaching_Effect.Add(name, tempObj);
-			returnObj = Instantiate(tempObj) as GameObject;
+			if(tempObj != null)
+				returnObj = Instantiate(tempObj) as GameObject;
 		}
 		
 		if(returnObj == null)
