@@ -6,6 +6,7 @@ public class SceneManager : MonoSingleton<SceneManager>
 {
 	SceneBase						_scCurrScene;
 	SceneBase 						_scPrevScene;
+	string							_strLoadingScene;
 	Dictionary<string, SceneBase>	_dicScene = new Dictionary<string, SceneBase>();
 
 	public SceneBase GetCurrentScene()
@@ -28,10 +29,11 @@ public class SceneManager : MonoSingleton<SceneManager>
 
 	public void ChangeScene(string sceneName)
 	{
-		// Requests for the current scene are ignored, but repeated requests during a transition
-		// can start overlapping coroutines.
+		// Requests for the current scene, or for a scene already being switched to, are ignored.
 		if (_scCurrScene != null && _scCurrScene.Key == sceneName) return;
+		if (_strLoadingScene == sceneName) return;
 
+		_strLoadingScene = sceneName;
 		StartCoroutine(ChangeSceneCoroutine(sceneName));
 	}
 
@@ -59,6 +61,7 @@ public class SceneManager : MonoSingleton<SceneManager>
 		// 조정
 		_scPrevScene = _scCurrScene;
 		_scCurrScene = _dicScene[sceneName];
+		if (_strLoadingScene == sceneName) _strLoadingScene = null;
 
 		if (_scPrevScene != null)
 		{
