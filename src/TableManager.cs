@@ -57,11 +57,16 @@ public class TableManager : MonoSingleton<TableManager>
                     continue;
                 }
 
-                // In any other load mode no coroutine is started and nothing raises the counter.
-                // The wait then only ends if the counter was already full.
+                // In any other load mode the table is read from Resources at once and counted as
+                // done right away.
                 if (GameSetting.TableLoadType == LoadType.AssetBundle)
                 {
                     StartCoroutine(LoadTableByAsset(tType));
+                }
+                else
+                {
+                    LoadTableByResource(tType);
+                    ++_nCompleteCount;
                 }
             }
 
