@@ -292,6 +292,12 @@ public class TileManager : MonoSingleton<TileManager> {
                 }
 
 
+                // Bounds the walk by the caller's maxMoveCount even when the unit's own
+                // MaxMoveCount is larger.
+                if (nowPath.step >= maxMoveCount) {
+                    break;
+                }
+
                 for (int j = 0 ; j < nowPath.child.Count ; ++j) {
                     int index = nowPath.child[j];
 
@@ -301,12 +307,6 @@ public class TileManager : MonoSingleton<TileManager> {
                     GetTargetInRange(unit, skillInfo.tAttackRange, skillInfo.tSkillRange, yPos, xPos, skillInfo.tTargetType);
 
                     SearchAroundTile(unit, yPos, xPos, tileSize, index);
-                }
-
-                // Bounds the walk by the caller's maxMoveCount even when the unit's own
-                // MaxMoveCount is larger.
-                if (nowPath.step >= maxMoveCount) {
-                    break;
                 }
             }
         }
@@ -1237,7 +1237,7 @@ public class TileManager : MonoSingleton<TileManager> {
                                     bestUnit = nowTarget;
                                 }
                                     // 같으면, 
-                                else {
+                                else if (nowTarget.target.AP == bestUnit.target.AP) {
                                     // 가까운 거리 5순위 .
                                     float BestDist   = Vector3.Distance(bestUnit.target.transform.localPosition, _caster.transform.localPosition);
                                     float NowDist    = Vector3.Distance(nowTarget.target.transform.localPosition, _caster.transform.localPosition);
