@@ -12,7 +12,11 @@ public class TimesUtility
 			return false;
 		}
 		
-		DateTime targetTime = Convert.ToDateTime(strTime);
+		DateTime targetTime;
+		if(!DateTime.TryParse(strTime, out targetTime))
+		{
+			return false;
+		}
 		DateTime gameTime = DateTime.UtcNow;
 		timeSpan = gameTime - targetTime;
 		return true;
@@ -27,7 +31,12 @@ public class TimesUtility
 			return false;
 		}
 		
-		DateTime targetTime = Convert.ToDateTime(strTime).AddDays(checkDay);		
+		DateTime targetTime;
+		if(!DateTime.TryParse(strTime, out targetTime))
+		{
+			return false;
+		}
+		targetTime = targetTime.AddDays(checkDay);
 		DateTime curTime = DateTime.UtcNow;
 		
 		if(GameSetting.SelectServerIndex  == 0 )
@@ -54,7 +63,11 @@ public class TimesUtility
 			return false;
 		}
 		
-		DateTime targetTime = System.Convert.ToDateTime(strTime);
+		DateTime targetTime;
+		if(!DateTime.TryParse(strTime, out targetTime))
+		{
+			return false;
+		}
 		
 		DateTime gameTime = DateTime.UtcNow;
 		
@@ -96,6 +109,7 @@ public class TimesUtility
 			_bSet = false;
 			_bPlay = true;
 			_fTime = Time.realtimeSinceStartup;
+			_fDotCheckTime = 0;
 		}
 		
 		public bool DiminishTime( float fTime )
