@@ -642,8 +642,8 @@ public class TurnProcess : MonoSingleton<TurnProcess>
 						else if (firstSkillIcon != null && firstSkillIcon.Priority != useSkillIcon.Priority)
 							break;
 
-						// Each call overwrites _moveList, so the list left behind belongs to the
-						// last skill tested, not necessarily the one picked at random.
+						// Each call overwrites _moveList, so a copy of the path is kept with each
+						// usable skill and restored for the one picked at random.
 						AttackableUnit useSkillTarget = TryGetSkillTarget(useSkillIcon, false);
 						if (useSkillTarget != null)
 						{
@@ -652,6 +652,7 @@ public class TurnProcess : MonoSingleton<TurnProcess>
 							UseableSkill addSkill;
 							addSkill.info = useSkillIcon;
 							addSkill.target = useSkillTarget;
+							addSkill.moveList = new List<int>(this._moveList);
 
 							useableList.Add(addSkill);
 						}
@@ -663,6 +664,7 @@ public class TurnProcess : MonoSingleton<TurnProcess>
 				UseableSkill addSkill;
 				addSkill.info = BattleManager.Instance.ReserveUnitSkill;
 				addSkill.target = BattleManager.Instance.ReserveTarget;
+				addSkill.moveList = null;
 
 				useableList.Add (addSkill);
 			}
@@ -701,6 +703,8 @@ public class TurnProcess : MonoSingleton<TurnProcess>
 			// for ints is exclusive.
 			var randomIndex = Random.Range(0, useableList.Count);
 			var useable = useableList[randomIndex];
+			if (useable.moveList != null)
+				this._moveList = useable.moveList;
 
 			this._sSkillAttackData.nMotionIndex = useable.info.AttackInfo.nAnimationNum;
 			this._sSkillAttackData.bySkillLevel = useable.info.SkillLevel;
@@ -722,6 +726,7 @@ public class TurnProcess : MonoSingleton<TurnProcess>
 	{
 		public AttackableUnit target;
 		public UIBattle_SkillIcon info;
+		public List<int> moveList;
 	}
 
 	/// <summary>
