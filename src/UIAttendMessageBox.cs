@@ -104,6 +104,7 @@ public class UIAttendMessageBox : MonoBehaviour
         _goB.SetActive(false);
         _goC.SetActive(false);
         _goE.SetActive(false);
+        NGUITools.SetActive(_uiSpriteIcon.gameObject, true);
 
         // Types 4 and 5 look up a ticket by nReward_base_amount; if the lookup returns null, no
         // amount widget is shown at all.
