@@ -130,6 +130,11 @@ public class UICharacter_Preview : MonoBehaviour
     {
         GameObject sObj = null;
 
+        if (_scEquipSetting != null)
+        {
+            Destroy(_scEquipSetting.gameObject);
+        }
+
         // Only 1 picks the male prefab; any other value gives the female prefab.
         if (sex == 1)
         {
