@@ -42,6 +42,7 @@ public class UICharacter_Preview_System : MonoBehaviour
 
 		StringBuilder sb = new StringBuilder();
 
+        _uiSpriteStar.gameObject.SetActive(true);
         _uiSpriteStar.spriteName = string.Format("img_star_{0:00}", mercInfo.grade_current);
         _uiSpriteStar.MakePixelPerfect();
 
