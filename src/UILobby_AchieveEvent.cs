@@ -140,7 +140,7 @@ public class UILobby_AchieveEvent : MonoBehaviour
         int nCategory = NewMissionType / 100;
         Transform tf = _uiGrid[nCategory - (int)MISSION_CATEGORY.EVENT].transform.FindChild(NewMissionType.ToString());
 
-        UIWindow_AchieveEvent scWindow = tf.GetComponent<UIWindow_AchieveEvent>();
+        UIWindow_AchieveEvent scWindow = tf != null ? tf.GetComponent<UIWindow_AchieveEvent>() : null;
         if (scWindow != null)
         {
             scWindow.SetAchieve(MonoSingleton<MissionManager>.Instance.GetCategory(nCategory)[NewMissionType]);
