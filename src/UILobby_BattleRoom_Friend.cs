@@ -26,6 +26,7 @@ public class UILobby_BattleRoom_Friend : MonoBehaviour
     void OnEnable()
     {
         var u = MonoSingleton<UserInfo>.Instance;
+        var shown = new HashSet<int>();
 
         // 친구 도움을 그리자.
         foreach (var f in u.FriendAll.Values)
@@ -33,6 +34,7 @@ public class UILobby_BattleRoom_Friend : MonoBehaviour
             if (f.iFriendType == 1 || f.iFriendType == 2)
             {
                 UIWindow_SelectFriend ui = null;
+                shown.Add(f.iUserIndex);
 
                 // Entries are keyed by user index and kept across enables, so reopening the panel
                 // refreshes existing rows instead of adding duplicates.
@@ -58,6 +60,13 @@ public class UILobby_BattleRoom_Friend : MonoBehaviour
             }
         }
 
+        foreach (var key in new List<int>(_uiWindowFriends.Keys))
+        {
+            if (shown.Contains(key)) continue;
+            NGUITools.Destroy(_uiWindowFriends[key].gameObject);
+            _uiWindowFriends.Remove(key);
+        }
+
         // The mercenary entry is created once and never removed while this component lives.
         if (_uiHelpMerc == null && u.IsMercHelp)
         {
@@ -75,7 +84,7 @@ public class UILobby_BattleRoom_Friend : MonoBehaviour
 
         // Falls back to the first grid child only when nothing was selected above; GetChild(0)
         // assumes the grid has at least one entry.
-        if (_scSelectUI == null)
+        if (_scSelectUI == null && tfBaseFriend != null)
             tfBaseFriend.SendMessage("BtnClick_Select", SendMessageOptions.DontRequireReceiver);
 
         // 첫 도움요청 메시지 팝업.

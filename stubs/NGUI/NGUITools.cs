@@ -22,6 +22,15 @@ public static class NGUITools
 
 	public static bool GetActive(GameObject go) { return go != null && go.activeInHierarchy; }
 
+	// Taken off its parent first, so a grid repositioned in the same frame no longer counts it.
+	public static void Destroy(Object obj)
+	{
+		if (obj == null) return;
+		GameObject go = obj as GameObject;
+		if (go != null) go.transform.parent = null;
+		Object.Destroy(obj);
+	}
+
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
 		GameObject go = GameObject.Instantiate(prefab) as GameObject;
