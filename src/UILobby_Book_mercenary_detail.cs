@@ -45,6 +45,7 @@ public class UILobby_Book_mercenary_detail : MonoBehaviour
 	private EquipSetting				_scEquipSetting;					// 에쿱 데이터
 	private UICamera_ViewSetting		_scCameraView;						// 현재 카메라 뷰 데이터
 	private UILobby_Book_mercenary_detail_system _scSystem;					
+	private byte						_modelSex;							// 현재 모델의 성별
 
 	/// <summary>
 	/// Indexed by rarity minus one, so SetMerc(1) reads element 0; the system panel also expects
@@ -176,10 +177,18 @@ public class UILobby_Book_mercenary_detail : MonoBehaviour
                 // labels keep whatever the previous fighter showed.
                 UpdateState();
 
-                // An existing model is reused even if the newly chosen rarity has a different sex,
-                // because the male or female prefab is only picked here.
+                // An existing model is reused only when the newly chosen rarity has the same sex;
+                // otherwise it is dropped and the male or female prefab is picked here.
+                if (this._scEquipSetting != null && this._modelSex != mercenaryInfo.sex)
+				{
+					this._scEquipSetting.PartsClear();
+					Destroy( this._scEquipSetting.gameObject );
+					this._scEquipSetting	= null;
+				}
+
                 if (this._scEquipSetting == null )
 				{
+					this._modelSex	= mercenaryInfo.sex;
 					GameObject tmpChar	= null;
 
 					if( mercenaryInfo.sex == 1 )
