@@ -602,7 +602,7 @@ public class UILobby_Character_Build : MonoBehaviour
 		UILobby_Character_Build_MsgBox component = MonoSingleton<UIManager>.Instance.OpenPanel(G_ID.LOBBY_CHARACTER_BUILD_MSGBOX, base.gameObject).GetComponent<UILobby_Character_Build_MsgBox>();
 		if (component != null)
 		{
-			component.SetItem(this._scMainIcon, this._scSelectSub, this._nEnchantGold);
+			component.SetItem(this._scMainIcon, this._scSubIcon, this._nEnchantGold);
 		}
 		// This panel closes without destroying, so the dialog can call SetItem on it again after
 		// the result comes back.
