@@ -68,7 +68,7 @@ public class UILobby_DayQuest : MonoBehaviour
 				if( l_scAchieve != null )
 				{
 					l_scAchieve.SetAchieve( achieve );
-					if(achieve.bComplete)
+					if(achieve.bComplete && i < _goNewIcon.Count)
 					{						
 						_goNewIcon[i].SetActive(true);
 					}
@@ -170,11 +170,12 @@ public class UILobby_DayQuest : MonoBehaviour
 
 		// The new icon is turned off and then back on if any mission in the category is still
 		// complete.
-		_goNewIcon[l_nCategory - 1].SetActive(false);
+		if(l_nCategory - 1 < _goNewIcon.Count)
+			_goNewIcon[l_nCategory - 1].SetActive(false);
 
 		foreach(var achieve in MonoSingleton<MissionManager>.Instance.GetCategory(l_nCategory).Values)
 		{
-			if(achieve.bComplete)
+			if(achieve.bComplete && l_nCategory - 1 < _goNewIcon.Count)
 			{
 				_goNewIcon[l_nCategory - 1].SetActive(true);
 			}
