@@ -141,7 +141,7 @@ public class UILobby_Friend_ReqGame : MonoBehaviour
             DateTime utime = Convert.ToDateTime(userList[i].sLogonTime);
             var t = DateTime.UtcNow - utime;
             int min = (int)t.TotalMinutes;
-            go.name = min.ToString();
+            go.name = min.ToString("D10");
 
             _uiWindowRecommend.Add(userList[i].iUserIndex, window);
         }

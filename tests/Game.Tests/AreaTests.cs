@@ -136,7 +136,7 @@ public class AreaTests : PlayerTests
 			Parallel.ForEach(friends, f =>
 			{
 				foreach (string command in new[] { "tap LOBBY/Menu/Friend", "tap LOBBY_FRIEND/Tabs/Request", "type LOBBY_FRIEND/Request/Search Keeper",
-					"tap LOBBY_FRIEND/Request/SearchButton", "tap LOBBY_FRIEND/Request/Recommend/Grid/0/Add", "tap LOBBY_FRIEND/Close" })
+					"tap LOBBY_FRIEND/Request/SearchButton", "tap LOBBY_FRIEND/Request/Recommend/Grid/0000000000/Add", "tap LOBBY_FRIEND/Close" })
 					f.Do(command);
 			});
 			Do("tap LOBBY/Menu/Friend");

@@ -298,7 +298,7 @@ public class DuelTests : PlayerTests
 		{
 			NewPastTutorials("Sparrer");
 			foreach (string command in new[] { "tap LOBBY/Menu/Friend", "tap LOBBY_FRIEND/Tabs/Request", "type LOBBY_FRIEND/Request/Search Sparrer",
-				"tap LOBBY_FRIEND/Request/SearchButton", "tap LOBBY_FRIEND/Request/Recommend/Grid/0/Add" })
+				"tap LOBBY_FRIEND/Request/SearchButton", "tap LOBBY_FRIEND/Request/Recommend/Grid/0000000000/Add" })
 				buddy.Do(command);
 			Do("tap LOBBY/Menu/Friend");
 			Do("tap LOBBY_FRIEND/Tabs/Request");

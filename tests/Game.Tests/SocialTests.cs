@@ -8,7 +8,7 @@ using Xunit;
 // process (the class's player) and a second player program.
 public class SocialTests : PlayerTests
 {
-	const string Search = "LOBBY_FRIEND/Request/Search", Recommended = "LOBBY_FRIEND/Request/Recommend/Grid", Found = Recommended + "/0";
+	const string Search = "LOBBY_FRIEND/Request/Search", Recommended = "LOBBY_FRIEND/Request/Recommend/Grid", Found = Recommended + "/0000000000";
 	const string Waiting = "LOBBY_FRIEND/Request/Wait/Grid/UIWindow_WaitRecommend(Clone)";
 
 	public SocialTests(GameServerProcess server) : base(server) { }
