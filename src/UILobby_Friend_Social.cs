@@ -122,7 +122,7 @@ public class UILobby_Friend_Social : MonoBehaviour
             if (_uiWindowSocialFriends.TryGetValue(index, out value))
             {
                 // Names are positions in name order, compared as text when the grid sorts.
-                value.gameObject.name = count.ToString();
+                value.gameObject.name = count.ToString("D10");
                 count++;
             }
         }
@@ -269,7 +269,7 @@ public class UILobby_Friend_Social : MonoBehaviour
             UIWindow_GameFriend value;
             if (_uiWindowSocialFriends.TryGetValue(index, out value))
             {
-                value.gameObject.name = count.ToString();
+                value.gameObject.name = count.ToString("D10");
                 count++;
             }
         }
@@ -290,7 +290,7 @@ public class UILobby_Friend_Social : MonoBehaviour
             DateTime utime = Convert.ToDateTime(iter.Current.Friend.sLogoutTime);
             var t = DateTime.UtcNow - utime;
             int min = (int)t.TotalMinutes;
-            iter.Current.gameObject.name = min.ToString();
+            iter.Current.gameObject.name = min.ToString("D10");
         }
 
         _uiGrid.Ascending = _isSortUp;
