@@ -493,6 +493,10 @@ public class UILobby_Mercenary_Info : MonoBehaviour {
 		int Slot = ReleaseSlot - 1;
 		MonoSingleton<UserInfo>.Instance.UseMercenaryKey[Slot] = 255;
 
+		MonoSingleton<GameManager>.Instance.GetMercDeck().sUseMerc[Slot].iMercIndex = 0;
+		MonoSingleton<GameManager>.Instance.GetMercDeck().sUseMerc[Slot].iPosx = 0;
+		MonoSingleton<GameManager>.Instance.GetMercDeck().sUseMerc[Slot].iUsePosx = 0;
+
 		SMERCENARY _release = MonoSingleton<UserInfo>.Instance.HaveMercenary[ReleaseMercPosx];
 		Utility.SetBit(MonoSingleton<TempStorage>.Instance.DeckIndex, ref _release.iDeckBit, false);
 
