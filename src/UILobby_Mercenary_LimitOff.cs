@@ -84,6 +84,7 @@ public class UILobby_Mercenary_LimitOff : MonoBehaviour {
     }
 
     void OnDisable() {
+        _bStart = true;
 
         UILobby_Mercenary_Detail_Info ui_Mercenary_Info = MonoSingleton<UIManager>.Instance.GetPanel(G_ID.LOBBY_MERCENARY_DETAIL_INFO).GetComponent<UILobby_Mercenary_Detail_Info>();
         if (ui_Mercenary_Info != null) {
@@ -147,15 +148,15 @@ public class UILobby_Mercenary_LimitOff : MonoBehaviour {
         foreach (MysticTower.SMERCENARY sMerc in MonoSingleton<UserInfo>.Instance.HaveMercenary.Values) {
             // Fighters in a deck and the main fighter itself cannot be used as material.
             if (sMerc.iDeckBit > 0) 
-                continue;
+                { RemoveCachedPortrait(sMerc.iPosx); continue; }
 
             if (_MainMercenaryByte == sMerc.iPosx)
-                continue;
+                { RemoveCachedPortrait(sMerc.iPosx); continue; }
 
             MercenaryInfo mercInfo = tb_merc.GetMercenaryInfo(sMerc.iMercIndex);
             // A fighter with no table entry passes the group filter.
             if (mercInfo != null && mercInfo.groupLimitOff != _commonType) 
-                continue;
+                { RemoveCachedPortrait(sMerc.iPosx); continue; }
 
             GameObject go = null;
 
@@ -192,6 +193,17 @@ public class UILobby_Mercenary_LimitOff : MonoBehaviour {
         UpdateMercenaryCount();
 
 
+    }
+
+    private void RemoveCachedPortrait(byte posX) {
+        UIPortrait_MercenaryInfo portrait;
+        if (_havePortraitMercenary.TryGetValue(posX, out portrait)) {
+            if (posX == _SubMercenaryByte) {
+                ReleaseSubMerc();
+            }
+            DestroyImmediate(portrait.gameObject);
+            _havePortraitMercenary.Remove(posX);
+        }
     }
 
     private void UpdateList() {
