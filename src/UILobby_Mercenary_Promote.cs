@@ -155,6 +155,7 @@ public class UILobby_Mercenary_Promote : MonoBehaviour {
 				if(rqGold.byRarity != (byte)infoMercenary.rarity)  continue;
 				
 				_uiLabelEnchantGold.text = Utility.InsertComma(rqGold.nRq_gold);
+				_rqGold = rqGold.nRq_gold;
 				break;
 			}
 		}
@@ -355,6 +356,7 @@ public class UILobby_Mercenary_Promote : MonoBehaviour {
 					portraitMercenary2.SetMercenary(portraitMercenary.MercPosX, false);
                     portraitMercenary2.HideMedal();
 					_SubMercenaryByte = portraitMercenary.MercPosX;
+					_uiLabelEnchantGold.text = Utility.InsertComma(_rqGold);
 				
 					Destroy(goMercenary.GetComponent<UIButton>());
                     Destroy(goMercenary.GetComponent<BoxCollider>());
@@ -380,7 +382,7 @@ public class UILobby_Mercenary_Promote : MonoBehaviour {
 			return;
 		}
 
-		// _rqGold is never assigned here, so it stays 0.
+		// _rqGold is set by SetMainMercenary from the promote table.
 		if(_rqGold > MonoSingleton<UserInfo>.Instance.CashInfo.iGold)
 		{
             MonoSingleton<UIManager>.Instance.OpenSystemMsgBox(string.Empty,
