@@ -106,6 +106,7 @@ public class UILobby_Other_User_Mercenary_Info : MonoBehaviour
 	private void OnDisable()
 	{
 		UITooltip.ShowText(null);
+		_bySelectPosX = byte.MaxValue;
 		MonoSingleton<UIManager>.Instance.ClosePanel(G_ID.LOBBY_OTHER_USER_MERCENARY_SYSTEM, true);
 		MonoSingleton<UIManager>.Instance.ClosePanel(G_ID.LOBBY_OTHER_USER_MERCENARY_VIEW, true);
 	}
