@@ -181,16 +181,16 @@ public class UILobby_PVP : MonoBehaviour
 
         // 10080 is the number of minutes in a week, so the slider shows the fraction of a
         // seven-day season that is left.
-        if (MonoSingleton<UserInfo>.Instance.CharDuelInfo.iCloseMinute - ts.Minutes > 0)
-            _uiSliderTime.value = (MonoSingleton<UserInfo>.Instance.CharDuelInfo.iCloseMinute - ts.Minutes) / 10080.0f;
+        if (MonoSingleton<UserInfo>.Instance.CharDuelInfo.iCloseMinute - (int)ts.TotalMinutes > 0)
+            _uiSliderTime.value = (MonoSingleton<UserInfo>.Instance.CharDuelInfo.iCloseMinute - (int)ts.TotalMinutes) / 10080.0f;
 
-        if (MonoSingleton<UserInfo>.Instance.CharDuelInfo.iCloseMinute - ts.Minutes > 0)
+        if (MonoSingleton<UserInfo>.Instance.CharDuelInfo.iCloseMinute - (int)ts.TotalMinutes > 0)
         {
-            if (MonoSingleton<UserInfo>.Instance.CharDuelInfo.iCloseMinute - ts.Minutes >= 10020)
+            if (MonoSingleton<UserInfo>.Instance.CharDuelInfo.iCloseMinute - (int)ts.TotalMinutes >= 10020)
             {
                 _uiLabelTime.text = TextTranslation.GetText(T_ID.WORD_PVP_AGGREGATE);
             }
-            else if (MonoSingleton<UserInfo>.Instance.CharDuelInfo.iCloseMinute - ts.Minutes >= 9960)
+            else if (MonoSingleton<UserInfo>.Instance.CharDuelInfo.iCloseMinute - (int)ts.TotalMinutes >= 9960)
             {
                 _uiLabelTime.text = TextTranslation.GetText(T_ID.WORD_PVP_READY_TIME);
             }
@@ -198,23 +198,23 @@ public class UILobby_PVP : MonoBehaviour
             {
                 // 1440 minutes per day. Example: 3000 minutes left gives 2 days and (3000 - 2880)
                 // / 60 = 2 hours.
-                int day = (MonoSingleton<UserInfo>.Instance.CharDuelInfo.iCloseMinute - ts.Minutes) / 1440;
+                int day = (MonoSingleton<UserInfo>.Instance.CharDuelInfo.iCloseMinute - (int)ts.TotalMinutes) / 1440;
                 if (day > 0)
                 {
-                    int hour = (MonoSingleton<UserInfo>.Instance.CharDuelInfo.iCloseMinute - ts.Minutes - day * 1440) / 60 ;
+                    int hour = (MonoSingleton<UserInfo>.Instance.CharDuelInfo.iCloseMinute - (int)ts.TotalMinutes - day * 1440) / 60 ;
                     _uiLabelTime.text = string.Format(TextTranslation.GetText(T_ID.MSG_TIME_DAY_HOUR), day, hour );
                 }
                 else
                 {
-                    int hour = (MonoSingleton<UserInfo>.Instance.CharDuelInfo.iCloseMinute - ts.Minutes )/ 60;
+                    int hour = (MonoSingleton<UserInfo>.Instance.CharDuelInfo.iCloseMinute - (int)ts.TotalMinutes )/ 60;
                     if (hour > 0)
                     {
-                        int min = (MonoSingleton<UserInfo>.Instance.CharDuelInfo.iCloseMinute - ts.Minutes) - hour * 60;
+                        int min = (MonoSingleton<UserInfo>.Instance.CharDuelInfo.iCloseMinute - (int)ts.TotalMinutes) - hour * 60;
                         _uiLabelTime.text = string.Format(TextTranslation.GetText(T_ID.MSG_TIME_HOUR_MINUTE), hour, min);
                     }
                     else
                     {
-                        _uiLabelTime.text = string.Format(TextTranslation.GetText(T_ID.MSG_LEFT_MIN), MonoSingleton<UserInfo>.Instance.CharDuelInfo.iCloseMinute - ts.Minutes);
+                        _uiLabelTime.text = string.Format(TextTranslation.GetText(T_ID.MSG_LEFT_MIN), MonoSingleton<UserInfo>.Instance.CharDuelInfo.iCloseMinute - (int)ts.TotalMinutes);
                     }
                 }
             }
