@@ -191,7 +191,7 @@ public class UIManager : MonoSingleton<UIManager>
 			{
 				if (BackSpaceItemList[i].gameObject.activeSelf)
 				{
-					BackSpaceItemList[0].SendMessage("SendEvent", SendMessageOptions.DontRequireReceiver);
+					BackSpaceItemList[i].SendMessage("SendEvent", SendMessageOptions.DontRequireReceiver);
 					break;
 				}
 			}
@@ -446,9 +446,10 @@ public class UIManager : MonoSingleton<UIManager>
 		{
 			List<UIPanel> list = new List<UIPanel>();
 			UIPanel panel = GetPanel(callUI);
-			for (int i = 0; i < BackSpaceItemList.Count; i++)
+			List<UIPanel> openList = new List<UIPanel>(BackSpaceItemList);
+			for (int i = 0; i < openList.Count; i++)
 			{
-				UIPanel uIPanel = BackSpaceItemList[i];
+				UIPanel uIPanel = openList[i];
 				if (!(uIPanel == null) && !(uIPanel == panel) && !(uIPanel.name == "TUTORIAL_FORCE") && NGUITools.GetActive(uIPanel.gameObject))
 				{
 					ClosePanel(uIPanel.gameObject);
