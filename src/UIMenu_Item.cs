@@ -19,6 +19,10 @@ public class UIMenu_Item : MonoBehaviour
     {
         ItemIndex = index;
         _info = ItemTable.GetItemInfo(ItemIndex);
+        if (_info == null)
+        {
+            return;
+        }
 
         _uiLabelName.text = tb_text_item.GetItemName(ItemIndex);
         // Started by name, so it can be stopped with StopCoroutine("Load_AssetBundle").
