@@ -45,6 +45,7 @@ public class UINotify : MonoBehaviour {
 
 	public void StartProcess(byte index)
 	{
+		CancelInvoke("OnFinish");
 		OnFinish();
 
         // Type 0 is shown as chat; any other type uses the item panel.

@@ -67,6 +67,7 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time) { EngineHost._invokes.Add(new EngineHost.Invocation { owner = this, name = methodName, time = Time.time + time }); }
 		public void CancelInvoke() { EngineHost._invokes.RemoveAll(i => i.owner == this); }
+		public void CancelInvoke(string methodName) { EngineHost._invokes.RemoveAll(i => i.owner == this && i.name == methodName); }
 		public bool IsInvoking(string methodName) { return EngineHost._invokes.Exists(i => i.owner == this && i.name == methodName); }
 	}
 
