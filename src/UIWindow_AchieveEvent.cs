@@ -142,8 +142,9 @@ public class UIWindow_AchieveEvent : MonoBehaviour
         }
         else
         {
-            // Other rewards show a quantity like "x5"; the count label is not reactivated here, so
-            // a row reused after a ticket reward keeps it hidden.
+            // Other rewards show a quantity like "x5"; the count label is shown and the ticket note hidden.
+            NGUITools.SetActive(this._uiLabelCount.gameObject, true);
+            NGUITools.SetActive(this._uiLabelNote4.gameObject, false);
             this._uiLabelCount.text = string.Format("x{0}", this._achieveEvent.info.nReward_Amount);
         }
 
