@@ -454,9 +454,12 @@ public class UnitManager : MonoSingleton<UnitManager>
     //-----------------------------------------------------------------------------------------
     IEnumerator CreateOtherPlayerUnit_Coroutine()
     {
-        // The rival is always built from the male template. Gender is passed only to the equipment
-        // and controller setup.
-        OtherPlayer = Instantiate(goMale) as GameObject;
+        // The rival is built from the template matching its gender, which is also passed to the
+        // equipment and controller setup.
+        if (BattleManager.Instance.RivalInfo.iGender == 1)
+            OtherPlayer = Instantiate(goMale) as GameObject;
+        else
+            OtherPlayer = Instantiate(goFemale) as GameObject;
 
         EquipSetting equipSetting = OtherPlayer.GetComponent<EquipSetting>();
         int[] parts = new int[6];
