@@ -103,8 +103,8 @@ public class UILobby_Friend_Game : MonoBehaviour
 
         //정렬된 리스트에 맞게 그리드에 Add
         int count = 0;
-        // Names rows "0", "1", "2"... in name order so an ascending grid sort lays them out
-        // alphabetically.
+        // Names rows "0000000000", "0000000001"... in name order so an ascending grid sort lays
+        // them out alphabetically.
         var name_iter = _sortedNameList.Values.GetEnumerator();
         while (name_iter.MoveNext())
         {
@@ -112,9 +112,8 @@ public class UILobby_Friend_Game : MonoBehaviour
             UIWindow_GameFriend value;
             if (_uiWindowGameFriends.TryGetValue(cur_iter, out value))
             {
-                // Numeric text is compared as text by the grid. For example, with 12 rows "10"
-                // comes before "2", so name order holds only while there are ten rows or fewer.
-                value.gameObject.name = count.ToString();
+                // The grid compares names as text, so the numbers are padded to one width.
+                value.gameObject.name = count.ToString("D10");
                 count++;
             }
         }
@@ -291,7 +290,7 @@ public class UILobby_Friend_Game : MonoBehaviour
             UIWindow_GameFriend value;
             if (_uiWindowGameFriends.TryGetValue(cur_iter, out value))
             {
-                value.gameObject.name = count.ToString();
+                value.gameObject.name = count.ToString("D10");
                 count++;
             }
         }
@@ -309,12 +308,12 @@ public class UILobby_Friend_Game : MonoBehaviour
         while (iter.MoveNext())
         {
             // The row name becomes the number of whole minutes since logout, computed in UTC. For
-            // example, logout 90 minutes ago gives "90". The result can be negative if the stored
-            // time is ahead of UTC now.
+            // example, logout 90 minutes ago gives "0000000090". The result can be negative if the
+            // stored time is ahead of UTC now.
             DateTime utime = Convert.ToDateTime(iter.Current.Friend.sLogoutTime);
             var t = DateTime.UtcNow - utime;
             int min = (int)t.TotalMinutes;
-            iter.Current.gameObject.name = min.ToString();
+            iter.Current.gameObject.name = min.ToString("D10");
         }
 
         // The direction alternates on each click. The first click sorts ascending, then the flag

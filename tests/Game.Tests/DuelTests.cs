@@ -304,7 +304,7 @@ public class DuelTests : PlayerTests
 			Do("tap LOBBY_FRIEND/Tabs/Request");
 			Do("tap LOBBY_FRIEND/Request/Wait/Grid/UIWindow_WaitRecommend(Clone)/Accept");
 			Do("tap LOBBY_FRIEND/Tabs/Game");
-			Do("tap LOBBY_FRIEND/Game/Scroll/Grid/0/Spar");
+			Do("tap LOBBY_FRIEND/Game/Scroll/Grid/0000000000/Spar");
 			Assert.Equal(TextTranslation.GetText(T_ID.WORD_FRIEND_BATTLE_TTILE), Text(Room + "/Floor"));
 			Do("tap " + Room + "/Start/Friend");
 			Assert.Equal("Buddy", Text("BATTLE_PVP_LOADING/Rival/Name"));
@@ -312,7 +312,7 @@ public class DuelTests : PlayerTests
 			WaitFor(Result + "/Win");
 			Assert.Null(Player.Find(Result + "/Point"));
 			Do("tap " + Result + "/OK");
-			Assert.Equal("Buddy", Text("LOBBY_FRIEND/Game/Scroll/Grid/0/Name"));
+			Assert.Equal("Buddy", Text("LOBBY_FRIEND/Game/Scroll/Grid/0000000000/Name"));
 			Assert.Equal(0, User.CharDuelInfo.iWin);
 			Assert.Equal(GameSetting.MAX_DUELPOTION_COUNT, User.CashInfo.sPotion.iDuelPotion);
 		}

@@ -111,9 +111,9 @@ public class SocialTests : PlayerTests
 			Do("tap " + Waiting + "/Accept");
 			Do("tap LOBBY_FRIEND/Tabs/Game");
 			string row = FriendRow("Hearty");
-			Assert.Contains("LOBBY_FRIEND/Game/Scroll/Grid/0/Name: " + Me, other.Do("tap LOBBY_FRIEND/Tabs/Game"));
+			Assert.Contains("LOBBY_FRIEND/Game/Scroll/Grid/0000000000/Name: " + Me, other.Do("tap LOBBY_FRIEND/Tabs/Game"));
 
-			Assert.Contains("LOBBY_FRIEND/Game/Scroll/Grid/0/Heart/Time: 23:59", other.Do("tap LOBBY_FRIEND/Game/Scroll/Grid/0/Heart"));
+			Assert.Contains("LOBBY_FRIEND/Game/Scroll/Grid/0000000000/Heart/Time: 23:59", other.Do("tap LOBBY_FRIEND/Game/Scroll/Grid/0000000000/Heart"));
 			Assert.Contains("LOBBY/Top/Heart/Label: 11", other.Do("tap LOBBY_FRIEND/Close"));
 			int hearts = MonoSingleton<UserInfo>.Instance.CashInfo.iHeart;
 			Do("tap " + row + "/Heart");
