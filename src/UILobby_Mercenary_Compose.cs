@@ -75,6 +75,11 @@ public class UILobby_Mercenary_Compose : MonoBehaviour {
         StartCoroutine( UpdateList_Coroutine() );
     }
 
+    void OnDisable()
+    {
+        _bStart = true;
+    }
+
     IEnumerator UpdateList_Coroutine()
     {
         while (_bStart) yield return null;

@@ -123,6 +123,8 @@ public class UILobby_Mercenary_Enchant : MonoBehaviour
 
     void OnDisable()
     {
+        _bStart = true;
+
         //// UILobby_Mercenary_Detail_Info의 선택용병 갱신
         UILobby_Mercenary_Detail_Info compDetail = MonoSingleton<UIManager>.Instance.GetPanel(G_ID.LOBBY_MERCENARY_DETAIL_INFO).GetComponent<UILobby_Mercenary_Detail_Info>();
         if (compDetail != null)

@@ -84,6 +84,8 @@ public class UILobby_Mercenary_Promote : MonoBehaviour {
 	/// </summary>
 	void OnDisable()
 	{
+		_bStart = true;
+
 		// On close, the detail panel is refreshed with the main mercenary's posx so it shows the
 		// promoted result.
 		UILobby_Mercenary_Detail_Info PanelInfo = MonoSingleton<UIManager>.Instance.GetPanel(G_ID.LOBBY_MERCENARY_DETAIL_INFO).GetComponent<UILobby_Mercenary_Detail_Info>() as UILobby_Mercenary_Detail_Info;
