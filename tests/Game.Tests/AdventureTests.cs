@@ -163,7 +163,7 @@ public class AdventureTests : PlayerTests
 		WaitFor("LOBBY_MERCENARY_BOOK_DETAIL_SYSTEM/Medal");
 	}
 
-	// L8: the lobby's potion clock runs from the game's start; at zero a potion comes back without a restart.
+	// The lobby's potion clock runs from the game's start; at zero a potion comes back without a restart.
 	[Fact]
 	public void LobbyPotionClockCountsDownAndAPotionComesBack()
 	{

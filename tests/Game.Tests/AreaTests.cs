@@ -70,7 +70,7 @@ public class AreaTests : PlayerTests
 		return m.Value;
 	}
 
-	// B8 with gems: the first area's last stage played opens no stage of the next, whose cloud stays; the area's price
+	// The next area by gems: the first area's last stage played opens no stage of the next, whose cloud stays; the area's price
 	// in gems is refused while short and then opens it, with its first stage.
 	[Fact]
 	public void ClearingTheFirstAreaShowsTheNextLockedUntilGemsOpenIt()
@@ -122,7 +122,7 @@ public class AreaTests : PlayerTests
 		Assert.Equal(20, User.CashInfo.iCash);
 	}
 
-	// B9, B10, B8 with keys: the player asks three friends for a key (once a day each); each finds the request in the
+	// The next area by keys: the player asks three friends for a key (once a day each); each finds the request in the
 	// mail and gives the key, which reaches the asker's mail (and the lobby tells of it); taken, the keys fill the
 	// dialog's three slots and open the area.
 	[Fact]
@@ -205,7 +205,7 @@ public class AreaTests : PlayerTests
 		}
 	}
 
-	// B11: the server's event, every day all day, lights the map's happy-time sign, whose panel lists it as running.
+	// The server's event, every day all day, lights the map's happy-time sign, whose panel lists it as running.
 	[Fact]
 	public void HappyTimePanelShowsTheServersEventRunning()
 	{

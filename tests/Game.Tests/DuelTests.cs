@@ -71,7 +71,7 @@ public class DuelTests : PlayerTests
 		RunUntil(Result + "/OK");
 	}
 
-	// C1: the ranking lists every player with the points and grade each has; a player below the duel's level is stopped by the
+	// The ranking lists every player with the points and grade each has; a player below the duel's level is stopped by the
 	// client, and by the server when the client is wrong about the level.
 	[Fact]
 	public void BattleShowsTheRankingOfAllPlayersAndTheDuelWaitsForItsLevel()
@@ -104,7 +104,7 @@ public class DuelTests : PlayerTests
 		}
 	}
 
-	// C2: this player reaches the duel's level by playing three stages (20 + 24 + 28 experience); the rival gets there through
+	// This player reaches the duel's level by playing three stages (20 + 24 + 28 experience); the rival gets there through
 	// the server's state (the operator). The duel takes a duel potion, and its win moves points, wins and grade.
 	[Fact]
 	public void DuelReachedByPlayingIsWonForPointsAndAWin()
@@ -179,7 +179,7 @@ public class DuelTests : PlayerTests
 		}
 	}
 
-	// C3: the reward of a season is due once its end has passed, to a player who duelled in it: gems by rank, in the mail; the
+	// The reward of a season is due once its end has passed, to a player who duelled in it: gems by rank, in the mail; the
 	// best points of a season (one win: no player of this server wins more in one) rank first. A player who did not duel, and
 	// the same player asking again, are refused.
 	[Fact]
@@ -211,7 +211,7 @@ public class DuelTests : PlayerTests
 		}
 	}
 
-	// C4: the next floor of the tower is played for a scroll, its waves by the battle code, to its reward; back at the tower the
+	// The next floor of the tower is played for a scroll, its waves by the battle code, to its reward; back at the tower the
 	// floor after it is the one open, also after the next login.
 	[Fact]
 	public void TowerFloorIsPlayedToItsRewardAndTheNextFloorOpens()
@@ -289,7 +289,7 @@ public class DuelTests : PlayerTests
 		Assert.Equal(TextTranslation.GetText(T_ID.ERR_TOWER_NO_HAVE_SCROLL), Note("SYSTEMMESSAGEBOX"));
 	}
 
-	// C5: a friend's row opens the battle room for a spar against the friend's team, played to its result for no points, back
+	// A friend's row opens the battle room for a spar against the friend's team, played to its result for no points, back
 	// to the friend list.
 	[Fact]
 	public void SparAgainstAFriendIsPlayedForNoPoints()

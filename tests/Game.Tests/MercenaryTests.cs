@@ -204,7 +204,7 @@ public class MercenaryTests : PlayerTests
 		Assert.EndsWith("(no mercenary at 9)", Portrait(Info + "/List/Grid", 9));
 	}
 
-	// Random level-up (E12) takes Aldric to level 30, which completes its book entry (E13); then the gems are short.
+	// Random level-up takes Aldric to level 30, which completes its book entry; then the gems are short.
 	[Fact]
 	public void RandomLevelUpToThirtyCompletesTheBookEntry()
 	{

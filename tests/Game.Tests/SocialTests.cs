@@ -37,7 +37,7 @@ public class SocialTests : PlayerTests
 		throw new Xunit.Sdk.XunitException("no friend " + name + "\n" + Player.Screen());
 	}
 
-	// G1, G2: a chat line goes to the other player masked; the other's name in the chat opens their profile.
+	// A chat line goes to the other player masked; the other's name in the chat opens their profile.
 	[Fact]
 	public void ChatLineReachesTheOtherPlayerWhoseNameOpensTheirProfile()
 	{
@@ -69,7 +69,7 @@ public class SocialTests : PlayerTests
 		}
 	}
 
-	// G4, G3: the other player is recommended and found by part of the name, and sees the request;
+	// The other player is recommended and found by part of the name, and sees the request;
 	// refused, the request is gone and the player is recommended again.
 	[Fact]
 	public void RecommendedAndSearchedPlayerGetsTheRequestAndMayRefuseIt()
@@ -93,7 +93,7 @@ public class SocialTests : PlayerTests
 		}
 	}
 
-	// G5, G7, G6: an accepted request makes both friends; hearts go both ways once a day, the
+	// An accepted request makes both friends; hearts go both ways once a day, the
 	// friend's as mail; the next login shows the friend's level as the friend's account has it now;
 	// a deleted friend is gone, also after the next login.
 	[Fact]
