@@ -45,19 +45,19 @@ public class UILobby_Mercenary_LimitOff_Msgbox : MonoBehaviour
 		// defaults.
 		if (MonoSingleton<UserInfo>.Instance.HaveMercenary.TryGetValue(_mainPosx, out value))
 		{
-			GameObject gameObject = NGUITools.AddChild(_goMain, _goPortraitMercenary_big);
-			UIPortrait_MercenaryInfo component = gameObject.GetComponent<UIPortrait_MercenaryInfo>();
-			if (component != null)
+			GameObject mainPortraitObject = NGUITools.AddChild(_goMain, _goPortraitMercenary_big);
+			UIPortrait_MercenaryInfo mainPortrait = mainPortraitObject.GetComponent<UIPortrait_MercenaryInfo>();
+			if (mainPortrait != null)
 			{
-				component.SetMercenary(_mainPosx, false);
+				mainPortrait.SetMercenary(_mainPosx, false);
 				_MainMercenaryByte = _mainPosx;
 				_MainMercenaryIndex = value.iMercIndex;
 			}
 			// The portrait is display only; removing its button, collider and message components
 			// stops taps from opening it.
-			Object.Destroy(gameObject.GetComponent<UIButton>());
-			Object.Destroy(gameObject.GetComponent<BoxCollider>());
-			Object.Destroy(gameObject.GetComponent<UIButtonMessage>());
+			Object.Destroy(mainPortraitObject.GetComponent<UIButton>());
+			Object.Destroy(mainPortraitObject.GetComponent<BoxCollider>());
+			Object.Destroy(mainPortraitObject.GetComponent<UIButtonMessage>());
 		}
 		// The sub slot is filled after the main slot, so an unknown sub position returns without
 		// undoing the main portrait.
@@ -65,17 +65,17 @@ public class UILobby_Mercenary_LimitOff_Msgbox : MonoBehaviour
 		{
 			return;
 		}
-		GameObject gameObject2 = NGUITools.AddChild(_goSub, _goPortraitMercenary_big);
-		UIPortrait_MercenaryInfo component2 = gameObject2.GetComponent<UIPortrait_MercenaryInfo>();
-		if (component2 != null)
+		GameObject subPortraitObject = NGUITools.AddChild(_goSub, _goPortraitMercenary_big);
+		UIPortrait_MercenaryInfo subPortrait = subPortraitObject.GetComponent<UIPortrait_MercenaryInfo>();
+		if (subPortrait != null)
 		{
-			component2.SetMercenary(_subPosx, false);
+			subPortrait.SetMercenary(_subPosx, false);
 			_SubMercenaryByte = _subPosx;
 			_SubMercenaryIndex = value.iMercIndex;
 		}
-		Object.Destroy(gameObject2.GetComponent<UIButton>());
-		Object.Destroy(gameObject2.GetComponent<BoxCollider>());
-		Object.Destroy(gameObject2.GetComponent<UIButtonMessage>());
+		Object.Destroy(subPortraitObject.GetComponent<UIButton>());
+		Object.Destroy(subPortraitObject.GetComponent<BoxCollider>());
+		Object.Destroy(subPortraitObject.GetComponent<UIButtonMessage>());
 	}
 
 	public void BtnTouchClose()
@@ -99,20 +99,20 @@ public class UILobby_Mercenary_LimitOff_Msgbox : MonoBehaviour
 	{
 		// The server's copy of the upgraded character replaces the local one at its position.
 		MonoSingleton<UserInfo>.Instance.HaveMercenary[Mercenary.iPosx] = Mercenary;
-		UILobby_Mercenary_LimitOff_Result component = MonoSingleton<UIManager>.Instance.OpenPanel(G_ID.LOBBY_MERCENARY_LIMITOFF_RESULT).GetComponent<UILobby_Mercenary_LimitOff_Result>();
-		if (component != null)
+		UILobby_Mercenary_LimitOff_Result limitOffResult = MonoSingleton<UIManager>.Instance.OpenPanel(G_ID.LOBBY_MERCENARY_LIMITOFF_RESULT).GetComponent<UILobby_Mercenary_LimitOff_Result>();
+		if (limitOffResult != null)
 		{
 			// Passes positions, not indexes, so the result screen reads both characters from
 			// HaveMercenary, including the sub one.
-			component.SetMercenary(_MainMercenaryByte, _SubMercenaryByte);
-			component.SetValue(Mercenary.iMaxLevel);
+			limitOffResult.SetMercenary(_MainMercenaryByte, _SubMercenaryByte);
+			limitOffResult.SetValue(Mercenary.iMaxLevel);
 		}
-		UILobby_Mercenary_Info component2 = MonoSingleton<UIManager>.Instance.GetPanel(G_ID.LOBBY_MERCENARY_INFO).GetComponent<UILobby_Mercenary_Info>();
-		if (component2 != null)
+		UILobby_Mercenary_Info mercenaryInfo = MonoSingleton<UIManager>.Instance.GetPanel(G_ID.LOBBY_MERCENARY_INFO).GetComponent<UILobby_Mercenary_Info>();
+		if (mercenaryInfo != null)
 		{
 			// The consumed character is handed to the info panel through its sell path, which
 			// receives the gold total as well.
-			component2.ReceiveSellMercenary(DeleteMercPosx, TotalGold, true);
+			mercenaryInfo.ReceiveSellMercenary(DeleteMercPosx, TotalGold, true);
 		}
 		// Called while IsNow is still true, so it returns without closing this dialog.
 		BtnTouchClose();

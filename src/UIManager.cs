@@ -73,24 +73,24 @@ public class UIManager : MonoSingleton<UIManager>
 	public void Initialize()
 	{
 		GetManualHeight();
-		UIRoot component = go2DRoot.GetComponent<UIRoot>();
-		UIRoot component2 = goSystemRoot.GetComponent<UIRoot>();
-		UIRoot component3 = goViewRoot.GetComponent<UIRoot>();
-		UIRoot component4 = go2DRoot2.GetComponent<UIRoot>();
-		UIRoot component5 = goSystemRoot2.GetComponent<UIRoot>();
-		UIRoot component6 = goViewRoot2.GetComponent<UIRoot>();
-		component.manualHeight = nManualHeight;
-		component.minimumHeight = nManualHeight;
-		component2.manualHeight = nManualHeight;
-		component2.minimumHeight = nManualHeight;
-		component3.manualHeight = nManualHeight;
-		component3.minimumHeight = nManualHeight;
-		component4.manualHeight = nManualHeight;
-		component4.minimumHeight = nManualHeight;
-		component5.manualHeight = nManualHeight;
-		component5.minimumHeight = nManualHeight;
-		component6.manualHeight = nManualHeight;
-		component6.minimumHeight = nManualHeight;
+		UIRoot root2D = go2DRoot.GetComponent<UIRoot>();
+		UIRoot systemRoot = goSystemRoot.GetComponent<UIRoot>();
+		UIRoot viewRoot = goViewRoot.GetComponent<UIRoot>();
+		UIRoot secondRoot2D = go2DRoot2.GetComponent<UIRoot>();
+		UIRoot secondSystemRoot = goSystemRoot2.GetComponent<UIRoot>();
+		UIRoot secondViewRoot = goViewRoot2.GetComponent<UIRoot>();
+		root2D.manualHeight = nManualHeight;
+		root2D.minimumHeight = nManualHeight;
+		systemRoot.manualHeight = nManualHeight;
+		systemRoot.minimumHeight = nManualHeight;
+		viewRoot.manualHeight = nManualHeight;
+		viewRoot.minimumHeight = nManualHeight;
+		secondRoot2D.manualHeight = nManualHeight;
+		secondRoot2D.minimumHeight = nManualHeight;
+		secondSystemRoot.manualHeight = nManualHeight;
+		secondSystemRoot.minimumHeight = nManualHeight;
+		secondViewRoot.manualHeight = nManualHeight;
+		secondViewRoot.minimumHeight = nManualHeight;
 		// A height above 800 means the screen is narrower than 1280:800 (16:10), so the letter box
 		// panel is shown over the extra space.
 		if (nManualHeight > 800)
@@ -99,9 +99,9 @@ public class UIManager : MonoSingleton<UIManager>
 		}
 		// The loading labels are cached here because SetLoadingText writes to them directly. This
 		// requires the LOADING panel to be resolvable by GetPanel.
-		UILoading component7 = MonoSingleton<UIManager>.Instance.GetPanel(G_ID.LOADING).GetComponent<UILoading>();
-		MonoSingleton<UIManager>.Instance.uiLabel = component7.uiLabelLoadingText;
-		MonoSingleton<UIManager>.Instance.uiLabel2 = component7.uiLabelLoadingText2;
+		UILoading loading = MonoSingleton<UIManager>.Instance.GetPanel(G_ID.LOADING).GetComponent<UILoading>();
+		MonoSingleton<UIManager>.Instance.uiLabel = loading.uiLabelLoadingText;
+		MonoSingleton<UIManager>.Instance.uiLabel2 = loading.uiLabelLoadingText2;
 		// The tooltip panel is made here and kept, because UITooltip's Show methods need its instance.
 		GetPanel(G_ID.TOOLTIP);
 	}
@@ -843,20 +843,20 @@ public class UIManager : MonoSingleton<UIManager>
 	{
 		if (MonoSingleton<UserInfo>.Instance.BuyPackageInfo.iMonthlyPack < tb_package_monthly.GetHeader.max_buy && !MonoSingleton<TempStorage>.Instance.IsOpenMonthlyPackage)
 		{
-			UIPackage component = OpenPanel(G_ID.PACKAGE).GetComponent<UIPackage>();
-			if (component != null)
+			UIPackage monthlyPackage = OpenPanel(G_ID.PACKAGE).GetComponent<UIPackage>();
+			if (monthlyPackage != null)
 			{
-				component.OpenMonth();
+				monthlyPackage.OpenMonth();
 			}
 			MonoSingleton<TempStorage>.Instance.IsOpenMonthlyPackage = true;
 			return true;
 		}
 		if (MonoSingleton<UserInfo>.Instance.CharStageInfo.iClearStage >= 10 && MonoSingleton<UserInfo>.Instance.BuyPackageInfo.iBeginnerPack == 0 && !MonoSingleton<TempStorage>.Instance.IsLobby && !MonoSingleton<TempStorage>.Instance.IsOpenStarterPackage)
 		{
-			UIPackage component2 = OpenPanel(G_ID.PACKAGE).GetComponent<UIPackage>();
-			if (component2 != null)
+			UIPackage starterPackage = OpenPanel(G_ID.PACKAGE).GetComponent<UIPackage>();
+			if (starterPackage != null)
 			{
-				component2.OpenStarter();
+				starterPackage.OpenStarter();
 			}
 			MonoSingleton<TempStorage>.Instance.IsOpenStarterPackage = true;
 			return true;
@@ -872,10 +872,10 @@ public class UIManager : MonoSingleton<UIManager>
 		{
 			OpenPanel(G_ID.LOBBY_MAP);
 			int iStageNo = ((MonoSingleton<TempStorage>.Instance.DifficultyType == eStageType.eNormal) ? MonoSingleton<UserInfo>.Instance.CharStageInfo.iLastStage : MonoSingleton<UserInfo>.Instance.CharStageInfo.iHardLastStage);
-			UILobby_BattleRoom_Info component2 = OpenPanel(G_ID.LOBBY_BATTLEROOM_INFO).GetComponent<UILobby_BattleRoom_Info>();
-			if (component2 != null)
+			UILobby_BattleRoom_Info roomInfo = OpenPanel(G_ID.LOBBY_BATTLEROOM_INFO).GetComponent<UILobby_BattleRoom_Info>();
+			if (roomInfo != null)
 			{
-				component2.SetNormalRoomInfo(iStageNo);
+				roomInfo.SetNormalRoomInfo(iStageNo);
 			}
 			// The lobby is closed only after the target screen is open, so the UI layer count does
 			// not drop to zero in between.
@@ -891,18 +891,18 @@ public class UIManager : MonoSingleton<UIManager>
 			// while stage 37 shows stage 38.
 			if (iStageNo2 % 20 == 0 && MonoSingleton<UserInfo>.Instance.CharStageInfo.iClearStage >= iStageNo2)
 			{
-				UILobby_BattleRoom_Info component = OpenPanel(G_ID.LOBBY_BATTLEROOM_INFO).GetComponent<UILobby_BattleRoom_Info>();
-				if (component != null)
+				UILobby_BattleRoom_Info roomInfo = OpenPanel(G_ID.LOBBY_BATTLEROOM_INFO).GetComponent<UILobby_BattleRoom_Info>();
+				if (roomInfo != null)
 				{
-					component.SetNormalRoomInfo(iStageNo2);
+					roomInfo.SetNormalRoomInfo(iStageNo2);
 				}
 			}
 			else
 			{
-				UILobby_BattleRoom_Info component3 = OpenPanel(G_ID.LOBBY_BATTLEROOM_INFO).GetComponent<UILobby_BattleRoom_Info>();
-				if (component3 != null)
+				UILobby_BattleRoom_Info roomInfo = OpenPanel(G_ID.LOBBY_BATTLEROOM_INFO).GetComponent<UILobby_BattleRoom_Info>();
+				if (roomInfo != null)
 				{
-					component3.SetNormalRoomInfo(iStageNo2 + 1);
+					roomInfo.SetNormalRoomInfo(iStageNo2 + 1);
 				}
 			}
 			ClosePanel(G_ID.LOBBY);
