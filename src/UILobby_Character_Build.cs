@@ -97,17 +97,17 @@ public class UILobby_Character_Build : MonoBehaviour
 		// MAX_INVANTORY_ITEMS and the icon array size.
 		for (int i = 0; i < 20; i++)
 		{
-			Transform transform = this._tfInven.FindChild((i + 1).ToString());
-			GameObject gameObject = NGUITools.AddChild(transform.gameObject, this._goItemIconsPrefab);
-			gameObject.SetActive(false);
-			this._scInvenIcons[i] = gameObject.GetComponent<UIItemIcon>();
+			Transform slot = this._tfInven.FindChild((i + 1).ToString());
+			GameObject slotIconObject = NGUITools.AddChild(slot.gameObject, this._goItemIconsPrefab);
+			slotIconObject.SetActive(false);
+			this._scInvenIcons[i] = slotIconObject.GetComponent<UIItemIcon>();
 		}
-		GameObject gameObject2 = NGUITools.AddChild(this._goMain, this._goItemIconsPrefab);
-		gameObject2.SetActive(false);
-		this._scMainIcon = gameObject2.GetComponent<UIItemIcon>();
-		GameObject gameObject3 = NGUITools.AddChild(this._goSub, this._goItemIconsPrefab);
-		gameObject3.SetActive(false);
-		this._scSubIcon = gameObject3.GetComponent<UIItemIcon>();
+		GameObject mainIconObject = NGUITools.AddChild(this._goMain, this._goItemIconsPrefab);
+		mainIconObject.SetActive(false);
+		this._scMainIcon = mainIconObject.GetComponent<UIItemIcon>();
+		GameObject subIconObject = NGUITools.AddChild(this._goSub, this._goItemIconsPrefab);
+		subIconObject.SetActive(false);
+		this._scSubIcon = subIconObject.GetComponent<UIItemIcon>();
 	}
 
 	private void OnEnable()
@@ -202,14 +202,14 @@ public class UILobby_Character_Build : MonoBehaviour
 				ItemInfo itemInfo = ItemTable.GetItemInfo(info.property3);
 				int upgradeValue3 = tb_strengthen_item.GetUpgradeValue(itemInfo, (int)item.iUpCount);
 				int upgradeValue4 = tb_strengthen_item.GetUpgradeValue(itemInfo, (int)b);
-				string text = string.Format("{0}{1} {2}(+{3})", new object[]
+				string attackLine = string.Format("{0}{1} {2}(+{3})", new object[]
 				{
 					UtilityColor.DefaultOrange,
 					info.value1 + upgradeValue2,
 					UtilityColor.Green,
 					upgradeValue2 - upgradeValue
 				});
-				string text2 = string.Format("{0}{1} {2}(+{3})", new object[]
+				string defenceLine = string.Format("{0}{1} {2}(+{3})", new object[]
 				{
 					UtilityColor.DefaultOrange,
 					itemInfo.value1 + upgradeValue4,
@@ -217,7 +217,7 @@ public class UILobby_Character_Build : MonoBehaviour
 					upgradeValue4 - upgradeValue3
 				});
 				this._goAtkDefIcon.SetActive(true);
-				this._uiLabelNextOption.text = text + "\n" + text2;
+				this._uiLabelNextOption.text = attackLine + "\n" + defenceLine;
 			}
 			else
 			{
@@ -320,27 +320,27 @@ public class UILobby_Character_Build : MonoBehaviour
 			this._nCurrPage = this._nMaxPage;
 		}
 		this._uiLabelPage.text = string.Format("{0} / {1}", this._nCurrPage, this._nMaxPage);
-		int num = (this._nCurrPage - 1) * 20;
-		int num2 = 0;
-		int num3 = 0;
+		int firstIndex = (this._nCurrPage - 1) * 20;
+		int skipped = 0;
+		int slotIndex = 0;
 		foreach (MysticTower.SITEM current in sortedDictionary.Values)
 		{
 			// Skips the entries of the pages before the current one, then fills at most 20 icon
 			// slots.
-			if (num2 < num)
+			if (skipped < firstIndex)
 			{
-				num2++;
+				skipped++;
 			}
 			else
 			{
-				NGUITools.SetActive(this._scInvenIcons[num3].gameObject, true);
-				this._scInvenIcons[num3].SetItem(current, base.gameObject);
-				this._scInvenIcons[num3].New = MonoSingleton<UserInfo>.Instance.InventoryItemsNew.Contains(current.iPosx);
+				NGUITools.SetActive(this._scInvenIcons[slotIndex].gameObject, true);
+				this._scInvenIcons[slotIndex].SetItem(current, base.gameObject);
+				this._scInvenIcons[slotIndex].New = MonoSingleton<UserInfo>.Instance.InventoryItemsNew.Contains(current.iPosx);
 				// Restores the selection frame if the selected material's slot is shown on this
 				// page.
 				if (this._byPos == current.iPosx)
 				{
-					this._scSelectSub = this._scInvenIcons[num3];
+					this._scSelectSub = this._scInvenIcons[slotIndex];
 					this._tfSelectUI.parent = this._scSelectSub.transform;
 					this._tfSelectUI.localPosition = Vector3.zero;
 					this._tfSelectUI.gameObject.SetActive(true);
@@ -349,10 +349,10 @@ public class UILobby_Character_Build : MonoBehaviour
 				// can point at it.
 				if (sitem == current)
 				{
-					this.tfMaterialItem = this._scInvenIcons[num3].transform;
+					this.tfMaterialItem = this._scInvenIcons[slotIndex].transform;
 				}
-				num3++;
-				if (num3 == 20)
+				slotIndex++;
+				if (slotIndex == 20)
 				{
 					break;
 				}

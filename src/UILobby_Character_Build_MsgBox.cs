@@ -67,8 +67,8 @@ public class UILobby_Character_Build_MsgBox : MonoBehaviour
 		}
 		// Creates new icon instances rather than sharing the lobby's icons. The lobby icons get
 		// refreshed while this dialog is still showing the pre-enchant items.
-		GameObject gameObject = NGUITools.AddChild(this._goSub, this._goItemIconsPrefab);
-		this._scSubIcon = gameObject.GetComponent<UIItemIcon>();
+		GameObject subIconObject = NGUITools.AddChild(this._goSub, this._goItemIconsPrefab);
+		this._scSubIcon = subIconObject.GetComponent<UIItemIcon>();
 		this._scSubIcon.SetItem(subIcon.Item, null);
 		if (subIcon.Item.iUpCount > 0)
 		{
@@ -78,8 +78,8 @@ public class UILobby_Character_Build_MsgBox : MonoBehaviour
 		{
 			this._uiLabelSubName.text = string.Format("{0}{1}", UtilityColor.GetGradeColorString(subIcon.Info.strengthenId), subIcon.ItemName);
 		}
-		GameObject gameObject2 = NGUITools.AddChild(this._goMain, this._goItemIconsPrefab);
-		this._scMainIcon = gameObject2.GetComponent<UIItemIcon>();
+		GameObject mainIconObject = NGUITools.AddChild(this._goMain, this._goItemIconsPrefab);
+		this._scMainIcon = mainIconObject.GetComponent<UIItemIcon>();
 		this._scMainIcon.SetItem(mainIcon.Item, null);
 		if (mainIcon.Item.iUpCount > 0)
 		{
