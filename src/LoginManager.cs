@@ -48,19 +48,19 @@ public class LoginManager : MonoSingleton<LoginManager>
         UIManager.Instance.SetLoadingText(TextTranslation.GetText(T_ID.MSG_NOW_LOGIN));
 	}
 
-	public void Login2(string value1, string value2)
+	public void Login2(string devId, string devPassword)
 	{
 		_tLoginType = LoginType.eGuest;
 
-		_strDevID = value1;
-		_strDevPass = value2;
+		_strDevID = devId;
+		_strDevPass = devPassword;
 
 		PlayerPrefs.SetInt("LoginType", (int)LoginType.eDev);
 		
 		NetBase_Request.Send(R_ID.RequestFirstLogon, 
 			LoginType.eGuest,
-			value1,				
-			value2,
+			devId,				
+			devPassword,
 			string.Empty);
 
         UIManager.Instance.SetLoadingText(TextTranslation.GetText(T_ID.MSG_NOW_LOGIN));

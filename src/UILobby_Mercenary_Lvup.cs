@@ -23,13 +23,13 @@ public class UILobby_Mercenary_Lvup : MonoBehaviour
 	private void Awake()
 	{
 		_uiLabelNote.text = string.Empty;
-		foreach (GameObject item in Merc)
+		foreach (GameObject mercObject in Merc)
 		{
-			item.SetActive(false);
+			mercObject.SetActive(false);
 		}
-		foreach (GameObject item2 in User)
+		foreach (GameObject userObject in User)
 		{
-			item2.SetActive(false);
+			userObject.SetActive(false);
 		}
 	}
 

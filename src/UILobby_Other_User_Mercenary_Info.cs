@@ -75,9 +75,9 @@ public class UILobby_Other_User_Mercenary_Info : MonoBehaviour
 		}
 		// The shared view camera is re-aimed at this screen's corners on every enable, because
 		// other lobby screens point the same viewport elsewhere.
-		UIViewport component = MonoSingleton<UIManager>.Instance.goViewCamera.GetComponent<UIViewport>();
-		component.topLeft = _goViewTopLeft.transform;
-		component.bottomRight = _goViewBottomRight.transform;
+		UIViewport viewport = MonoSingleton<UIManager>.Instance.goViewCamera.GetComponent<UIViewport>();
+		viewport.topLeft = _goViewTopLeft.transform;
+		viewport.bottomRight = _goViewBottomRight.transform;
 		UIPanel uIPanel = MonoSingleton<UIManager>.Instance.OpenPanel(G_ID.LOBBY_OTHER_USER_MERCENARY_VIEW, null);
 		// The view and system panels are opened on every enable but their components are looked up
 		// only once and reused.
@@ -98,8 +98,8 @@ public class UILobby_Other_User_Mercenary_Info : MonoBehaviour
 		// is shown by default; with no mercenaries nothing is selected.
 		if (MonoSingleton<GameManager>.Instance.OtherMercenarys.Count > 0)
 		{
-			UIPortrait_MercenaryInfo component2 = _uiGrid.GetChild(0).GetComponent<UIPortrait_MercenaryInfo>();
-			SetMercenary(component2.MercPosX);
+			UIPortrait_MercenaryInfo firstPortrait = _uiGrid.GetChild(0).GetComponent<UIPortrait_MercenaryInfo>();
+			SetMercenary(firstPortrait.MercPosX);
 		}
 	}
 
