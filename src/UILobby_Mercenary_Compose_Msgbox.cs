@@ -121,7 +121,7 @@ public class UILobby_Mercenary_Compose_Msgbox : MonoBehaviour {
 			}
 		}
 
-		// Goes through BtnTouchClose, which returns without closing while IsNow is still true.
+		// NetBase cleared IsNow before this call, so BtnTouchClose closes the box.
 		BtnTouchClose();
 	}
 }

@@ -112,8 +112,8 @@ public class UILobby_Mercenary_Enchant_Msgbox : MonoBehaviour
             return;
         }
      
-        // Blocks BtnTouchClose while the request is pending. It is never reset here, so
-        // RecvMercenaryEnchant's close call also returns early while it is set.
+        // Blocks BtnTouchClose while the request is pending. NetBase clears it when the reply
+        // arrives, before RecvMercenaryEnchant closes the popup.
         IsNow = true;
 
         NetBase_Request.Send(R_ID.RequestMercenaryEnchant, _MainMercenaryIndex, _MainMercenaryByte, _SubMercenaryIndex, _SubMercenaryByte);

@@ -114,7 +114,7 @@ public class UILobby_Mercenary_LimitOff_Msgbox : MonoBehaviour
 			// receives the gold total as well.
 			mercenaryInfo.ReceiveSellMercenary(DeleteMercPosx, TotalGold, true);
 		}
-		// Called while IsNow is still true, so it returns without closing this dialog.
+		// NetBase cleared IsNow before this call, so this closes the dialog.
 		BtnTouchClose();
 	}
 }

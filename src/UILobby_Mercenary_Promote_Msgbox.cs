@@ -133,7 +133,7 @@ public class UILobby_Mercenary_Promote_Msgbox : MonoBehaviour {
 		}
 		#endregion
 		
-		// Runs while IsNow is still true, so the close is skipped and the dialog stays open.
+		// NetBase cleared IsNow before this call, so the dialog closes.
 		BtnTouchClose();
 	}
 }
