@@ -8,7 +8,7 @@ using Xunit;
 // process (the class's player) and a second player program.
 public class SocialTests : PlayerTests
 {
-	const string Search = "LOBBY_FRIEND/Request/Search", Recommended = "LOBBY_FRIEND/Request/Recommend/Grid", Found = Recommended + "/0";
+	const string Search = "LOBBY_FRIEND/Request/Search", Recommended = "LOBBY_FRIEND/Request/Recommend/Grid", Found = Recommended + "/0000000000";
 	const string Waiting = "LOBBY_FRIEND/Request/Wait/Grid/UIWindow_WaitRecommend(Clone)";
 
 	public SocialTests(GameServerProcess server) : base(server) { }
@@ -37,7 +37,7 @@ public class SocialTests : PlayerTests
 		throw new Xunit.Sdk.XunitException("no friend " + name + "\n" + Player.Screen());
 	}
 
-	// G1, G2: a chat line goes to the other player masked; the other's name in the chat opens their profile.
+	// A chat line goes to the other player masked; the other's name in the chat opens their profile.
 	[Fact]
 	public void ChatLineReachesTheOtherPlayerWhoseNameOpensTheirProfile()
 	{
@@ -69,7 +69,7 @@ public class SocialTests : PlayerTests
 		}
 	}
 
-	// G4, G3: the other player is recommended and found by part of the name, and sees the request;
+	// The other player is recommended and found by part of the name, and sees the request;
 	// refused, the request is gone and the player is recommended again.
 	[Fact]
 	public void RecommendedAndSearchedPlayerGetsTheRequestAndMayRefuseIt()
@@ -93,7 +93,7 @@ public class SocialTests : PlayerTests
 		}
 	}
 
-	// G5, G7, G6: an accepted request makes both friends; hearts go both ways once a day, the
+	// An accepted request makes both friends; hearts go both ways once a day, the
 	// friend's as mail; the next login shows the friend's level as the friend's account has it now;
 	// a deleted friend is gone, also after the next login.
 	[Fact]
@@ -111,9 +111,9 @@ public class SocialTests : PlayerTests
 			Do("tap " + Waiting + "/Accept");
 			Do("tap LOBBY_FRIEND/Tabs/Game");
 			string row = FriendRow("Hearty");
-			Assert.Contains("LOBBY_FRIEND/Game/Scroll/Grid/0/Name: " + Me, other.Do("tap LOBBY_FRIEND/Tabs/Game"));
+			Assert.Contains("LOBBY_FRIEND/Game/Scroll/Grid/0000000000/Name: " + Me, other.Do("tap LOBBY_FRIEND/Tabs/Game"));
 
-			Assert.Contains("LOBBY_FRIEND/Game/Scroll/Grid/0/Heart/Time: 23:59", other.Do("tap LOBBY_FRIEND/Game/Scroll/Grid/0/Heart"));
+			Assert.Contains("LOBBY_FRIEND/Game/Scroll/Grid/0000000000/Heart/Time: 23:59", other.Do("tap LOBBY_FRIEND/Game/Scroll/Grid/0000000000/Heart"));
 			Assert.Contains("LOBBY/Top/Heart/Label: 11", other.Do("tap LOBBY_FRIEND/Close"));
 			int hearts = MonoSingleton<UserInfo>.Instance.CashInfo.iHeart;
 			Do("tap " + row + "/Heart");
@@ -148,7 +148,7 @@ public class SocialTests : PlayerTests
 		{
 			Start(Path.Combine(Path.GetTempPath(), "social-fb-" + Guid.NewGuid().ToString("N")));
 			string[] commands = PlayerProcess.NewPlayerCommands("F" + Server.GamePort, 1);
-			commands[1] = "tap INTRO_LOGIN/LoginPage/BtnFacebook";
+			commands[0] = "tap INTRO_LOGIN/LoginPage/BtnFacebook";
 			foreach (string command in commands)
 				Do(command);
 			AssertLobby("F" + Server.GamePort);
