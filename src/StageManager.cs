@@ -317,14 +317,14 @@ public class StageManager : MonoSingleton<StageManager>
 	private IEnumerator LoadBattleStage(string roomName)
 	{
 		// Repeated room names share one bundle. The bundle name is recorded only when the download
-		// succeeds.
+		// succeeds; a repeat started in the same frame finds it recorded once its download ends.
 		if(!_sceneName.Contains(roomName))
 		{
 			string path = string.Format("file://{0}/scene/{1}.assetbundle", GameSetting.DefaultDataPath, roomName);
 			WWW www = new WWW(path);
 			yield return www;
 
-			if(www.error == null)
+			if(www.error == null && !_sceneName.Contains(roomName))
 			{
 				try
 				{

@@ -89,6 +89,11 @@ namespace UnityEngine
 			int nl = Array.IndexOf(data, (byte)'\n');
 			string head = nl > 0 ? Encoding.UTF8.GetString(data, 0, nl).Trim() : "";
 			if (head == "#scene") {
+				// As in the engine, a bundle whose files are already loaded (not yet unloaded) does not load again.
+				if (_scenes.Exists(b => b._name == name)) {
+					Debug.LogError("The AssetBundle '" + name + "' can't be loaded because another AssetBundle with the same files is already loaded.");
+					return null;
+				}
 				var scene = new AssetBundle { _name = name, _level = Encoding.UTF8.GetString(data, nl + 1, data.Length - nl - 1) };
 				_scenes.Add(scene);
 				return scene;

@@ -244,6 +244,7 @@ public class DuelTests : PlayerTests
 	}
 
 	// With floor 5 cleared (the operator's edit, seen at the next login) the tower opens on floor 6 with its reward, and it is entered.
+	// Its four phases take five rooms of four, so one room is picked twice and its bundle is loaded once.
 	[Fact]
 	public void TowerFloorSixIsEnteredAfterFloorFive()
 	{
